@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class IntroDog : MonoBehaviour {
+
+	public void IntroAnimComplete () {
+		animation.Play("idle");
+	
+	}
+	}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class IntroKaia : MonoBehaviour
+{
+
+    private void OnWalkupComplete()
+    {
+        animation.Play("Idle");
+    }
+
+}

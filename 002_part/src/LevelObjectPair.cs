@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class LevelObjectPair : MonoBehaviour 
+{
+	public GameObject[] PairedGameObjectList;	
+
+	void OnDrawGizmosSelected()
+	{
+		Gizmos.color = Color.red;
+		foreach(GameObject g in PairedGameObjectList)
+		{
+			if(g)
+				Gizmos.DrawLine(transform.position, g.transform.position);
+		}
+	}
+
+	public static GameObject[] FindLevelObjectPairingList (GameObject gob)
+	{
+		LevelObjectPair objectList = gob.GetComponent< LevelObjectPair > ();
+		if (objectList) {
+			return objectList.PairedGameObjectList;
+		}
+		
+		objectList = gob.GetComponentInChildren< LevelObjectPair > ();
+		if (objectList) {
+			return objectList.PairedGameObjectList;
+		}
+		
+		if (gob.transform.parent && gob.transform.parent.gameObject)
+			return FindLevelObjectPairingList (gob.transform.parent.gameObject);
+		return null;
+	}
+}

@@ -1,0 +1,51 @@
+using UnityEngine;
+
+public class LevelStarCounter : MonoBehaviour {
+    
+    public LevelButton levelButton;
+    public UISprite[] starSpriteArray = new UISprite[3];
+    private string[] starNameArray = {
+        "Time Star",
+        "Path Star",
+        "Item Star"
+    };
+    public string[] starSpriteNameArray = {
+        "KQ_HUD_fullStar_00",
+        "KQ_HUD_emptyStar_00"
+    };
+    
+    void Update(){
+        
+    }
+    
+    void OnEnable(){
+        if(!levelButton){
+            levelButton = this.transform.parent.GetComponent<LevelButton>();
+        }
+        for(int i = 0; i < starSpriteArray.Length; i++){
+            if(starSpriteArray[i] == null){
+                Transform tempObj = this.transform.Find(starNameArray[i]);
+                if(tempObj){
+                    starSpriteArray[i] = tempObj.gameObject.GetComponent<UISprite>();
+                }
+            }
+        }
+        for(int i = 0;i < starSpriteArray.Length; i++){
+            if(starSpriteArray[i] != null){
+                bool starBool;
+                if(levelButton){
+                    bool.TryParse(IOSDocumentPrefs.GetString((levelButton.levelID + WorldButton.WorldOffset) + "_" + (starSpriteArray.Length - 1 - i),string.Empty), out starBool);
+                }
+                else{
+                    bool.TryParse(IOSDocumentPrefs.GetString(KQSceneManager.LoadedLevelID + "_" + (starSpriteArray.Length - 1 - i),string.Empty), out starBool);
+                }
+                if(starBool == true){
+                    starSpriteArray[i].spriteName = starSpriteNameArray[0];
+                }
+                else{
+                    starSpriteArray[i].spriteName = starSpriteNameArray[1];
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class OnEnable_DisableLoadingScreen : MonoBehaviour 
+{
+    void OnEnable()
+    {
+        LoadingScreen.UnLoad();
+    }
+}

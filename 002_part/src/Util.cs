@@ -1,0 +1,24 @@
+/*
+ * Formats a time by truncating it, then writing the quotient by 60, a colon and a two-digit
+ * remainder; 125.7 truncates to 125 and gives 2:05, and 3600 gives 60:00.
+ */
+using UnityEngine;
+
+public class Util : MonoBehaviour
+{
+    public static string CalculateTime(float time) {
+        float nPlayTime = 0f;
+        int iPlayTime = 0;
+        int hours = 0;
+        string strPlayTime = "0:00";
+        nPlayTime = time;
+        iPlayTime = (int)nPlayTime;
+        if(iPlayTime >= 60) {
+            hours = iPlayTime/60;
+            iPlayTime %= 60;
+        }
+        if(iPlayTime < 10) strPlayTime = hours + ":0" + iPlayTime;
+        else strPlayTime = hours + ":" + iPlayTime;
+        return strPlayTime;
+    }
+}
