@@ -62,7 +62,7 @@ public class IceTile : MonoBehaviour
 					Debug.DrawRay(controller.transform.position, displacement, Color.white, 5f);
 					
 					KaiaSimpleMoveRequest request = new KaiaSimpleMoveRequest(displacement* 2f, MovementMode.Ice, string.Empty);
-					controller.CanMove(request, out canMove, out isBlocked);
+					controller.CanMove(request, ref canMove, ref isBlocked);
 					
 					if(canMove) {
 						controller.PushMove(new KaiaSimpleMoveRequest(displacement, MovementMode.Custom, "Slide2Stop"));
@@ -83,7 +83,7 @@ public class IceTile : MonoBehaviour
 					KaiaSimpleMoveRequest request = new KaiaSimpleMoveRequest(displacement, MovementMode.Ice, string.Empty);
 					Debug.DrawLine(transform.position, transform.position + displacement, Color.green, 50f);
 
-					controller.CanMove(request, out canMove, out isBlocked);
+					controller.CanMove(request, ref canMove, ref isBlocked);
 					controller.PushMove(new KaiaSimpleMoveRequest(displacement, MovementMode.Ice, string.Empty));
 				}
 			}

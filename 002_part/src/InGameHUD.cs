@@ -234,6 +234,7 @@ public class InGameHUD : MonoBehaviour {
 
     //check for available item
 
+    public void ItemCheck(){ ItemCheck(true); }
     public void ItemCheck(bool CheckDesc = true){
         if (DR.Inventory[selectedItem] > 0){
             ItemEnable();

@@ -37,10 +37,10 @@ public class PushableObject : MonoBehaviour , IUndoable
 
     if(Vector3.SqrMagnitude(displacement) < 0.25f)
     {
-      bool canMove, isBlocked;
+      bool canMove = false, isBlocked = false;
       SimpleMoveController.CanMove(
           new KaiaSimpleMoveRequest(e.End - e.Start, MovementMode.Walk, string.Empty),
-          out canMove, out isBlocked);
+          ref canMove, ref isBlocked);
       
       if(!canMove)
       {
