@@ -1,0 +1,4 @@
+/*
+ * The level camera modes; Centered is the fixed pan.
+ */
+public enum CameraMode { Panning, FixedPan, Centered = FixedPan }

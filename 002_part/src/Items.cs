@@ -1,0 +1,8 @@
+/*
+ * The item script the HUD may hold.
+ */
+using UnityEngine;
+
+public class Items : MonoBehaviour
+{
+}

@@ -1,0 +1,4 @@
+/*
+ * The shape of one tile of a drawn path.
+ */
+public enum KaiaPathTileType { Straight, TurnCW, TurnCCW, TurnAround, Tail }

@@ -1,0 +1,4 @@
+/*
+ * Whether the player has rated the game.
+ */
+public enum RateTier { NotRated, HaveRated }
