@@ -27,7 +27,7 @@ namespace UnityEngine
 		static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
 		static readonly List<DestroyEntry> s_Destroys = new List<DestroyEntry>();
 		static readonly List<PendingLoad> s_Loads = new List<PendingLoad>();
-		static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>(StringComparer.Ordinal);
+		static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>(StringComparer.OrdinalIgnoreCase);
 		static readonly List<string> s_SceneOrder = new List<string>();
 		static int s_Deferring;
 		static readonly List<GameObject> s_PendingWake = new List<GameObject>();
@@ -471,7 +471,7 @@ namespace UnityEngine
 				foreach (GameObject go in s_Objects.ToArray())
 					if (!go.m_Destroyed && go.transform.parent == null && !go.m_DontDestroy) DestroyNow(go);
 			}
-			int index = s_SceneOrder.IndexOf(name);
+			int index = s_SceneOrder.FindIndex(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase));
 			Application.s_IsLoadingLevel = true;
 			try
 			{
@@ -482,7 +482,7 @@ namespace UnityEngine
 			}
 			finally { Application.s_IsLoadingLevel = false; }
 			if (additive) return;
-			Application.s_LoadedLevelName = name;
+			Application.s_LoadedLevelName = s_SceneOrder[index];
 			Application.s_LoadedLevel = index;
 			Time.s_LevelLoadTime = Time.time;
 			foreach (MonoBehaviour mb in Behaviours())
