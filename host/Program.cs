@@ -1,11 +1,17 @@
-// The start: plays the engine's part for the game (see README).
-using UnityEngine;
+// The start: plays the engine's part for the game. Typed lines on standard input stand for the touch
+// screen (see README): click NAME, key NAME, drag X,Z X,Z ..., wait SECONDS, show, quit.
+using System;
 
 public static class Program
 {
 	public static int Main(string[] args)
 	{
-		Debug.Log("host: nothing to start yet");
+		GameHost.Start(Environment.GetEnvironmentVariable("GAME_DATA") ?? "save");
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			if (!GameHost.Do(line)) break;
+		}
 		return 0;
 	}
 }

@@ -1,0 +1,125 @@
+// The engine's part around the game: screen size, data folder, the scene builders, frame stepping and
+// the typed input that stands for the touch screen. The tests drive the game through it as well.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+public static class GameHost
+{
+	/// <summary>Frames played after each typed command, so that its effect shows.</summary>
+	const int SettleFrames = 3;
+
+	/// <summary>Resets the engine, points the data folder at dataPath, registers the scenes and loads the first one.</summary>
+	public static void Start(string dataPath)
+	{
+		Engine.Reset();
+		Screen.width = 1024;
+		Screen.height = 768;
+		Application.persistentDataPath = dataPath;
+		Scenes.Register();
+		Engine.LoadScene(Scenes.First);
+		Engine.Run(1f);
+	}
+
+	/// <summary>Runs one typed command; false when the host should stop.</summary>
+	public static bool Do(string line)
+	{
+		string[] parts = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+		if (parts.Length == 0) return true;
+		string arg = parts.Length > 1 ? parts[1].Trim() : "";
+		switch (parts[0])
+		{
+			case "click": Click(arg); break;
+			case "key": Key(arg); break;
+			case "drag": Drag(arg); break;
+			case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+			case "show": Console.WriteLine(Show()); break;
+			case "quit": return false;
+			default: Console.WriteLine("host: unknown command '" + parts[0] + "'"); break;
+		}
+		return !Application.Quitting;
+	}
+
+	static void Settle() { for (int i = 0; i < SettleFrames; i++) Engine.Step(); }
+
+	/// <summary>What UICamera sends to the object under a tap: press, release, click.</summary>
+	public static void Click(string name)
+	{
+		GameObject go = Visible(name);
+		if (go == null) { Console.WriteLine("host: no visible object named '" + name + "'"); return; }
+		UICamera.Click(go);
+		Settle();
+	}
+
+	public static void Key(string name)
+	{
+		KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+		Input.SetKey(key, true);
+		Engine.Step();
+		Input.SetKey(key, false);
+		Settle();
+	}
+
+	/// <summary>Press at the first grid point (world x,z), move over the others, release.</summary>
+	public static void Drag(string points)
+	{
+		List<Vector3> path = new List<Vector3>();
+		foreach (string p in points.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+		{
+			string[] xz = p.Split(',');
+			path.Add(new Vector3(float.Parse(xz[0], CultureInfo.InvariantCulture), 0f, float.Parse(xz[1], CultureInfo.InvariantCulture)));
+		}
+		Camera cam = Camera.main;
+		if (cam == null || path.Count == 0) { Console.WriteLine("host: nothing to drag on"); return; }
+		Input.mousePosition = cam.WorldToScreenPoint(path[0]);
+		Input.SetMouseButton(0, true);
+		Engine.Step();
+		for (int i = 1; i < path.Count; i++)
+		{
+			for (int s = 1; s <= 4; s++)
+			{
+				Input.mousePosition = cam.WorldToScreenPoint(Vector3.Lerp(path[i - 1], path[i], s / 4f));
+				Engine.Step();
+			}
+		}
+		Input.SetMouseButton(0, false);
+		Settle();
+	}
+
+	/// <summary>An active object of that name whose parents are all active (what the player can see).</summary>
+	public static GameObject Visible(string name)
+	{
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+			if (go.name == name && Shown(go)) return go;
+		return null;
+	}
+
+	static bool Shown(GameObject go)
+	{
+		for (Transform t = go.transform; t != null; t = t.parent) if (!t.gameObject.active) return false;
+		return true;
+	}
+
+	/// <summary>The visible objects with their labels and sprites, and the GUI texts of the last frame.</summary>
+	public static string Show()
+	{
+		StringBuilder sb = new StringBuilder("== show: " + Application.loadedLevelName + "\n");
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+		{
+			if (!Shown(go)) continue;
+			UILabel label = go.GetComponent<UILabel>();
+			UISprite sprite = go.GetComponent<UISprite>();
+			bool clickable = go.GetComponent<Collider>() != null && go.GetComponent<Collider>().enabled;
+			if (label == null && sprite == null && !clickable) continue;
+			sb.Append("  ").Append(go.name);
+			if (label != null && label.enabled) sb.Append(" \"").Append(label.text).Append('"');
+			if (sprite != null && sprite.enabled) sb.Append(" [").Append(sprite.spriteName).Append(']');
+			sb.Append('\n');
+		}
+		foreach (string text in GUI.LastFrameTexts) sb.Append("  gui: ").Append(text).Append('\n');
+		return sb.ToString();
+	}
+}
