@@ -34,10 +34,11 @@ namespace UnityEngine
 		static int s_Serial;
 
 		// ---------------------------------------------------------------- host API
-		/// <summary>Forgets every object, scene, coroutine and timer and sets time back to zero.</summary>
+		/// <summary>Destroys every object (as unloading would) and forgets scenes, coroutines and timers; time goes back to zero.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in s_Objects.ToArray()) go.m_Destroyed = true;
+			foreach (GameObject go in s_Objects.ToArray())
+				if (!go.m_Destroyed && go.transform.parent == null) DestroyNow(go);
 			s_Objects.Clear(); s_Coroutines.Clear(); s_Invokes.Clear(); s_Destroys.Clear(); s_Loads.Clear();
 			s_Scenes.Clear(); s_SceneOrder.Clear(); s_PendingWake.Clear(); Exceptions.Clear();
 			s_Deferring = 0; s_BuildingAsset = 0;

@@ -56,7 +56,7 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit();
 			float d; Vector3 n;
-			if (!Live || !Intersect(ray, out d, out n) || d > maxDistance) return false;
+			if (!Live || !Intersect(ray, out d, out n) || d > maxDistance + 1e-4f) return false;
 			hitInfo = new RaycastHit { m_Collider = this, distance = d, point = ray.GetPoint(d), normal = n };
 			return true;
 		}
@@ -66,8 +66,12 @@ namespace UnityEngine
 		internal virtual bool Intersect(Ray ray, out float distance, out Vector3 normal)
 		{
 			Bounds b = bounds;
+			return Slab(ray.origin, ray.direction, b.min, b.max, out distance, out normal);
+		}
+
+		internal static bool Slab(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float distance, out Vector3 normal)
+		{
 			distance = 0f; normal = Vector3.zero;
-			Vector3 o = ray.origin, d = ray.direction, min = b.min, max = b.max;
 			if (o.x > min.x && o.x < max.x && o.y > min.y && o.y < max.y && o.z > min.z && o.z < max.z) return false;
 			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
 			int axis = -1; float sign = 0f;
@@ -126,6 +130,17 @@ namespace UnityEngine
 					Mathf.Abs(ax.z) * h.x + Mathf.Abs(ay.z) * h.y + Mathf.Abs(az.z) * h.z);
 				return new Bounds(transform.TransformPoint(center), ext * 2f);
 			}
+		}
+
+		// the ray meets the box in its own (rotated) frame, so a turned box gives a turned normal
+		internal override bool Intersect(Ray ray, out float distance, out Vector3 normal)
+		{
+			Quaternion q = transform.rotation, inv = Quaternion.Inverse(q);
+			Vector3 h = Vector3.Scale(transform.lossyScale, size) * 0.5f;
+			h = new Vector3(Mathf.Abs(h.x), Mathf.Abs(h.y), Mathf.Abs(h.z));
+			bool hit = Slab(inv * (ray.origin - transform.TransformPoint(center)), inv * ray.direction, -h, h, out distance, out normal);
+			normal = q * normal;
+			return hit;
 		}
 	}
 
