@@ -19,7 +19,13 @@ public static partial class Scenes
 		Engine.RegisterScene(First, AssetLoader);
 		Engine.RegisterScene("UnlockChecker", UnlockChecker);
 		Engine.RegisterScene("KaiasQuest", Bootstrap);
+		RegisterMenuScenes();
+		RegisterLevelScenes();
 	}
+
+	// the main menu, wishing well and intro scenes (MenuScenes.cs); the HUD and the levels (LevelScenes.cs)
+	static partial void RegisterMenuScenes();
+	static partial void RegisterLevelScenes();
 
 	static void AssetLoader()
 	{
