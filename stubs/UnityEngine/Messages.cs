@@ -12,12 +12,12 @@ namespace UnityEngine
 	internal static class Messages
 	{
 		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-		static readonly Dictionary<string, MethodInfo> s_Cache = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, Type, bool), MethodInfo> s_Cache = new Dictionary<(Type, string, Type, bool), MethodInfo>();
 
 		/// <summary>The receiver of a message on a script class: a one-parameter method taking the value when one is sent, else a parameterless one.</summary>
 		internal static MethodInfo FindMethod(Type type, string name, object value, bool hasValue)
 		{
-			string key = type.FullName + "|" + name + "|" + (hasValue ? (value == null ? "null" : value.GetType().FullName) : "-");
+			var key = (type, name, value == null ? null : value.GetType(), hasValue);
 			MethodInfo found;
 			if (s_Cache.TryGetValue(key, out found)) return found;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)

@@ -275,6 +275,7 @@ namespace UnityEngine
 		internal static void Simulate()
 		{
 			List<Collider> all = Colliders();
+			bool[] body = all.ConvertAll(c => c.HasBody).ToArray();
 			HashSet<long> now = new HashSet<long>();
 			List<KeyValuePair<Collider, Collider>> entered = new List<KeyValuePair<Collider, Collider>>(), stayed = new List<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < all.Count; i++)
@@ -283,7 +284,7 @@ namespace UnityEngine
 				{
 					Collider a = all[i], b = all[j];
 					if (!a.isTrigger && !b.isTrigger) continue;
-					if (a.gameObject == b.gameObject || (!a.HasBody && !b.HasBody) || !a.Overlaps(b)) continue;
+					if ((!body[i] && !body[j]) || a.gameObject == b.gameObject || !a.Overlaps(b)) continue;
 					long key = Key(a, b);
 					now.Add(key);
 					KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(a, b);
