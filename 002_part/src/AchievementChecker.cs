@@ -77,6 +77,7 @@ public class AchievementChecker : MonoBehaviour
 		
 		RemoveGameID();
 		ReplaceSpaces();
+		label.text = achievementName;
 	}
 	
 	void RemoveNumber()

@@ -36,7 +36,7 @@ public class AudioManager : MonoBehaviour {
 	}
 	public static float SFXVolume{
 		get{
-			if(IOSDocumentPrefs.HasKey("MusicVolume")){
+			if(IOSDocumentPrefs.HasKey("SFXVolume")){
 				return IOSDocumentPrefs.GetFloat("SFXVolume", 0f);
 			}
 			return 0.7f;

@@ -1,8 +1,8 @@
 /*
  * Keeps a top-down camera at a fixed height and picks a target point each frame by priority: first
  * the end of a path being drawn, then the player while moves are pending, and otherwise a point
- * shifted by mouse drags. The camera only moves in MoveSmooth, which runs in the drag branch on
- * frames after the press. A LevelEnd event disables the component, which stops Update.
+ * shifted by mouse drags. The camera only moves in MoveSmooth, which runs every frame after the
+ * target is picked. A LevelEnd event disables the component, which stops Update.
  */
 using UnityEngine;
 
@@ -52,6 +52,7 @@ public class CameraPanOnDrag : MonoBehaviour {
     
     void Update () {
     	HandleInput();
+    	MoveSmooth();
     }
     
     void HandleInput() {
@@ -75,9 +76,6 @@ public class CameraPanOnDrag : MonoBehaviour {
 					// measured from here and not from an older release point.
 					LastMousePosition = Input.mousePosition;
 					return;
-				}
-				else if (Input.GetMouseButton(0)) {
-					MoveSmooth();
 				}
 				// Screen pixels are scaled into world x and z by PanScale; a 10-pixel move right
 				// with PanScale.x set to 0.05 shifts the target 0.5 units along x.

@@ -97,13 +97,12 @@ public class LevelEndStarAnimation : AnimationManager
 			OnEnable_SelectAnim.hasPlayed = false;
 
 			// if no par or failed to get, then hide label
-			if (!GameManager.Instance.gotAnimal
-				|| GameManager.Instance.playerPaths > GameManager.Instance.parPaths
+			if (GameManager.Instance.playerPaths > GameManager.Instance.parPaths
 				|| GameManager.Instance.levelType == LevelType.Bonus)
 			{
-				// The par label is dropped when the animal was not collected or more paths were
-				// used than par, for example 6 paths against a par of 5. useDefault is false in
-				// that case and true otherwise.
+				// The par label is dropped when more paths were used than par, for example 6 paths
+				// against a par of 5, or on a bonus level. useDefault is false in that case and
+				// true otherwise.
 				this.gameObjectArray[10] = null;
 				this.gameObjectArray[9].transform.localPosition = new Vector3(-6.0f, this.gameObjectArray[9].transform.localPosition.y, this.gameObjectArray[9].transform.localPosition.z);
 

@@ -34,10 +34,10 @@ public class LevelStarCounter : MonoBehaviour {
             if(starSpriteArray[i] != null){
                 bool starBool;
                 if(levelButton){
-                    bool.TryParse(IOSDocumentPrefs.GetString((levelButton.levelID + WorldButton.WorldOffset) + "_" + (starSpriteArray.Length - 1 - i),string.Empty), out starBool);
+                    bool.TryParse(IOSDocumentPrefs.GetString((levelButton.levelID + WorldButton.WorldOffset) + "_" + i,string.Empty), out starBool);
                 }
                 else{
-                    bool.TryParse(IOSDocumentPrefs.GetString(KQSceneManager.LoadedLevelID + "_" + (starSpriteArray.Length - 1 - i),string.Empty), out starBool);
+                    bool.TryParse(IOSDocumentPrefs.GetString(KQSceneManager.LoadedLevelID + "_" + i,string.Empty), out starBool);
                 }
                 if(starBool == true){
                     starSpriteArray[i].spriteName = starSpriteNameArray[0];

@@ -522,7 +522,8 @@ public class Tutorial : MonoBehaviour
 			tutorialPath.pathIndex = tutorialIndex;
 			
 			tutorialPath.Activate();
-			tutorialPath.ExecuteMoves();
+			tutorialPath.StopCoroutine("ExecuteMoves");
+			tutorialPath.StartCoroutine("ExecuteMoves");
 			GameObject ghost = GameObject.FindWithTag("Ghost Kaia");
 			if (GameManager.Instance.levelType == LevelType.Ice)
 			{

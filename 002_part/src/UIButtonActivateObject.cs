@@ -66,6 +66,11 @@ public class UIButtonActivateObject : MonoBehaviour {
 		{
 			WorldButton.WorldID = 0;
 		}	
+		
+		if ( pauseGame )
+		{
+			EventPublisher.OnPauseEvent(objectToActivateArray.Length > 0);
+		}
 			
 		NGUITools.Broadcast("Refresh");
 	}

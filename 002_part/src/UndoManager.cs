@@ -66,8 +66,8 @@ class UndoManager : MonoBehaviour
     // Always saves to the first element in the array.
     public static void SaveUndoSnapshot()
     {
-		// Trimming to 99 before adding means at most 100 snapshots are ever held.
-		while (UndoLists.Count > NUM_UNDO_SNAPSHOTS)
+		// Trimming to 98 before adding means at most NUM_UNDO_SNAPSHOTS are ever held.
+		while (UndoLists.Count >= NUM_UNDO_SNAPSHOTS)
 		{
 			UndoLists.RemoveLast();
 		}

@@ -75,7 +75,7 @@ public class WishingWell : MonoBehaviour
 	
 	private void Start()
 	{
-		playerCoins = IOSDocumentPrefs.GetInt("playerCoins", 0);
+		playerCoins = IOSDocumentPrefs.GetInt("PlayerCoins", 0);
 		
 		Spinner.IsActive = false;
 		
