@@ -89,12 +89,20 @@ public static class GameHost
 		Settle();
 	}
 
-	/// <summary>An active object of that name whose parents are all active (what the player can see).</summary>
+	/// <summary>An active object of that name (or path end "Parent/Name") whose parents are all active (what the player can see).</summary>
 	public static GameObject Visible(string name)
 	{
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
-			if (go.name == name && Shown(go)) return go;
+			if (Named(go, name) && Shown(go)) return go;
 		return null;
+	}
+
+	static bool Named(GameObject go, string path)
+	{
+		int slash = path.LastIndexOf('/');
+		if (slash < 0) return go.name == path;
+		Transform parent = go.transform.parent;
+		return go.name == path.Substring(slash + 1) && parent != null && Named(parent.gameObject, path.Substring(0, slash));
 	}
 
 	static bool Shown(GameObject go)
