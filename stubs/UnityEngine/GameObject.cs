@@ -60,10 +60,18 @@ namespace UnityEngine
 		public bool activeSelf { get { return m_Active; } }
 		public bool activeInHierarchy { get { return m_Active; } }
 		public void SetActive(bool value) { active = value; }
+		// The whole tree takes the state first, then each object that changed hears of it (parents first),
+		// so a script that hides some of its children in OnEnable keeps them hidden.
 		public void SetActiveRecursively(bool state)
 		{
-			active = state;
-			foreach (Transform child in transform.ChildrenSnapshot()) child.gameObject.SetActiveRecursively(state);
+			List<GameObject> changed = new List<GameObject>();
+			SetTree(state, changed);
+			foreach (GameObject go in changed) if (go.m_Active == state) Engine.ActiveChanged(go);
+		}
+		void SetTree(bool state, List<GameObject> changed)
+		{
+			if (m_Active != state) { m_Active = state; changed.Add(this); }
+			foreach (Transform child in transform.m_Children) child.gameObject.SetTree(state, changed);
 		}
 
 		public bool CompareTag(string t) { return tag == t; }
