@@ -53,7 +53,7 @@ public class MainMenuManager : MonoBehaviour {
 	{
 		Debug.Log ("MainMenu Start");
 
-		BackButtonListener.BackButtonEvent += ExitApp;
+		BackButtonListener.BackButtonEvent += BackButtonPressedEvent;
 		
 		using (AndroidJavaClass bfgReporting = new AndroidJavaClass("com.bigfishgames.bfglib.bfgReporting"))
         {
@@ -86,7 +86,7 @@ public class MainMenuManager : MonoBehaviour {
 	
 	private void OnDestroy()
 	{
-		BackButtonListener.BackButtonEvent -= ExitApp;
+		BackButtonListener.BackButtonEvent -= BackButtonPressedEvent;
 	}
 	
 	private void OnBrandingComplete()

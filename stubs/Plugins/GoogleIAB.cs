@@ -1,6 +1,7 @@
 // Stand-in for the Google Play in-app billing plugin (IABAndroid, IABAndroidManager). There is no billing
-// service here, so it answers unpaid: a purchase raises purchaseFailedEvent and a restore raises
-// transactionRestoreFailedEvent, at once; the succeeded, signature-verified and restored events are never raised.
+// service here, so it answers unpaid: a second after a purchase the manager object raises
+// purchaseFailedEvent, after a restore transactionRestoreFailedEvent, as the service's answer would
+// arrive; the succeeded, signature-verified and restored events are never raised.
 #pragma warning disable 67
 using System;
 using System.Collections;
@@ -11,17 +12,17 @@ public static class IABAndroid
 	public static void purchaseProduct(string productId)
 	{
 		Debug.Log("[IABAndroid] purchaseProduct(" + productId + "): no billing service");
-		IABAndroidManager.Fail(productId);
+		IABAndroidManager.Answer("purchaseFailed", productId);
 	}
 
 	public static void restoreTransactions()
 	{
 		Debug.Log("[IABAndroid] restoreTransactions(): no billing service");
-		IABAndroidManager.RestoreFail();
+		IABAndroidManager.Answer("restoreTransactionsFailed", null);
 	}
 }
 
-public static class IABAndroidManager
+public class IABAndroidManager : MonoBehaviour
 {
 	public static event Action<string, string> purchaseSucceededEvent;
 	public static event Action<string, string> purchaseFailedEvent;
@@ -30,6 +31,20 @@ public static class IABAndroidManager
 	public static event Action transactionsRestoredEvent;
 	public static event Action<string> transactionRestoreFailedEvent;
 
-	internal static void Fail(string productId) { purchaseFailedEvent?.Invoke(productId, "no billing service"); }
-	internal static void RestoreFail() { transactionRestoreFailedEvent?.Invoke("no billing service"); }
+	static string s_ProductId;
+
+	internal static void Answer(string message, string productId)
+	{
+		GameObject go = GameObject.Find("IABAndroidManager");
+		if (go == null)
+		{
+			go = new GameObject("IABAndroidManager", typeof(IABAndroidManager));
+			DontDestroyOnLoad(go);
+		}
+		s_ProductId = productId;
+		go.GetComponent<IABAndroidManager>().Invoke(message, 1f);
+	}
+
+	void purchaseFailed() { if (purchaseFailedEvent != null) purchaseFailedEvent(s_ProductId, "no billing service"); }
+	void restoreTransactionsFailed() { if (transactionRestoreFailedEvent != null) transactionRestoreFailedEvent("no billing service"); }
 }
