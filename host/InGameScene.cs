@@ -4,10 +4,11 @@
 // object (OnEnable_DeactivateAfterDelay + OnDisable_LoadLevel) that the button activates.
 using UnityEngine;
 using static Kit;
+using static LevelKit;
 
-public static partial class Scenes
+public static class InGameScene
 {
-	static void InGame()
+	public static void Build()
 	{
 		// far above the level, so that its button colliders stay out of the level's raycasts
 		GameObject root = Obj("UI Root", null, 0f, 1000f).Tagged("UIRoot");

@@ -3,7 +3,8 @@
 // to the world's bonus level (0,3). Each world adds its mechanic:
 //   Box             pushable box (3,2), pressure plate (3,3) that opens the door (4,2)
 //   Light           beam from (5,3) going -x, pushable mirror (1,2), crystal (1,4) raising the bridge (4,2)
-//   Ice             ice tiles (1,2) (2,2) (3,2)
+//   Ice             ice tiles (1,2) (2,2) (3,2) (3,1), a gap at (4,2) (sliding east, Kaia falls), a boulder
+//                   (Destructable) at (3,3) (sliding north from (3,0), she stops on (3,2): Slide2Stop)
 //   Wind            wind from (4,0.5,0.5) blowing +z up column 4
 //   PushableMirror  beam from (5,5) going -x onto the turning mirror (3,5), turn switch (1,1) that turns it
 //                   to send the beam down column 3 onto the crystal (3,-1), which raises the bridge (4,2);
@@ -11,17 +12,18 @@
 //   BonusLevel      hidden tiles on the perfect path only (the BonusLevelTrigger preview shows them), no dog
 using UnityEngine;
 using static Kit;
+using static LevelKit;
 
-public static partial class Scenes
+public static class LevelScene
 {
 	static readonly Vector3 StartTile = new Vector3(0f, 0f, 0f), ExitTile = new Vector3(4f, 0f, 0f), DogTile = new Vector3(2f, 0f, 1f);
 	/// <summary>The tiles of the bonus levels' perfect path, from the start to the exit.</summary>
 	static readonly Vector3[] BonusPath = { new Vector3(0, 0, 0), new Vector3(0, 0, 1), new Vector3(1, 0, 1), new Vector3(2, 0, 1), new Vector3(2, 0, 0), new Vector3(3, 0, 0), new Vector3(4, 0, 0) };
 
-	static void Level(int id)
+	public static void Build(int id)
 	{
 		string type = SceneList.GetScenes()[id].Split('_')[0];
-		bool bonus = type == "BonusLevel", light = type == "Light" || type == "PushableMirror";
+		bool bonus = type == "BonusLevel", gap = type == "Light" || type == "PushableMirror" || type == "Ice";
 
 		Camera cam = Cam("Main Camera", true);
 		cam.gameObject.Add<AudioListener>();
@@ -55,9 +57,15 @@ public static partial class Scenes
 		{
 			for (int x = 0; x <= 4; x++)
 				for (int z = 0; z <= 3; z++)
-					if (!(x == 4 && z == 2 && light))
-						Tile(floor, x, z, type == "Ice" && z == 2 && x >= 1 && x <= 3);
+					if (!(x == 4 && z == 2 && gap))
+						Tile(floor, x, z, type == "Ice" && (z == 2 && x >= 1 || x == 3 && z == 1));
 		}
+
+		// the floor takes its world's material at LevelStart
+		OnLevelStart_ChangeMaterial look = floor.Add<OnLevelStart_ChangeMaterial>();
+		look.materialArray = new Material[7];
+		for (int i = 0; i < 7; i++) look.materialArray[i] = new Material { name = ((LevelType)i).ToString() };
+		look.rendererArray = floor.GetComponentsInChildren<Renderer>();
 
 		Exit();
 		Player();
@@ -88,6 +96,7 @@ public static partial class Scenes
 				Switches(Crystal(1f, 4f), Bridge());
 				break;
 			case "Ice":
+				Box(Obj("Boulder", null, 3f, 0f, 3f).Tagged("Destructable"), 0.9f, 1f);
 				break;
 			case "Wind":
 				Wind();
@@ -202,6 +211,9 @@ public static partial class Scenes
 		byMode.InvalidMoveModes = new MovementMode[0];
 		byMode.CustomModes = new string[0];
 		kaia.Add<KaiaSimpleMoveRejectByTurnSwitch>()._KaiaController = controller;
+		KaiaKeyboardInput keys = kaia.Add<KaiaKeyboardInput>();
+		keys.SimpleMoveController = controller;
+		keys.MoveMode = MovementMode.Walk;
 		// the solution recorder is a tool of the level makers: in the scene, switched off
 		kaia.Add<PathRecorder>().enabled = false;
 	}

@@ -9,17 +9,20 @@ public static partial class Scenes
 {
 	static partial void RegisterLevelScenes()
 	{
-		Engine.RegisterScene("InGame", InGame);
+		Engine.RegisterScene("InGame", InGameScene.Build);
 		string[] scenes = SceneList.GetScenes();
 		for (int id = 3; id < scenes.Length; id++)
 		{
 			int level = id;
-			Engine.RegisterScene(scenes[id], () => Level(level));
+			Engine.RegisterScene(scenes[id], () => LevelScene.Build(level));
 		}
 	}
+}
 
+public static class LevelKit
+{
 	/// <summary>A box collider from y0 to y0 + height, width wide, centred on the object.</summary>
-	static BoxCollider Box(GameObject go, float width, float height, bool trigger = false, float y0 = 0f)
+	public static BoxCollider Box(GameObject go, float width, float height, bool trigger = false, float y0 = 0f)
 	{
 		BoxCollider box = go.Add<BoxCollider>();
 		box.size = new Vector3(width, height, width);
@@ -29,14 +32,14 @@ public static partial class Scenes
 	}
 
 	/// <summary>A kinematic body, so the object's colliders meet triggers.</summary>
-	static void Body(GameObject go)
+	public static void Body(GameObject go)
 	{
 		Rigidbody body = go.Add<Rigidbody>();
 		body.isKinematic = true;
 		body.useGravity = false;
 	}
 
-	static AudioClip[] Clips(int count)
+	public static AudioClip[] Clips(int count)
 	{
 		AudioClip[] clips = new AudioClip[count];
 		for (int i = 0; i < count; i++) clips[i] = new AudioClip("sfx" + i, 1f);
@@ -44,7 +47,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>A sound player on its own audio source.</summary>
-	static T Sfx<T>(GameObject go, int clips) where T : PlaySFX
+	public static T Sfx<T>(GameObject go, int clips) where T : PlaySFX
 	{
 		AudioSource source = go.GetComponent<AudioSource>() ?? go.Add<AudioSource>();
 		T sfx = go.Add<T>();
@@ -53,7 +56,7 @@ public static partial class Scenes
 		return sfx;
 	}
 
-	static void Set(object target, string field, object value)
+	public static void Set(object target, string field, object value)
 	{
 		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 	}
@@ -69,7 +72,7 @@ public static partial class Scenes
 	/// Fills a mover's animation settings as its inspector would: the idles, one short clip for each move
 	/// mode (all four directions) and the custom clips named.
 	/// </summary>
-	static void Anims(KaiaSimpleMover mover, CJAnimationComponent anim, params string[] customs)
+	public static void Anims(KaiaSimpleMover mover, CJAnimationComponent anim, params string[] customs)
 	{
 		Set(mover, "AnimComponent", anim);
 		foreach (FieldInfo f in mover.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -115,7 +118,7 @@ public static partial class Scenes
 	/// Kaia's model under owner, with the paths the scripts look up (Kaia/Main_Node/Kaia_Geo/KaiaBody,
 	/// KaiaFace, the shovel and torch in the right hand); its CJAnimationComponent moves owner.
 	/// </summary>
-	static CJAnimationComponent KaiaModel(GameObject owner)
+	public static CJAnimationComponent KaiaModel(GameObject owner)
 	{
 		GameObject model = Obj("Kaia", owner), main = Obj("Main_Node", model), geo = Obj("Kaia_Geo", main);
 		Obj("KaiaBody", geo).Add<SkinnedMeshRenderer>();
@@ -136,7 +139,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>A short-lived effect (prefab): it hides itself after a second and is then destroyed.</summary>
-	static GameObject Effect(string name)
+	public static GameObject Effect(string name)
 	{
 		return Engine.Asset(() =>
 		{
