@@ -62,7 +62,8 @@ public static class InGameScene
 		hud.storeMessage = Label(hud.HUD, "Store Message", key: "HUD_NoItems").gameObject;
 		hud.storeMessage.Add<OnEnable_DeactivateAfterDelay>().delay = 2f;
 		hud.storeMessage.Hidden();
-		hud.undoButton = Button(hud.HUD, "Undo Button", hudController, "Undo");
+		// shown once there is something to undo
+		hud.undoButton = Button(hud.HUD, "Undo Button", hudController, "Undo").Hidden();
 		hud.cameraButton = Button(hud.HUD, "Camera Button", hudController, "ToggleCamera");
 		Sprite(hud.cameraButton, "LockIcon", "KQ_HUD_lock_00");
 		hud.itemDescManager = Obj("Item Description", centre).Add<ItemDescDisplay>();
@@ -94,7 +95,7 @@ public static class InGameScene
 		CoinPickup pickup = hud.coinPickup.Add<CoinPickup>();
 		Sfx<PlayVO>(hud.coinPickup, 1).randomize = false;
 		pickup.container = Obj("Pickup Container", hud.coinPickup);
-		pickup.container.Add<TweenPosition>().enabled = false;
+		pickup.container.Add<TweenPosition>();
 		pickup.itemPickupTexture = Sprite(pickup.container, "Pickup Icon", "KQ_HUD_coins_00");
 		pickup.background = Sprite(pickup.container, "Pickup Background", "KQ_HUD_paleBoxLarge_00");
 		pickup.pickUpLabel = Label(Obj("Coin Counter", pickup.container), "Pickup Label", "0");
