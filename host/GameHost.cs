@@ -114,7 +114,7 @@ public static class GameHost
 	/// <summary>The visible objects with their labels and sprites, and the GUI texts of the last frame.</summary>
 	public static string Show()
 	{
-		StringBuilder sb = new StringBuilder("== show: " + Application.loadedLevelName + "\n");
+		StringBuilder sb = new StringBuilder("== show: " + KQSceneManager.LoadedLevelName + "\n");
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
 		{
 			if (!Shown(go)) continue;

@@ -1,40 +1,15 @@
 // J9/J11/J12/J23/J24/J25 through the host's own scenes: level 1 loaded as the menu would, a drawn path,
 // Kaia walking it to the exit, the stars, unlock and best time saved, the level-end screen.
-using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class LevelTests : IDisposable
+public class LevelTests
 {
-	readonly string data = Path.Combine(Path.GetTempPath(), "kq-level-" + Guid.NewGuid().ToString("N"));
-
-	public LevelTests()
-	{
-		GameHost.Start(data);
-		Engine.Run(2f);
-	}
-
-	public void Dispose()
-	{
-		Engine.Reset();
-		Directory.Delete(data, true);
-	}
-
-	/// <summary>What a world 1 level button does: world offset and id, then the level by id.</summary>
-	static void LoadLevel(int id)
-	{
-		WorldButton.WorldOffset = 2;
-		WorldButton.WorldID = 1;
-		KQSceneManager.LoadScene(id);
-		Engine.Run(2f);
-	}
-
 	[Fact]
 	public void LevelOnePlaysFromADrawnPathToTheLevelEndScreen()
 	{
-		LoadLevel(3);
+		TestGame.Level(3);
 		Assert.Equal("Box_Level01_03", KQSceneManager.LoadedLevelName);
 		Assert.Equal("3", GameObject.Find("Par Paths Label").GetComponent<UILabel>().text);
 		GameObject kaia = GameObject.Find("Kaia Player");

@@ -1,4 +1,5 @@
-// Starts the game as the host does, from a fresh data folder, and plays until the main menu shows.
+// Starts the game as the host does, from a fresh data folder, and plays until the main menu shows; or
+// goes on into a level as its level button would.
 using System;
 using System.IO;
 using UnityEngine;
@@ -14,4 +15,18 @@ public static class TestGame
 		GameHost.Start(Application.persistentDataPath);
 		for (int i = 0; i < 600 && GameHost.Visible("Play Button") == null; i++) Engine.Step();
 	}
+
+	/// <summary>From the main menu into level id (3..82 world levels, 83..102 bonus levels), as its button would load it.</summary>
+	public static void Level(int id)
+	{
+		Start();
+		int world = id >= 83 ? (id - 83) / 4 + 1 : (id - 3) / 16 + 1;
+		WorldButton.WorldID = world;
+		WorldButton.WorldOffset = 2 + 16 * (world - 1);
+		KQSceneManager.LoadScene(id);
+		Engine.Run(2f);
+	}
+
+	/// <summary>The paid version: only tests may turn the game paid.</summary>
+	public static void Paid() { GlobalSettings.SetGameUnlocked(); }
 }
