@@ -105,9 +105,14 @@ public static class GameHost
 		return go.name == path.Substring(slash + 1) && parent != null && Named(parent.gameObject, path.Substring(0, slash));
 	}
 
+	/// <summary>Active with all its parents, none of them a switched-off UIPanel (NGUI draws nothing of a disabled panel).</summary>
 	static bool Shown(GameObject go)
 	{
-		for (Transform t = go.transform; t != null; t = t.parent) if (!t.gameObject.active) return false;
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			UIPanel panel = t.GetComponent<UIPanel>();
+			if (!t.gameObject.active || panel != null && !panel.enabled) return false;
+		}
 		return true;
 	}
 

@@ -277,7 +277,7 @@ public static class InGameScene
 	}
 
 	/// <summary>The ghost Kaia (prefab) that walks a level solution ahead of the player.</summary>
-	static GameObject GhostKaia()
+	public static GameObject GhostKaia()
 	{
 		return Engine.Asset(() =>
 		{

@@ -78,6 +78,7 @@ public static class LevelScene
 			Box(entrance, 0.6f, 1f, true);
 			entrance.Add<OnTriggerEnter_LevelLoad>().levelID = 83 + world * 4 + level / 4;
 		}
+		LevelTutorials.Build(id);
 
 		switch (type)
 		{
