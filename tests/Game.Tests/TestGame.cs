@@ -8,6 +8,7 @@ public static class TestGame
 {
 	public static void Start()
 	{
+		Engine.Reset();	// the last test's objects go before the fresh data folder is read
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Application.persistentDataPath);
 		IOSDocumentPrefs.Load();
