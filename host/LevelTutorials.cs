@@ -11,17 +11,15 @@ public static class LevelTutorials
 {
 	public static void Build(int id)
 	{
+		if (id == 10)
+		{
+			// "Box_Edges_08": the shovel tutorial gives a shovel and selects it in the HUD; its first dig finds an item
+			TutorialItemAsian shovel = Window<TutorialItemAsian>(EventTriggerType.OnItemUse, "Tutorial_Shovel", "Tutorial_ShovelFind");
+			shovel.itemTypeArray = new[] { ItemType.Shovel, ItemType.None };
+			shovel.tutorialHandArray = new GameObject[0];
+		}
 		if (id != 3) return;
-		GameObject go = Obj("Tutorial").Tagged("Tutorial");
-		go.Add<UIPanel>().enabled = false;
-		Tutorial tutorial = go.Add<Tutorial>();
-		Label(go, "Label", key: "");
-		Sprite(go, "Textbox", "KQ_HUD_paleBoxLarge_00");
-		tutorial.tutorialTextArray = new[] { "Tutorial_DrawPath", "Tutorial_RescueDog" };
-		tutorial.tutorialEventTriggerList.Add(EventTriggerType.OnInput);
-		tutorial.tutorialEventTriggerList.Add(EventTriggerType.Delay);
-		tutorial.allowPlayerMoveArray = new[] { true, true };
-		tutorial.tutorialImageWidgetArray = tutorial.tutorialObjectArray = tutorial.tutorialHighlightArray = new GameObject[0];
+		Tutorial tutorial = Window<Tutorial>(EventTriggerType.OnInput, "Tutorial_DrawPath", "Tutorial_RescueDog");
 
 		GameObject hand = Sprite(null, "Tutorial Hand", "KQ_HUD_hand_00").gameObject;
 		hand.Add<TutorialHandAnimation>().positionArray = new[] { new Vector3(0f, 0.5f, 0f), new Vector3(4f, 0.5f, 0f) };
@@ -49,5 +47,21 @@ public static class LevelTutorials
 		Box(Obj("Tutorial Dots Trigger", null, 1f).OnLayer("Ignore Raycast"), 0.6f, 1f, true).gameObject.Add<OnTriggerEnter_DeleteTutorial>();
 
 		GameObject.Find("Dog").transform.Find("Dog Rescued").gameObject.Add<OnEnable_ActivateNextTutorial>().eventTrigger = EventTriggerType.Delay;
+	}
+
+	/// <summary>The tutorial window "Tutorial": two steps, the first waiting for first, the last for a tap.</summary>
+	static T Window<T>(EventTriggerType first, params string[] texts) where T : Tutorial
+	{
+		GameObject go = Obj("Tutorial").Tagged("Tutorial");
+		go.Add<UIPanel>().enabled = false;
+		T tutorial = go.Add<T>();
+		Label(go, "Label", key: "");
+		Sprite(go, "Textbox", "KQ_HUD_paleBoxLarge_00");
+		tutorial.tutorialTextArray = texts;
+		tutorial.tutorialEventTriggerList.Add(first);
+		tutorial.tutorialEventTriggerList.Add(EventTriggerType.Delay);
+		tutorial.allowPlayerMoveArray = new[] { true, true };
+		tutorial.tutorialImageWidgetArray = tutorial.tutorialObjectArray = tutorial.tutorialHighlightArray = new GameObject[0];
+		return tutorial;
 	}
 }

@@ -63,4 +63,18 @@ public class TutorialTests : IDisposable
 		Assert.Equal("PauseMenu_TipsOn", Text("Skip Tutorial Button/Label"));
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	[Fact]
+	public void ShovelTutorialGivesAShovelWhoseFirstDigFindsThePerfectPath()
+	{
+		TestGame.Level(10);
+		Assert.Equal(1, DR.Inventory[0]);
+		Engine.Run(2.5f);
+		Assert.Equal("Tutorial_Shovel", Text("Tutorial/Label"));
+		GameHost.Click("Item Button");
+		Engine.Run(3f);
+		Assert.Equal(0, DR.Inventory[0]);
+		Assert.Equal(1, DR.Inventory[8]);
+		Assert.Empty(Engine.Exceptions);
+	}
 }
