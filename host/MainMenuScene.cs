@@ -542,7 +542,7 @@ public static class MainMenuScene
 		foreach (AchievementKVPair a in AchievementManager.achievements)
 		{
 			GameObject row = Obj((n++).ToString("00") + " " + a.Key, achievements);
-			Label(row, "Label").gameObject.Add<UpdateLabelName>();
+			Label(row, "Label");
 			Sprite(row, "Achievement sprite", "KQ_HUD_trophyNo_00");
 			row.Add<AchievementChecker>();
 		}

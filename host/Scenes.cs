@@ -21,6 +21,7 @@ public static partial class Scenes
 		Engine.RegisterScene("KaiasQuest", Bootstrap);
 		RegisterMenuScenes();
 		RegisterLevelScenes();
+		AchievementPopups();
 	}
 
 	// the main menu, wishing well and intro scenes (MenuScenes.cs); the HUD and the levels (LevelScenes.cs)

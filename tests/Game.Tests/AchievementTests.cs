@@ -1,4 +1,5 @@
-// J36 achievements: AchievementManager set, additive, by condition, by index, persisted, popup.
+// J36 achievements: AchievementManager set, additive, by condition, by index, persisted, popup; the popup of a
+// perfect level 1 and the menu's achievements page.
 using System;
 using System.IO;
 using UnityEngine;
@@ -89,5 +90,35 @@ public class AchievementTests
 		Assert.Null(GameObject.Find("Popup(Clone)"));
 		AchievementManager.SetAchievement("KQ.Quest_Complete");
 		Assert.NotNull(GameObject.Find("Popup(Clone)"));
+	}
+
+	[Fact]
+	public void PerfectLevelPopsUpItsAchievementOnceAndThePageShowsTheTrophy()
+	{
+		TestGame.Level(3);
+		GameHost.Do("drag 0,0 1,0 1,1 2,1 3,1 4,1 4,0");
+		Engine.Run(3.5f);
+		GameObject popup = GameHost.Visible("14 KQ.Perfect_Stars(Clone)");
+		Assert.Equal("Perfect Stars", popup.transform.Find("Label").GetComponent<UILabel>().text);
+		UISprite trophy = popup.transform.Find("Achievement sprite").GetComponent<UISprite>();
+		Assert.Equal("KQ_HUD_trophyYes_00", trophy.spriteName);
+		Assert.NotNull(trophy.atlas);
+		Engine.Run(3f);
+		Assert.Null(GameObject.Find("14 KQ.Perfect_Stars(Clone)"));
+
+		KQSceneManager.LoadScene(3);
+		Engine.Run(2.5f);
+		GameHost.Do("drag 0,0 1,0 1,1 2,1 3,1 4,1 4,0");
+		Engine.Run(3.5f);
+		Assert.True(GameManager.Instance.playerCompletedLevel);
+		Assert.Null(GameObject.Find("14 KQ.Perfect_Stars(Clone)"));
+
+		KQSceneManager.LoadScene(0);
+		Engine.Run(3f);
+		GameHost.Click("Achievements Button");
+		Assert.Equal("KQ_HUD_trophyYes_00", GameHost.Visible("14 KQ.Perfect_Stars/Achievement sprite").GetComponent<UISprite>().spriteName);
+		Assert.Equal("KQ_HUD_trophyNo_00", GameHost.Visible("15 KQ.Quest_Complete/Achievement sprite").GetComponent<UISprite>().spriteName);
+		Assert.Equal("Quest Complete", GameHost.Visible("15 KQ.Quest_Complete/Label").GetComponent<UILabel>().text);
+		Assert.Empty(Engine.Exceptions);
 	}
 }
