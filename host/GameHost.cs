@@ -37,6 +37,8 @@ public static class GameHost
 			case "drag": Drag(arg); break;
 			case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 			case "show": Console.WriteLine(Show()); break;
+			case "pause": Pause(true); break;
+			case "resume": Pause(false); break;
 			case "quit": return false;
 			default: Console.WriteLine("host: unknown command '" + parts[0] + "'"); break;
 		}
@@ -63,9 +65,28 @@ public static class GameHost
 		Settle();
 	}
 
-	/// <summary>Press at the first grid point (world x,z), move over the others, release.</summary>
+	/// <summary>The app going to the background and back: Unity's OnApplicationPause, and the device side's message to the "PauseResumeListener".</summary>
+	static void Pause(bool paused)
+	{
+		Engine.ApplicationPause(paused);
+		GameObject listener = GameObject.Find("PauseResumeListener");
+		if (listener != null) listener.SendMessage(paused ? "TriggerPause" : "TriggerResume");
+		Settle();
+	}
+
+	/// <summary>Press at the first grid point (world x,z), move over the others, release; or "NAME DX": swipe that widget DX pixels.</summary>
 	public static void Drag(string points)
 	{
+		int last = points.LastIndexOf(' ');
+		float dx;
+		if (last > 0 && points.IndexOf(',') < 0 && float.TryParse(points.Substring(last + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out dx))
+		{
+			GameObject go = Visible(points.Substring(0, last).Trim());
+			if (go == null) { Console.WriteLine("host: no visible object named '" + points.Substring(0, last).Trim() + "'"); return; }
+			UICamera.Drag(go, new Vector2(dx, 0f));
+			Settle();
+			return;
+		}
 		List<Vector3> path = new List<Vector3>();
 		foreach (string p in points.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
 		{

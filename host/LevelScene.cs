@@ -34,6 +34,7 @@ public static class LevelScene
 		GameObject music = Obj("AudioManager");
 		AudioManager audioManager = music.Add<AudioManager>();
 		audioManager.myAudioSource = music.Add<AudioSource>();
+		audioManager.myAudioSource.loop = true;
 		audioManager.isInGameLevel = true;
 		audioManager.musicArray = Clips(7);
 

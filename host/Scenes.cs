@@ -49,7 +49,8 @@ public static partial class Scenes
 		splash.Add<OnDisable_LoadLevel>().levelID = 0;
 	}
 
-	// Loaded before every scene by KQSceneManager: the loading screen, which stays across loads.
+	// Loaded before every scene by KQSceneManager: the loading screen, which stays across loads, and the
+// listener the device tells of the app's pause and resume.
 	static void Bootstrap()
 	{
 		Obj("KQSceneManager").Add<KQSceneManager>();
@@ -63,5 +64,6 @@ public static partial class Scenes
 		screen.tipsScreen.Hidden();
 		screen.continueButton = Button(root, "Continue Button", root, "DestroyLoadScreen").Hidden();
 		Obj("BackButtonListener").Add<BackButtonListener>();
+		Obj("PauseResumeListener").Add<PauseResumeListener>();
 	}
 }

@@ -28,6 +28,20 @@ public class UICamera : MonoBehaviour
 		}
 		finally { currentTouch = previous; }
 	}
+
+	/// <summary>Presses the object, drags it by delta screen pixels and releases it, as a swipe on it would.</summary>
+	public static void Drag(GameObject go, Vector2 delta)
+	{
+		MouseOrTouch previous = currentTouch;
+		currentTouch = new MouseOrTouch { delta = delta };
+		try
+		{
+			go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
+			go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		}
+		finally { currentTouch = previous; }
+	}
 }
 
 public class UIDragObject : MonoBehaviour

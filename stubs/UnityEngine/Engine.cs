@@ -79,6 +79,13 @@ namespace UnityEngine
 			for (int i = 0; i < frames; i++) Step();
 		}
 
+		/// <summary>The app goes to the background (true) or comes back: OnApplicationPause to every running script.</summary>
+		public static void ApplicationPause(bool paused)
+		{
+			foreach (MonoBehaviour mb in Behaviours())
+				if (Live(mb) && mb.m_Started) Call(mb, "OnApplicationPause", paused);
+		}
+
 		/// <summary>Plays one frame.</summary>
 		public static void Step()
 		{

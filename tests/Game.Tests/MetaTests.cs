@@ -56,4 +56,66 @@ public class MetaTests : IDisposable
 		Assert.False(Within(4f, () => GameHost.Visible("Input Error Message/Label") != null));
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	[Fact]	// J39: sliders at their ends switch the sound off and on; the volume, the world's music, app pause
+	public void VolumeSlidersAtTheirEndsToggleTheSoundAndALevelPlaysItsWorldsMusic()
+	{
+		TestGame.Start();
+		GameHost.Click("Options Button");
+		AudioSource menuMusic = AudioManager.Instance.myAudioSource;
+		GameHost.Do("drag Music Slider -300");
+		Assert.False(menuMusic.isPlaying);
+		Assert.Equal("False", IOSDocumentPrefs.GetString("Music"));
+		Assert.Equal("KQ_HUD_musicOff_00", GameHost.Visible("Music Toggle/Background").GetComponent<UISprite>().spriteName);
+		GameHost.Do("drag Music Slider 300");
+		Assert.True(menuMusic.isPlaying);
+		Assert.Equal(0.99f, AudioManager.MusicVolume, 3);
+		Assert.Equal("KQ_HUD_musicOn_00", GameHost.Visible("Music Toggle/Background").GetComponent<UISprite>().spriteName);
+		GameHost.Do("drag Music Slider -99");
+		Assert.Equal(0.495f, menuMusic.volume, 3);
+		GameHost.Do("drag SFX Slider -300");
+		Assert.False(AudioManager.sfx);
+
+		KQSceneManager.LoadScene(3);
+		Engine.Run(2f);
+		AudioManager level = AudioManager.Instance;
+		Assert.NotSame(menuMusic, level.myAudioSource);
+		Assert.Same(level.musicArray[(int)LevelType.Box], level.myAudioSource.clip);
+		Assert.True(level.myAudioSource.isPlaying);
+		Assert.Equal(0.495f, level.myAudioSource.volume, 3);
+		Assert.Null(GameObject.Find("Kaia VO").audio.clip);
+
+		GameHost.Do("pause");
+		Assert.Equal(0f, AudioListener.volume);
+		GameHost.Do("resume");
+		Assert.Equal(1f, AudioListener.volume);
+		GameHost.Do("drag 0,0 1,0 2,0 3,0 4,0");
+		Engine.Run(4f);
+		Assert.Same(level.musicArray[6], level.myAudioSource.clip);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]	// J39: with sound on, Kaia's voice greets the level; a fading sound fades from the music volume and stops
+	public void VoiceAtLevelStartAndAFadingSound()
+	{
+		TestGame.Level(3);
+		Assert.Equal("sfx23", GameObject.Find("Kaia VO").audio.clip.name);
+
+		AudioSource source = null;
+		Engine.Build(() =>
+		{
+			GameObject go = new GameObject("Gust");
+			source = go.AddComponent<AudioSource>();
+			PlaySFX sfx = go.AddComponent<PlaySFX>();
+			sfx.SFXArray = new[] { new AudioClip("gust", 10f) };
+			sfx.fade = true;
+			go.AddComponent<FadeAudio>().enabled = false;
+		});
+		source.GetComponent<PlaySFX>().PlayAudio(0);
+		Engine.Run(9f);
+		Assert.Equal(AudioManager.MusicVolume / 2f, source.volume, 1);
+		Engine.Run(1.2f);
+		Assert.False(source.isPlaying);
+		Assert.Empty(Engine.Exceptions);
+	}
 }
