@@ -118,4 +118,35 @@ public class MetaTests : IDisposable
 		Assert.False(source.isPlaying);
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	[Fact]	// J40: the level title from the loaded level; positions and scales that follow the language
+	public void LevelTitleAndLanguageDependentPositionsAndScales()
+	{
+		TestGame.Level(20);
+		Assert.Equal("2.2 Desert_Level02", GameHost.Visible("Level Title").GetComponent<UILabel>().text);
+		LocalizePosition moved = null;
+		UILocalizeScale tips = null;
+		UILocalizePosition german = null, korean = null;
+		Engine.Build(() =>
+		{
+			moved = new GameObject("Moved").AddComponent<LocalizePosition>();
+			moved.EnglishPos = new Vector3(1f, 0f, 0f);
+			moved.NonEnlighPos = new Vector3(2f, 0f, 0f);
+			german = new GameObject("German").AddComponent<UILocalizePosition>();
+			german.languagePositionPairArray[2].position = new Vector3(0f, 3f, 0f);
+			korean = new GameObject("Korean").AddComponent<UILocalizePosition>();
+			tips = new GameObject("Tips").AddComponent<UILocalizeScale>();
+			tips.languageScalePairArray[2].scale = new Vector3(0.8f, 0.8f, 1f);
+		});
+		Assert.Equal(new Vector3(1f, 0f, 0f), moved.transform.localPosition);
+		Assert.Equal(Vector3.zero, german.transform.localPosition);
+
+		Localization.instance.currentLanguage = "German";
+		Assert.Equal(new Vector3(2f, 0f, 0f), moved.transform.localPosition);
+		Assert.Equal(new Vector3(0f, 3f, 0f), german.transform.localPosition);
+		Assert.Equal(Vector3.zero, korean.transform.localPosition);
+		Assert.Equal(new Vector3(0.8f, 0.8f, 1f), tips.transform.localScale);
+		Localization.instance.currentLanguage = "English";
+		Assert.Empty(Engine.Exceptions);
+	}
 }
