@@ -21,7 +21,6 @@ public static partial class Scenes
 		Engine.RegisterScene("KaiasQuest", Bootstrap);
 		RegisterMenuScenes();
 		RegisterLevelScenes();
-		AchievementPopups();
 	}
 
 	// the main menu, wishing well and intro scenes (MenuScenes.cs); the HUD and the levels (LevelScenes.cs)
@@ -39,7 +38,8 @@ public static partial class Scenes
 		loader.DownloadButton = Button(loader.DownloadScreen, "Download Button", loader.gameObject, "StartDownload").Hidden();
 	}
 
-	// Reads the build settings (free or paid) before anything else, then goes on to the main menu.
+	// Reads the build settings (free or paid) before anything else, then goes on to the main menu; the
+// achievements get their popups.
 	static void UnlockChecker()
 	{
 		Cam("Main Camera", true).gameObject.Add<CameraFade>();
@@ -47,6 +47,7 @@ public static partial class Scenes
 		GameObject splash = Obj("Splash");
 		splash.Add<OnEnable_DeactivateAfterDelay>().delay = 1f;
 		splash.Add<OnDisable_LoadLevel>().levelID = 0;
+		AchievementPopups();
 	}
 
 	// Loaded before every scene by KQSceneManager: the loading screen, which stays across loads, and the
