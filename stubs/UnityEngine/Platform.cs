@@ -1,5 +1,7 @@
 // Stand-ins for the device side of Unity: the Android Java bridge (no Java here: each call is logged and
-// answers a default value, or a blank Java object where one is asked for), full-screen movies (return at
+// answers a default value, or a blank Java object where one is asked for; a java.util.HashMap keeps what
+// JNI puts into it and a Java object prints as its constructor's text, so the log shows what was sent),
+// full-screen movies (return at
 // once), WWW (a file:// address is read from disk; any other address gives an offline error) and the
 // iPhone keyboard settings.
 using System;
@@ -15,9 +17,28 @@ namespace UnityEngine
 		/// <summary>Answers of Java methods by name, for the host or a test to set; a method not listed answers default.</summary>
 		public static readonly Dictionary<string, object> Answers = new Dictionary<string, object>();
 		protected readonly string m_ClassName;
+		readonly object[] m_Args = new object[0];
+		internal readonly SortedDictionary<string, string> m_Map;
+		/// <summary>What the raw JNI handles stand for: Java objects, arguments and method names.</summary>
+		static readonly List<object> s_Handles = new List<object>();
 
-		public AndroidJavaObject(string className, params object[] args) { m_ClassName = className; Debug.Log("[Android] new " + className); }
+		public AndroidJavaObject(string className, params object[] args)
+		{
+			m_ClassName = className;
+			m_Args = args;
+			if (className == "java.util.HashMap") m_Map = new SortedDictionary<string, string>();
+			Debug.Log("[Android] new " + className + (args.Length > 0 ? "(" + string.Join(", ", args) + ")" : ""));
+		}
 		protected AndroidJavaObject(string className, bool quiet) { m_ClassName = className; }
+
+		public override string ToString()
+		{
+			if (m_Map != null) return "{" + string.Join(", ", System.Linq.Enumerable.Select(m_Map, e => e.Key + "=" + e.Value)) + "}";
+			return m_Args.Length == 1 ? m_Args[0].ToString() : m_ClassName;
+		}
+
+		internal static IntPtr Handle(object o) { s_Handles.Add(o); return (IntPtr)s_Handles.Count; }
+		internal static object Of(IntPtr handle) { return s_Handles[(int)handle - 1]; }
 
 		public void Call(string methodName, params object[] args) { Debug.Log("[Android] " + m_ClassName + "." + methodName + "(" + string.Join(", ", args) + ")"); }
 		public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return Answer<T>(methodName); }
@@ -25,8 +46,8 @@ namespace UnityEngine
 		public T CallStatic<T>(string methodName, params object[] args) { Call(methodName, args); return Answer<T>(methodName); }
 		public T Get<T>(string fieldName) { return Answer<T>(fieldName); }
 		public T GetStatic<T>(string fieldName) { Debug.Log("[Android] " + m_ClassName + "." + fieldName); return Answer<T>(fieldName); }
-		public IntPtr GetRawObject() { return IntPtr.Zero; }
-		public IntPtr GetRawClass() { return IntPtr.Zero; }
+		public IntPtr GetRawObject() { return Handle(this); }
+		public IntPtr GetRawClass() { return Handle(m_ClassName); }
 		public void Dispose() { }
 
 		static T Answer<T>(string name)
@@ -45,13 +66,20 @@ namespace UnityEngine
 
 	public static class AndroidJNI
 	{
-		public static IntPtr CallObjectMethod(IntPtr obj, IntPtr methodID, jvalue[] args) { return IntPtr.Zero; }
+		/// <summary>A map's put keeps the pair; other methods do nothing and answer null.</summary>
+		public static IntPtr CallObjectMethod(IntPtr obj, IntPtr methodID, jvalue[] args)
+		{
+			AndroidJavaObject target = AndroidJavaObject.Of(obj) as AndroidJavaObject;
+			if (target != null && target.m_Map != null && (string)AndroidJavaObject.Of(methodID) == "put")
+				target.m_Map[AndroidJavaObject.Of(args[0].l).ToString()] = AndroidJavaObject.Of(args[1].l).ToString();
+			return IntPtr.Zero;
+		}
 	}
 
 	public static class AndroidJNIHelper
 	{
-		public static IntPtr GetMethodID(IntPtr javaClass, string methodName, string signature) { return IntPtr.Zero; }
-		public static jvalue[] CreateJNIArgArray(object[] args) { return new jvalue[args.Length]; }
+		public static IntPtr GetMethodID(IntPtr javaClass, string methodName, string signature) { return AndroidJavaObject.Handle(methodName); }
+		public static jvalue[] CreateJNIArgArray(object[] args) { return Array.ConvertAll(args, a => new jvalue { l = AndroidJavaObject.Handle(a) }); }
 	}
 
 	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }

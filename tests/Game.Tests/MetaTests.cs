@@ -11,7 +11,7 @@ public class MetaTests : IDisposable
 
 	public MetaTests() { Tutorial.TutorialActive = true; Debug.Sink = line => { log.Add(line); }; }
 
-	public void Dispose() { Debug.Sink = Console.WriteLine; }
+	public void Dispose() { Debug.Sink = Console.WriteLine; AndroidJavaObject.Answers.Clear(); }
 
 	/// <summary>Plays frames until cond holds (true) or seconds have passed (false).</summary>
 	static bool Within(float seconds, Func<bool> cond)
@@ -147,6 +147,29 @@ public class MetaTests : IDisposable
 		Assert.Equal(Vector3.zero, korean.transform.localPosition);
 		Assert.Equal(new Vector3(0.8f, 0.8f, 1f), tips.transform.localScale);
 		Localization.instance.currentLanguage = "English";
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]	// J42: analytics events reach the reporting SDK with their parameters; the menu's ad, callback, reporting and version calls
+	public void AnalyticsEventsCarryTheirParametersAndMenuButtonsCallTheSdk()
+	{
+		TestGame.Level(3);
+		GameHost.Do("drag 0,0 1,0 2,0 3,0 4,0");
+		Engine.Run(6f);
+		Assert.Contains("[BFGAdController] stop()", log);
+		Assert.Contains("[Android] sharedInstance.logEvent(Time Star, {Grasslands=Level01})", log);
+		Assert.Contains("[Android] sharedInstance.logEvent(Completed Level, {Grasslands=Level01})", log);
+		Assert.DoesNotContain("[Android] sharedInstance.logEvent(Animal Star, {Grasslands=Level01})", log);
+
+		AndroidJavaObject.Answers["app_ver"] = "1.2.3";
+		KQSceneManager.LoadScene(0);
+		Engine.Run(2f);
+		log.Clear();
+		foreach (string button in new[] { "More Games Button", "Store Button", "Store Menu - Back Button", "Unlock Now Button", "Paywall Back Button", "Options Button", "Support Button" })
+			GameHost.Click(button);
+		Assert.Equal(new[] { "[BigFishCallbacks] ShowMoreGames()", "[BFGAdController] pause()", "[BFGAdController] resume()", "[Android] AndroidGameReporting.logPaywallShown()", "[Android] AndroidGameReporting.logUnlockNowClicked()", "[BigFishCallbacks] ShowSupport()" },
+			log.FindAll(l => l.StartsWith("[B") || l.StartsWith("[Android] AndroidGame")));
+		Assert.Equal("1.2.3", GameHost.Visible("Version Label").GetComponent<UILabel>().text);
 		Assert.Empty(Engine.Exceptions);
 	}
 }
