@@ -162,6 +162,7 @@ public class MetaTests : IDisposable
 		Assert.DoesNotContain("[Android] sharedInstance.logEvent(Animal Star, {Grasslands=Level01})", log);
 
 		AndroidJavaObject.Answers["app_ver"] = "1.2.3";
+		OnClick_SetScreenType.LastScreen = 0;	// as at start-up: the store's back button leads to the title panel
 		KQSceneManager.LoadScene(0);
 		Engine.Run(2f);
 		log.Clear();
