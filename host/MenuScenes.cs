@@ -14,7 +14,9 @@ public static partial class Scenes
 	}
 
 	// The intro before level 1 (MainMenuManager.LoadLevel(3)): a camera flight whose end, or a tap on the
-	// skip button, plays the comic (LevelOneMovie) and goes on to level 1 (id 3).
+	// skip button, plays the comic (LevelOneMovie) and goes on to level 1 (id 3). It also holds developer
+	// tools: an AnimationViewer whose GUI buttons replay the flight, a CallbackExample the flight's first
+	// event calls back (its whoosh), a TestSimpleAnim playing Kaia's walk-up, and a trace on the skip button.
 	static void IntroScene()
 	{
 		MusicPlayer(null, "Intro Music");
@@ -22,8 +24,18 @@ public static partial class Scenes
 		intro.Add<Camera>();
 		LevelOneMovie movie = intro.Add<LevelOneMovie>();
 		movie.LevelID = 3;
-		intro.Add<Animation>().clip = Clip("intro", 5f, "PlayMovie");
+		AnimationClip flight = Clip("intro", 5f, "PlayMovie");
+		flight.AddEvent(new AnimationEvent { time = 0f, functionName = "PlaySound", stringParameter = "0.8" });
+		intro.Add<Animation>().clip = flight;
 		movie.DisableTarget = Button(null, "Skip Intro Button", intro, "PlayMovie");
+		movie.DisableTarget.Add<OnEnable_Trace>();
+		intro.Add<AudioSource>().clip = new AudioClip("whoosh", 2f);
+		intro.Add<CallbackExample>();
+		intro.Add<AnimationViewer>().anim = intro.animation;
+		GameObject kaia = Obj("Intro Kaia");
+		TestSimpleAnim walk = kaia.Add<TestSimpleAnim>();
+		walk.AnimComponent = LevelKit.KaiaModel(kaia);
+		walk.AnimClip = new AnimationClip("Intro", 2.5f);
 	}
 }
 

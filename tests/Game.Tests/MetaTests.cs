@@ -173,4 +173,70 @@ public class MetaTests : IDisposable
 		Assert.Equal("1.2.3", GameHost.Visible("Version Label").GetComponent<UILabel>().text);
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	static void IntoTheIntro()
+	{
+		TestGame.Start();
+		foreach (string button in new[] { "Play Button", "1. Grasslands Button", "Level 1-1" }) GameHost.Click(button);
+		Engine.Run(1f);
+		Assert.Equal("introScene_3D", KQSceneManager.LoadedLevelName);
+	}
+
+	[Fact]	// J43: the intro flight ends in the comic and level 1; the credits movie brings the menu back in its credits state
+	public void IntroEndsInTheComicAndTheCreditsMovieShowsTheCreditsThenTheTitle()
+	{
+		IntoTheIntro();
+		Engine.Run(5f);
+		Assert.Contains("[Handheld] movie introComic.mp4", log);
+		Assert.Contains("Skip Intro Button: OnDisable.", log);
+		Assert.Equal("Box_Level01_03", KQSceneManager.LoadedLevelName);
+
+		KQSceneManager.LoadScene(0);
+		Engine.Run(3f);
+		GameHost.Click("Options Button");
+		GameHost.Click("Credits Button");
+		Engine.Run(2f);
+		Assert.Contains("[Handheld] movie credits.mp4", log);
+		Assert.NotNull(GameHost.Visible("Credits Text"));
+		Assert.Null(GameHost.Visible("Play Button"));
+		Assert.Equal("Credits Music", AudioManager.Instance.myAudioSource.clip.name);
+		Engine.Run(10f);
+		Assert.Null(GameHost.Visible("Credits Text"));
+		Assert.NotNull(GameHost.Visible("Play Button"));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]	// J44: the intro's developer tools (a GUI button pressed by the mouse); the moves-left bubble while drawing
+	public void IntroDeveloperToolsAndTheMovesLeftBubble()
+	{
+		IntoTheIntro();
+		Assert.Contains("Skip Intro Button: OnEnable.", log);
+		Assert.Contains("called back", log);
+		GameObject intro = GameObject.Find("Intro Camera");
+		Assert.True(intro.audio.isPlaying);
+		Assert.Equal(0.8f, intro.audio.volume);
+		Assert.True(GameObject.Find("Intro Kaia").GetComponentInChildren<Animation>().IsPlaying("Intro"));
+		Assert.Equal(new[] { "[intro]" }, GUI.LastFrameTexts);
+		Tap(new Vector2(300f, Screen.height - 35f));
+		Assert.Equal(new[] { "[intro]" }, GUI.LastFrameTexts);
+		Tap(new Vector2(60f, Screen.height - 35f));
+		Assert.Equal(new[] { "[-> intro]" }, GUI.LastFrameTexts);
+		Assert.True(intro.animation.IsPlaying("intro"));
+
+		KQSceneManager.LoadScene(3);
+		Engine.Run(2.5f);
+		Camera cam = Camera.main;
+		Input.mousePosition = cam.WorldToScreenPoint(Vector3.zero);
+		Input.SetMouseButton(0, true);
+		for (int x = 1; x <= 8; x++)
+		{
+			Input.mousePosition = cam.WorldToScreenPoint(new Vector3(x / 4f, 0f, 0f));
+			Engine.Step();
+		}
+		Assert.Contains("8", GUI.LastFrameTexts);
+		Input.SetMouseButton(0, false);
+		Engine.Run(0.2f);
+		Assert.DoesNotContain("8", GUI.LastFrameTexts);
+		Assert.Empty(Engine.Exceptions);
+	}
 }
