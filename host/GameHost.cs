@@ -110,7 +110,7 @@ public static class GameHost
 		Settle();
 	}
 
-	/// <summary>An active object of that name (or path end "Parent/Name") whose parents are all active (what the player can see).</summary>
+	/// <summary>An object of that name (or path end "Parent/Name") that the player can see (see Shown).</summary>
 	public static GameObject Visible(string name)
 	{
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())

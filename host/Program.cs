@@ -1,5 +1,6 @@
 // The start: plays the engine's part for the game. Typed lines on standard input stand for the touch
-// screen (see README): click NAME, key NAME, drag X,Z X,Z ..., wait SECONDS, show, quit.
+// screen (see README): click NAME, key NAME, drag X,Z X,Z ... (or drag NAME DX), wait SECONDS, pause, resume,
+// show, quit.
 using System;
 
 public static class Program

@@ -1,5 +1,6 @@
 // Stand-in for NGUI's input side (UICamera, UIDragObject, UIDragCamera, UISlider). There is no touch
-// screen: the host stands for it by calling UICamera.Click, which sends what UICamera would send.
+// screen: the host stands for it by calling UICamera.Click (a tap) or UICamera.Drag (a swipe), which send
+// what UICamera would send.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
