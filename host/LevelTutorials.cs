@@ -2,7 +2,8 @@
 // then rescue the dog) that the HUD's HUDLoaded starts; its ghost Kaia walks the level's "_Tutorial"
 // solution (TutorialPath) laying a trail (KaiaPathSpawner); a hand sweeps from Kaia to the exit; dots on
 // the path go when Kaia steps onto it (OnTriggerEnter_DeleteTutorial); the rescued dog ends the tutorial
-// (OnEnable_ActivateNextTutorial). The HUD's skip button hides and shows it.
+// (OnEnable_ActivateNextTutorial). The HUD's skip button hides and shows it. Level 8 ("Box_Edges_08") holds
+// the shovel tutorial (TutorialItemAsian).
 using UnityEngine;
 using static Kit;
 using static LevelKit;
