@@ -111,7 +111,7 @@ public static class GameHost
 		return true;
 	}
 
-	/// <summary>The visible objects with their labels and sprites, and the GUI texts of the last frame.</summary>
+	/// <summary>The visible objects with their labels and sprites (or positions), the camera, and the GUI texts of the last frame.</summary>
 	public static string Show()
 	{
 		StringBuilder sb = new StringBuilder("== show: " + KQSceneManager.LoadedLevelName + "\n");
@@ -125,8 +125,10 @@ public static class GameHost
 			sb.Append("  ").Append(go.name);
 			if (label != null && label.enabled) sb.Append(" \"").Append(label.text).Append('"');
 			if (sprite != null && sprite.enabled) sb.Append(" [").Append(sprite.spriteName).Append(']');
+			if (label == null && sprite == null) sb.Append(" at ").Append(go.transform.position);
 			sb.Append('\n');
 		}
+		if (Camera.main != null) sb.Append("  camera at ").Append(Camera.main.transform.position).Append(" fov ").Append(Camera.main.fov).Append('\n');
 		foreach (string text in GUI.LastFrameTexts) sb.Append("  gui: ").Append(text).Append('\n');
 		return sb.ToString();
 	}

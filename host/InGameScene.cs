@@ -101,9 +101,11 @@ public static class InGameScene
 		pickup.pickUpLabel = Label(Obj("Coin Counter", pickup.container), "Pickup Label", "0");
 		pickup.container.Hidden();
 
-		// pause: the menu pauses the game (pauseGame) and leads back to the main menu
+		// pause (in the HUD and the bonus level HUD): the menu pauses the game (pauseGame) and leads back to
+		// the main menu
 		GameObject pauseMenu = Obj("Pause Menu", centre);
 		PauseButton(Button(hud.HUD, "Pause Button"), new[] { pauseMenu }, new GameObject[0]);
+		PauseButton(Button(bonusHud, "Pause Button").Hidden(), new[] { pauseMenu }, new GameObject[0]);
 		PauseButton(Button(pauseMenu, "Resume Button"), new GameObject[0], new[] { pauseMenu });
 		PauseButton(Button(pauseMenu, "Main Menu Button"), new[] { Loader(root, "Pause Menu Loader", 0) }, new GameObject[0]);
 		pauseMenu.Hidden();

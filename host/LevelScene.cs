@@ -5,7 +5,7 @@
 //   Light           beam from (5,3) going -x, pushable mirror (1,2), crystal (1,4) raising the bridge (4,2)
 //   Ice             ice tiles (1,2) (2,2) (3,2) (3,1), a gap at (4,2) (sliding east, Kaia falls), a boulder
 //                   (Destructable) at (3,3) (sliding north from (3,0), she stops on (3,2): Slide2Stop)
-//   Wind            wind from (4,0.5,0.5) blowing +z up column 4
+//   Wind            wind from (4,0.5,0.5) blowing +z up column 4 to a rock at (4,4), a pushable box (3,2)
 //   PushableMirror  beam from (5,5) going -x onto the turning mirror (3,5), turn switch (1,1) that turns it
 //                   to send the beam down column 3 onto the crystal (3,-1), which raises the bridge (4,2);
 //                   pushable mirror (1,2)
@@ -86,7 +86,7 @@ public static class LevelScene
 				Box(door.transform.Find("Door Closed").gameObject.OnLayer("Door"), 0.9f, 1f);
 				Pushable(Obj("Pushable Box", null, 3f, 0f, 2f).Tagged("Box"));
 				GameObject plate = Obj("Pressure Plate", null, 3f, 0f, 3f).OnLayer("PressurePlate");
-				Box(plate, 0.8f, 0.5f, true);
+				Box(plate, 0.8f, 0.2f, true);	// low, so that the move tests from its tile pass over it
 				plate.Add<OnTriggerStay_SetState>();
 				Switches(States(plate, "Plate Up", "Plate Down"), door);
 				break;
@@ -100,6 +100,16 @@ public static class LevelScene
 				break;
 			case "Wind":
 				Wind();
+				// a box to push into the wind, which blows it up the column to the rock at its end (narrower
+				// than a tile, so it ends the wind without hiding Kaia from it); the box's model follows it
+				// (MoveModel) and its collider fills the tile, so that the wind reaches it
+				Box(Obj("Rock", null, 4f, 0f, 4f), 0.9f, 1f);
+				GameObject box = Obj("Pushable Box", null, 3f, 0f, 2f).Tagged("Box");
+				Box(box, 1f, 0.9f);
+				MoveModel model = box.Add<MoveModel>();
+				model.Model = Obj("Box Model", box);
+				model.time = 0.25f;
+				Pushable(box, model);
 				break;
 			case "PushableMirror":
 				Beam(5f, 5f);
@@ -184,7 +194,7 @@ public static class LevelScene
 		controller.SimpleMover = mover;
 		CJAnimationComponent anim = KaiaModel(kaia);
 		Anims(mover, anim, "Slide2Stop", "Dig", "PlaceBomb");
-		anim.gameObject.Add<KaiaCostumeSwap>().Costumes = new KaiaCostumeSwap.CostumeKVPair[0];
+		anim.gameObject.Add<KaiaCostumeSwap>().Costumes = new[] { new KaiaCostumeSwap.CostumeKVPair { Key = "Explorer", Value = MainMenuScene.CostumePrefab("Explorer") } };
 		PlayVO vo = Sfx<PlayVO>(Obj("Kaia VO", kaia), 24);
 		vo.randomize = false;
 
@@ -272,14 +282,18 @@ public static class LevelScene
 		});
 	}
 
-	/// <summary>A pushable object (box or mirror): its own mover, pushed when Kaia moves onto its tile.</summary>
-	static void Pushable(GameObject go)
+	/// <summary>
+	/// A pushable object (box or mirror): its own mover (a rigid body unless given), pushed when Kaia moves
+	/// onto its tile; the push ends before her step does, so that she can push it on.
+	/// </summary>
+	static void Pushable(GameObject go, KaiaSimpleMover mover = null)
 	{
 		if (go.GetComponent<Collider>() == null) Box(go, 0.9f, 0.9f);
 		Body(go);
 		KaiaSimpleMoveController controller = go.Add<KaiaSimpleMoveController>();
 		controller.LastMove = new KaiaSimpleMoveRequest(Vector3.zero);
-		controller.SimpleMover = go.Add<KaiaSimpleMoveRigidBody>();
+		if (mover == null) { KaiaSimpleMoveRigidBody body = go.Add<KaiaSimpleMoveRigidBody>(); body.time = 0.25f; mover = body; }
+		controller.SimpleMover = mover;
 		PushableObject push = go.Add<PushableObject>();
 		push.SimpleMoveController = controller;
 		push.Delay = 0.1f;

@@ -107,7 +107,7 @@ public static class MainMenuScene
 		mgr.IntroDog = dog;
 	}
 
-	static GameObject CostumePrefab(string name)
+	public static GameObject CostumePrefab(string name)
 	{
 		return Engine.Asset(() =>
 		{

@@ -48,6 +48,9 @@ public static class WishingWellScene
 		kaia.Add<AudioSource>();
 		Animation kaiaAnim = Anim(kaia, Loop("idleWW"), Loop("WellIdle"), Clip("WalkUp2Well", 1.5f, "BlendToIdle"), Clip("WinYes", 1.5f), Clip("HeadScratchWW", 1.5f));
 		kaia.Add<KaiaWishingWell>();
+		SkinnedMeshRenderer face = Obj("KaiaFace", kaia).Add<SkinnedMeshRenderer>();
+		face.sharedMaterial = new Material { mainTexture = new Texture2D(512, 512) };
+		face.gameObject.Add<KaiaFaceControllerWW>();
 		PlayVO vo = kaia.Add<PlayVO>();
 		vo.SFXArray = System.Array.ConvertAll(new[] { "Yay 1", "Yay 2", "Yay 3", "Aww 1", "Aww 2" }, n => new AudioClip(n, 1f));
 		well.kaia = kaia;

@@ -10,6 +10,8 @@ public static class TestGame
 	{
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Application.persistentDataPath);
+		if (paid) GlobalSettings.SetGameUnlocked();
+		paid = false;
 		IOSDocumentPrefs.Load();
 		AchievementManager.Load();
 		GameHost.Start(Application.persistentDataPath);
@@ -27,6 +29,8 @@ public static class TestGame
 		Engine.Run(2f);
 	}
 
-	/// <summary>The paid version: only tests may turn the game paid.</summary>
-	public static void Paid() { GlobalSettings.SetGameUnlocked(); }
+	static bool paid;
+
+	/// <summary>The paid version from the next Start (or Level) on: only tests may turn the game paid.</summary>
+	public static void Paid() { paid = true; }
 }
