@@ -4,7 +4,8 @@
 //   Box             pushable box (3,2), pressure plate (3,3) that opens the door (4,2)
 //   Light           beam from (5,3) going -x, pushable mirror (1,2), crystal (1,4) raising the bridge (4,2)
 //   Ice             ice tiles (1,2) (2,2) (3,2) (3,1), a gap at (4,2) (sliding east, Kaia falls), a boulder
-//                   (Destructable) at (3,3) (sliding north from (3,0), she stops on (3,2): Slide2Stop)
+//                   (Destructable) at (3,3) (sliding north from (3,0), she stops on (3,2): Slide2Stop), a
+//                   pushable box (1,1) (pushed north, it slides over (1,2) to (1,3))
 //   Wind            wind from (4,0.5,0.5) blowing +z up column 4 to a rock at (4,4), a pushable box (3,2)
 //   PushableMirror  beam from (5,5) going -x onto the turning mirror (3,5), turn switch (1,1) that turns it
 //                   to send the beam down column 3 onto the crystal (3,-1), which raises the bridge (4,2);
@@ -97,6 +98,7 @@ public static class LevelScene
 				break;
 			case "Ice":
 				Box(Obj("Boulder", null, 3f, 0f, 3f).Tagged("Destructable"), 0.9f, 1f);
+				Pushable(Obj("Pushable Box", null, 1f, 0f, 1f).Tagged("Box"));
 				break;
 			case "Wind":
 				Wind();

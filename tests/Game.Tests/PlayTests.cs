@@ -293,8 +293,8 @@ public class PlayTests
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	[Fact]	// J13/J15: sliding east, Kaia falls into the gap and her path is undone
-	public void SlideIntoTheGapFallsAndUndoesThePath()
+	[Fact]	// J13/J15: sliding east, Kaia falls into the gap and her path is undone; a box slides too
+	public void SlideIntoTheGapFallsAndUndoesThePathAndBoxesSlide()
 	{
 		TestGame.Paid();
 		TestGame.Level(35);
@@ -304,6 +304,9 @@ public class PlayTests
 		Near(Tile(0, 0), Kaia.transform.position);
 		Assert.Equal(0, GameManager.Instance.playerPaths);
 		Assert.Equal(1, IOSDocumentPrefs.GetInt("KQ.Pitfall_Champ", 0));
+		GameHost.Do("drag 0,0 1,0 1,1");	// a box pushed onto the ice slides on
+		Engine.Run(4f);
+		Near(Tile(1, 3), GameObject.Find("Pushable Box").transform.position);
 	}
 
 	[Fact]	// J16
@@ -315,6 +318,7 @@ public class PlayTests
 		GameHost.Do("drag 0,0 0,1 1,1 2,1 3,1 4,1");
 		for (int i = 0; i < 150; i++) { Engine.Step(); gust |= GameObject.Find("Wind Gust(Clone)") != null; }
 		Near(Tile(4, 2), Kaia.transform.position);
+		Assert.True(Kaia.GetComponentInChildren<Animation>()["WindIdleArray1"].enabled);	// her back to the wind
 		Assert.True(gust);
 		GameHost.Do("drag 4,2 4,3");	// blown on, until the rock stops her
 		Engine.Run(4f);
