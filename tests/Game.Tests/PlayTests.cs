@@ -106,11 +106,11 @@ public class PlayTests
 		GameHost.Do("drag 0,0 1,0 2,0 3,0 3,1 3,2");
 		float held = 0f;
 		for (int i = 0; i < 300 && held == 0f; i++) { Engine.Step(); if (!Walker.allowMove) held = Time.time; }
-		while (!Walker.allowMove) Engine.Step();
+		for (int i = 0; i < 300 && !Walker.allowMove; i++) Engine.Step();
 		Assert.InRange(Time.time - held, 1.2f, 1.3f);
 	}
 
-	/// <summary>Presses at tile (x,z) and moves over the others, holding the button.</summary>
+	/// <summary>Presses at the first point and moves over the others, holding the button.</summary>
 	static void Press(params Vector3[] tiles)
 	{
 		Input.mousePosition = Camera.main.WorldToScreenPoint(tiles[0]);
