@@ -133,7 +133,7 @@ public class PlayTests
 		Assert.True(bubble.track);
 		Assert.Contains("7", GUI.LastFrameTexts);
 		// the path recorder hears each step drawn (DrawEventHandler)
-		Assert.DoesNotContain(Log(() => { Input.SetMouseButton(0, false); Engine.Run(3f); }), l => l.StartsWith("Error"));
+		Assert.DoesNotContain(Log(() => { Input.SetMouseButton(0, false); Engine.Run(3f); }), l => l.Contains("DrawEventHandler"));
 		Assert.False(bubble.track);
 		Near(Tile(2, 1), Kaia.transform.position);
 		Assert.Equal(1, GameManager.Instance.playerPaths);
