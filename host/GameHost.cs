@@ -89,7 +89,7 @@ public static class GameHost
 		Settle();
 	}
 
-	/// <summary>An active object of that name (or path end "Parent/Name") whose parents are all active (what the player can see).</summary>
+	/// <summary>An active object of that name (or path end "Parent/Name") that the player can see (Shown).</summary>
 	public static GameObject Visible(string name)
 	{
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
@@ -105,9 +105,15 @@ public static class GameHost
 		return go.name == path.Substring(slash + 1) && parent != null && Named(parent.gameObject, path.Substring(0, slash));
 	}
 
+	/// <summary>Its object and parents active, and the nearest UIPanel (which draws it) enabled.</summary>
 	static bool Shown(GameObject go)
 	{
-		for (Transform t = go.transform; t != null; t = t.parent) if (!t.gameObject.active) return false;
+		UIPanel panel = null;
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			if (!t.gameObject.active) return false;
+			if (panel == null && (panel = t.GetComponent<UIPanel>()) != null && !panel.enabled) return false;
+		}
 		return true;
 	}
 

@@ -191,7 +191,9 @@ public static class InGameScene
 		GameObject coins = Obj("Coins", panel);
 		Label(coins, "Level End Coin Counter", "0").gameObject.Add<LevelEndCoinCounter>().parentObject = coins;
 		Button(buttons, "Main Menu Button").Add<UIButtonActivateObject>().objectToActivateArray = new[] { Loader(root, "Level End Menu Loader", 0) };
-		Button(buttons, "Wishing Well Button").Add<UIButtonActivateObject>().objectToActivateArray = new[] { Loader(root, "Level End Wishing Well Loader", 2) };
+		UIButtonActivateObject well = Button(buttons, "Wishing Well Button").Add<UIButtonActivateObject>();
+		well.objectToActivateArray = new[] { Loader(root, "Level End Wishing Well Loader", 2) };
+		well.PaidVersionOnly = true;	// the well is locked in the free version, as WishingWellButton is
 		foreach (UIButtonActivateObject b in buttons.GetComponentsInChildren<UIButtonActivateObject>()) b.objectToDeactivateArray = new GameObject[0];
 
 		GameObject stars = Obj("Level End Stars", menu);

@@ -184,7 +184,7 @@ public static class LevelScene
 		controller.SimpleMover = mover;
 		CJAnimationComponent anim = KaiaModel(kaia);
 		Anims(mover, anim, "Slide2Stop", "Dig", "PlaceBomb");
-		anim.gameObject.Add<KaiaCostumeSwap>().Costumes = new KaiaCostumeSwap.CostumeKVPair[0];
+		anim.gameObject.Add<KaiaCostumeSwap>().Costumes = new[] { new KaiaCostumeSwap.CostumeKVPair { Key = "Explorer", Value = MainMenuScene.CostumePrefab("Explorer") } };
 		PlayVO vo = Sfx<PlayVO>(Obj("Kaia VO", kaia), 24);
 		vo.randomize = false;
 

@@ -66,7 +66,7 @@ public static class MainMenuScene
 			tween.from = Color.clear;
 			tween.enabled = false;
 		}
-		foreach (GameObject go in Objs(main, worldSelect, options, store, achievements, paywall, credits, spinner, window, needMoreStars)) go.Hidden();
+		foreach (GameObject go in Objs(main, worldSelect, options, achievements, paywall, credits, spinner, window, needMoreStars)) go.Hidden();
 		foreach (GameObject go in levelSelects) go.Hidden();
 	}
 
@@ -107,7 +107,8 @@ public static class MainMenuScene
 		mgr.IntroDog = dog;
 	}
 
-	static GameObject CostumePrefab(string name)
+	/// <summary>A costume as KaiaCostumeSwap reads it: the body mesh and material named after it.</summary>
+	public static GameObject CostumePrefab(string name)
 	{
 		return Engine.Asset(() =>
 		{
@@ -313,12 +314,14 @@ public static class MainMenuScene
 
 	// The gem store: tabs over the item, costume and gem pages (the costume tab is paid-only), item buttons
 	// whose description popup buys them, the bought/too-few-gems/confirm popups (kept active, off screen at
-	// the x the store scripts use), and the store buttons of the top bar (open) and the store (back).
+	// the x the store scripts use), and the store buttons of the top bar (open) and the store (back). The
+	// store stays active, so its tabs start with the menu; it shows while its panels are enabled.
 	static void Store()
 	{
 		UIPanel storePanel = store.Add<UIPanel>();
 		GameObject pages = Obj("Store Items", store);
 		UIPanel sliderPanel = pages.Add<UIPanel>();
+		storePanel.enabled = sliderPanel.enabled = false;
 		GameObject itemsPage = Obj("Items Page", pages), costumesPage = Obj("Costumes Page", pages), gemsPage = Obj("Gems Page", pages);
 		GameObject infoPage = Obj("Info Page", pages);
 		StoreTabButton[] tabs = {
@@ -372,24 +375,23 @@ public static class MainMenuScene
 		GemPack(gemsPage, "500 Gems", 500, "gems500");
 
 		GameObject[] screens = AllScreens();
-		StoreMenuButton open = StoreButton(ImageButton(Obj("Top Bar", ui), "Store Button"), Objs(store), screens, tabs[0], storePanel, sliderPanel);
+		StoreMenuButton open = StoreButton(ImageButton(Obj("Top Bar", ui), "Store Button"), Objs(), screens, tabs[0], storePanel, sliderPanel);
 		open.activatePanel = true;
 		open.gameObject.Add<OnClickSetBFGAdState>().state = OnClickSetBFGAdState.BFGAdState.pause;
 		GameObject topBar = open.transform.parent.gameObject;
 		Label(topBar, "Gem Counter").gameObject.Add<CoinCounter>();
-		GemButton gems = Nav<GemButton>(ImageButton(topBar, "Gem Button"), Objs(store), screens);
+		GemButton gems = Nav<GemButton>(ImageButton(topBar, "Gem Button"), Objs(), screens);
 		gems.tabArray = Objs(tabs[2].gameObject);
 		gems.storePanel = storePanel;
 		gems.sliderPanel = sliderPanel;
 
-		StoreMenuButton back = StoreButton(ImageButton(store, "Store Menu - Back Button"), Objs(main), Objs(store), tabs[0], storePanel, sliderPanel);
+		StoreMenuButton back = StoreButton(ImageButton(store, "Store Menu - Back Button"), Objs(main), Objs(), tabs[0], storePanel, sliderPanel);
 		back.worldMenuPaidObjects = back.worldMenuFreeObjects = Objs(worldSelect);
 		back.grasslandsObjects = Objs(levelSelects[0]);
 		back.desertObjects = Objs(levelSelects[1]);
 		back.iceObjects = Objs(levelSelects[2]);
 		back.forestObjects = Objs(levelSelects[3]);
 		back.lavaObjects = Objs(levelSelects[4]);
-		back.alternateObjectsToDeactivate = Objs(store);
 		back.gameObject.Add<OnClickSetBFGAdState>().state = OnClickSetBFGAdState.BFGAdState.resume;
 	}
 
@@ -484,7 +486,7 @@ public static class MainMenuScene
 		Nav(Button(options, "Credits Button"), Objs(movie));
 		movie.Hidden();
 		Button(options, "Gift Button", mgr.gameObject, "GiftThisApp");
-		mgr.GiftAppURL = "";
+		mgr.GiftAppURL = "market://details?id=com.bigfishgames.kaiasquestgoogfull";	// the store page of the product MainMenuManager sells
 		Button(options, "Support Button").Add<OnClickTriggerBFGCallback>().state = OnClickTriggerBFGCallback.Callback.Support;
 		Label(options, "Version Label").gameObject.Add<OnEnable_GetVersionNumber>();
 	}

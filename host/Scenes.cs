@@ -48,19 +48,20 @@ public static partial class Scenes
 		splash.Add<OnDisable_LoadLevel>().levelID = 0;
 	}
 
-	// Loaded before every scene by KQSceneManager: the loading screen, which stays across loads.
+	// Loaded before every scene by KQSceneManager: the loading screen, which stays across loads. Its camera
+	// draws the pane, tips and continue button, so they show while LoadingScreen has it on.
 	static void Bootstrap()
 	{
 		Obj("KQSceneManager").Add<KQSceneManager>();
 		GameObject root = Obj("LoadingScreen");
 		LoadingScreen screen = root.Add<LoadingScreen>();
-		screen.camera = Cam("Loading Camera", false, root).gameObject;
-		screen.loadingPane = Obj("Loading Pane", root);
+		GameObject cam = screen.camera = Cam("Loading Camera", false, root).gameObject;
+		screen.loadingPane = Obj("Loading Pane", cam);
 		Sprite(screen.loadingPane, "LoadingBarGraphic", "bar");
-		screen.tipsScreen = Obj("Tips", root);
+		screen.tipsScreen = Obj("Tips", cam);
 		Label(screen.tipsScreen, "Tips Label", key: "").gameObject.Add<LoadingTips>();
 		screen.tipsScreen.Hidden();
-		screen.continueButton = Button(root, "Continue Button", root, "DestroyLoadScreen").Hidden();
+		screen.continueButton = Button(cam, "Continue Button", root, "DestroyLoadScreen").Hidden();
 		Obj("BackButtonListener").Add<BackButtonListener>();
 	}
 }
