@@ -66,7 +66,7 @@ public static class MainMenuScene
 			tween.from = Color.clear;
 			tween.enabled = false;
 		}
-		foreach (GameObject go in Objs(main, worldSelect, options, achievements, paywall, credits, spinner, window, needMoreStars)) go.Hidden();
+		foreach (GameObject go in Objs(main, worldSelect, options, store, achievements, paywall, credits, spinner, window, needMoreStars)) go.Hidden();
 		foreach (GameObject go in levelSelects) go.Hidden();
 	}
 
@@ -315,11 +315,11 @@ public static class MainMenuScene
 	// The gem store: tabs over the item, costume and gem pages (the costume tab is paid-only), item buttons
 	// whose description popup buys them, the bought/too-few-gems/confirm popups (kept active, off screen at
 	// the x the store scripts use), and the store buttons of the top bar (open) and the store (back). The
-	// store stays active, so its tabs start with the menu; it shows while its panels are enabled.
+	// pages keep the tab last chosen on their own panel, drawn while the store is open.
 	static void Store()
 	{
 		UIPanel storePanel = store.Add<UIPanel>();
-		GameObject pages = Obj("Store Items", store);
+		GameObject pages = Obj("Store Items", ui);
 		UIPanel sliderPanel = pages.Add<UIPanel>();
 		storePanel.enabled = sliderPanel.enabled = false;
 		GameObject itemsPage = Obj("Items Page", pages), costumesPage = Obj("Costumes Page", pages), gemsPage = Obj("Gems Page", pages);
@@ -373,25 +373,27 @@ public static class MainMenuScene
 		explorer.otherCostumeStars = Objs(normal.costumeStar);
 		GemPack(gemsPage, "100 Gems", 100, "gems100");
 		GemPack(gemsPage, "500 Gems", 500, "gems500");
+		foreach (GameObject page in Objs(itemsPage, costumesPage, gemsPage, infoPage)) page.Hidden();
 
 		GameObject[] screens = AllScreens();
-		StoreMenuButton open = StoreButton(ImageButton(Obj("Top Bar", ui), "Store Button"), Objs(), screens, tabs[0], storePanel, sliderPanel);
+		StoreMenuButton open = StoreButton(ImageButton(Obj("Top Bar", ui), "Store Button"), Objs(store), screens, tabs[0], storePanel, sliderPanel);
 		open.activatePanel = true;
 		open.gameObject.Add<OnClickSetBFGAdState>().state = OnClickSetBFGAdState.BFGAdState.pause;
 		GameObject topBar = open.transform.parent.gameObject;
 		Label(topBar, "Gem Counter").gameObject.Add<CoinCounter>();
-		GemButton gems = Nav<GemButton>(ImageButton(topBar, "Gem Button"), Objs(), screens);
+		GemButton gems = Nav<GemButton>(ImageButton(topBar, "Gem Button"), Objs(store), screens);
 		gems.tabArray = Objs(tabs[2].gameObject);
 		gems.storePanel = storePanel;
 		gems.sliderPanel = sliderPanel;
 
-		StoreMenuButton back = StoreButton(ImageButton(store, "Store Menu - Back Button"), Objs(main), Objs(), tabs[0], storePanel, sliderPanel);
+		StoreMenuButton back = StoreButton(ImageButton(store, "Store Menu - Back Button"), Objs(main), Objs(store), tabs[0], storePanel, sliderPanel);
 		back.worldMenuPaidObjects = back.worldMenuFreeObjects = Objs(worldSelect);
 		back.grasslandsObjects = Objs(levelSelects[0]);
 		back.desertObjects = Objs(levelSelects[1]);
 		back.iceObjects = Objs(levelSelects[2]);
 		back.forestObjects = Objs(levelSelects[3]);
 		back.lavaObjects = Objs(levelSelects[4]);
+		back.alternateObjectsToDeactivate = Objs(store);
 		back.gameObject.Add<OnClickSetBFGAdState>().state = OnClickSetBFGAdState.BFGAdState.resume;
 	}
 

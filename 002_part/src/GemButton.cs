@@ -52,7 +52,7 @@ public class GemButton : UIButtonActivateObject
 
             base.OnClick();
 
-            tabArray[0].SendMessage("ActivateTab");
+            StartCoroutine(DelayedActivate());
             StoreMenuButton.IsDisplaying = true;
         }
     }

@@ -1,6 +1,7 @@
 /*
  * Moves the world-select camera onto a world's button: at start onto DefaultObject (the world last
- * chosen), and with a spring on PanToObject. The button becomes the centred one for the snapping.
+ * chosen), and with a spring on PanToObject, which ends a slide a drag began. The button becomes the centred
+ * one for the snapping.
  */
 using UnityEngine;
 
@@ -23,6 +24,7 @@ public class WorldSwipeController : MonoBehaviour
 	{
 		if (id >= 0 && id < objects.Length)
 		{
+			UIDragSnapCamera.currentSlidingObject = null;	// a slide begun by a drag gives way to the pan
 			SpringPosition.Begin(target.gameObject, Centre(id), strength);
 		}
 	}

@@ -2,18 +2,21 @@
 // goes on into a level as its level button would.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 public static class TestGame
 {
-	public static void Start()
+	/// <summary>A fresh start of the app (the intro plays); untilMenu: on until the menu shows after it.</summary>
+	public static void Start(bool untilMenu = true)
 	{
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Application.persistentDataPath);
 		IOSDocumentPrefs.Load();
 		AchievementManager.Load();
+		typeof(MainMenuManager).GetField("AppStartup", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
 		GameHost.Start(Application.persistentDataPath);
-		for (int i = 0; i < 600 && GameHost.Visible("Play Button") == null; i++) Engine.Step();
+		for (int i = 0; i < 600 && untilMenu && GameHost.Visible("Play Button") == null; i++) Engine.Step();
 	}
 
 	/// <summary>From the main menu into level id (3..82 world levels, 83..102 bonus levels), as its button would load it.</summary>
