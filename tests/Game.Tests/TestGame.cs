@@ -7,14 +7,18 @@ using UnityEngine;
 
 public static class TestGame
 {
-	/// <summary>A fresh start of the app (the intro plays); untilMenu: on until the menu shows after it.</summary>
+	/// <summary>A fresh start of the app (the intro plays, menu statics as at launch); untilMenu: on until the menu shows.</summary>
 	public static void Start(bool untilMenu = true)
 	{
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Application.persistentDataPath);
 		IOSDocumentPrefs.Load();
+		DR.Load();
 		AchievementManager.Load();
 		typeof(MainMenuManager).GetField("AppStartup", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+		OnClick_SetScreenType.LastScreen = ScreenType.Undefined;
+		WorldButton.WorldID = WorldButton.WorldOffset = 0;
+		StoreItemButton.AllowPurchase = true;
 		GameHost.Start(Application.persistentDataPath);
 		for (int i = 0; i < 600 && untilMenu && GameHost.Visible("Play Button") == null; i++) Engine.Step();
 	}
