@@ -110,7 +110,7 @@ public static class GameHost
 		Settle();
 	}
 
-	/// <summary>An object of that name (or path end "Parent/Name") that the player can see (see Shown).</summary>
+	/// <summary>An active object of that name (or path end "Parent/Name") that the player can see (Shown).</summary>
 	public static GameObject Visible(string name)
 	{
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
@@ -126,13 +126,14 @@ public static class GameHost
 		return go.name == path.Substring(slash + 1) && parent != null && Named(parent.gameObject, path.Substring(0, slash));
 	}
 
-	/// <summary>Active with all its parents, none of them a switched-off UIPanel (NGUI draws nothing of a disabled panel).</summary>
+	/// <summary>Its object and parents active, and the nearest UIPanel (which draws it) enabled.</summary>
 	static bool Shown(GameObject go)
 	{
+		UIPanel panel = null;
 		for (Transform t = go.transform; t != null; t = t.parent)
 		{
-			UIPanel panel = t.GetComponent<UIPanel>();
-			if (!t.gameObject.active || panel != null && !panel.enabled) return false;
+			if (!t.gameObject.active) return false;
+			if (panel == null && (panel = t.GetComponent<UIPanel>()) != null && !panel.enabled) return false;
 		}
 		return true;
 	}

@@ -107,6 +107,7 @@ public static class MainMenuScene
 		mgr.IntroDog = dog;
 	}
 
+	/// <summary>A costume as KaiaCostumeSwap reads it: the body mesh and material named after it.</summary>
 	public static GameObject CostumePrefab(string name)
 	{
 		return Engine.Asset(() =>
@@ -313,12 +314,14 @@ public static class MainMenuScene
 
 	// The gem store: tabs over the item, costume and gem pages (the costume tab is paid-only), item buttons
 	// whose description popup buys them, the bought/too-few-gems/confirm popups (kept active, off screen at
-	// the x the store scripts use), and the store buttons of the top bar (open) and the store (back).
+	// the x the store scripts use), and the store buttons of the top bar (open) and the store (back). The
+	// pages keep the tab last chosen on their own panel, drawn while the store is open.
 	static void Store()
 	{
 		UIPanel storePanel = store.Add<UIPanel>();
-		GameObject pages = Obj("Store Items", store);
+		GameObject pages = Obj("Store Items", ui);
 		UIPanel sliderPanel = pages.Add<UIPanel>();
+		storePanel.enabled = sliderPanel.enabled = false;
 		GameObject itemsPage = Obj("Items Page", pages), costumesPage = Obj("Costumes Page", pages), gemsPage = Obj("Gems Page", pages);
 		GameObject infoPage = Obj("Info Page", pages);
 		StoreTabButton[] tabs = {
@@ -370,6 +373,7 @@ public static class MainMenuScene
 		explorer.otherCostumeStars = Objs(normal.costumeStar);
 		GemPack(gemsPage, "100 Gems", 100, "gems100");
 		GemPack(gemsPage, "500 Gems", 500, "gems500");
+		foreach (GameObject page in Objs(itemsPage, costumesPage, gemsPage, infoPage)) page.Hidden();
 
 		GameObject[] screens = AllScreens();
 		StoreMenuButton open = StoreButton(ImageButton(Obj("Top Bar", ui), "Store Button"), Objs(store), screens, tabs[0], storePanel, sliderPanel);
@@ -484,7 +488,7 @@ public static class MainMenuScene
 		Nav(Button(options, "Credits Button"), Objs(movie));
 		movie.Hidden();
 		Button(options, "Gift Button", mgr.gameObject, "GiftThisApp");
-		mgr.GiftAppURL = "";
+		mgr.GiftAppURL = "market://details?id=com.bigfishgames.kaiasquestgoogfull";	// the store page of the product MainMenuManager sells
 		Button(options, "Support Button").Add<OnClickTriggerBFGCallback>().state = OnClickTriggerBFGCallback.Callback.Support;
 		Label(options, "Version Label").gameObject.Add<OnEnable_GetVersionNumber>();
 	}

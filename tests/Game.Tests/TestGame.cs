@@ -2,11 +2,13 @@
 // goes on into a level as its level button would.
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 public static class TestGame
 {
-	public static void Start()
+	/// <summary>A fresh start of the app (the intro plays, menu statics as at launch); untilMenu: on until the menu shows.</summary>
+	public static void Start(bool untilMenu = true)
 	{
 		Engine.Reset();	// the last test's objects go before the fresh data folder is read
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
@@ -14,9 +16,14 @@ public static class TestGame
 		if (paid) GlobalSettings.SetGameUnlocked();
 		paid = false;
 		IOSDocumentPrefs.Load();
+		DR.Load();
 		AchievementManager.Load();
+		typeof(MainMenuManager).GetField("AppStartup", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+		OnClick_SetScreenType.LastScreen = ScreenType.Undefined;
+		WorldButton.WorldID = WorldButton.WorldOffset = 0;
+		StoreItemButton.AllowPurchase = true;
 		GameHost.Start(Application.persistentDataPath);
-		for (int i = 0; i < 600 && GameHost.Visible("Play Button") == null; i++) Engine.Step();
+		for (int i = 0; i < 600 && untilMenu && GameHost.Visible("Play Button") == null; i++) Engine.Step();
 	}
 
 	/// <summary>From the main menu into level id (3..82 world levels, 83..102 bonus levels), as its button would load it.</summary>
