@@ -38,8 +38,7 @@ public class PlayTests
 	[Fact]	// J9: the paid version asks at the first level of worlds 2-5
 	public void PaidVersionAsksForARatingInWorldTwo()
 	{
-		TestGame.Paid();
-		TestGame.Level(7);
+		TestGame.Level(7, paid: true);
 		Assert.Equal(0, IOSDocumentPrefs.GetInt("RatingsPopUp", 0));
 		KQSceneManager.LoadScene(19);
 		Engine.Run(2f);
@@ -284,8 +283,7 @@ public class PlayTests
 	[Fact]	// J15
 	public void KaiaSlidesOverTheIceAndStopsBeforeTheBoulder()
 	{
-		TestGame.Paid();
-		TestGame.Level(35);
+		TestGame.Level(35, paid: true);
 		GameHost.Do("drag 0,0 1,0 2,0 3,0 3,1");
 		Engine.Run(6f);
 		Near(Tile(3, 2), Kaia.transform.position);
@@ -296,8 +294,7 @@ public class PlayTests
 	[Fact]	// J13/J15: sliding east, Kaia falls into the gap and her path is undone; a box slides too
 	public void SlideIntoTheGapFallsAndUndoesThePathAndBoxesSlide()
 	{
-		TestGame.Paid();
-		TestGame.Level(35);
+		TestGame.Level(35, paid: true);
 		GameHost.Do("drag 0,0 0,1 0,2 1,2");
 		Engine.Run(8f);
 		Assert.True(Kaia.GetComponentInChildren<Animation>()["FallIce"].time > 0f);
@@ -312,8 +309,7 @@ public class PlayTests
 	[Fact]	// J16
 	public void WindBlowsKaiaUpTheColumn()
 	{
-		TestGame.Paid();
-		TestGame.Level(51);
+		TestGame.Level(51, paid: true);
 		bool gust = false;
 		GameHost.Do("drag 0,0 0,1 1,1 2,1 3,1 4,1");
 		for (int i = 0; i < 150; i++) { Engine.Step(); gust |= GameObject.Find("Wind Gust(Clone)") != null; }
@@ -329,8 +325,7 @@ public class PlayTests
 	[Fact]	// J16: the wind takes a box pushed into it up the column, its model following
 	public void WindBlowsAPushedBoxUpTheColumn()
 	{
-		TestGame.Paid();
-		TestGame.Level(51);
+		TestGame.Level(51, paid: true);
 		GameObject box = GameObject.Find("Pushable Box");
 		GameHost.Do("drag 0,0 0,1 1,1 1,2 2,2 3,2");
 		Engine.Run(6f);

@@ -7,14 +7,13 @@ using UnityEngine;
 
 public static class TestGame
 {
-	/// <summary>A fresh start of the app (the intro plays, menu statics as at launch); untilMenu: on until the menu shows.</summary>
-	public static void Start(bool untilMenu = true)
+	/// <summary>A fresh start of the app (the intro plays, menu statics as at launch); untilMenu: on until the menu shows; paid: the paid version.</summary>
+	public static void Start(bool untilMenu = true, bool paid = false)
 	{
 		Engine.Reset();	// the last test's objects go before the fresh data folder is read
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Application.persistentDataPath);
-		if (paid) GlobalSettings.SetGameUnlocked();
-		paid = false;
+		if (paid) Paid();
 		IOSDocumentPrefs.Load();
 		DR.Load();
 		AchievementManager.Load();
@@ -27,9 +26,9 @@ public static class TestGame
 	}
 
 	/// <summary>From the main menu into level id (3..82 world levels, 83..102 bonus levels), as its button would load it.</summary>
-	public static void Level(int id)
+	public static void Level(int id, bool paid = false)
 	{
-		Start();
+		Start(paid: paid);
 		int world = id >= 83 ? (id - 83) / 4 + 1 : (id - 3) / 16 + 1;
 		WorldButton.WorldID = world;
 		WorldButton.WorldOffset = 2 + 16 * (world - 1);
@@ -37,8 +36,6 @@ public static class TestGame
 		Engine.Run(2f);
 	}
 
-	static bool paid;
-
-	/// <summary>The paid version from the next Start (or Level) on: only tests may turn the game paid.</summary>
-	public static void Paid() { paid = true; }
+	/// <summary>The paid version: only tests may turn the game paid.</summary>
+	public static void Paid() { GlobalSettings.SetGameUnlocked(); }
 }
