@@ -48,15 +48,18 @@ public static class InGameScene
 		moves.baseTexture = new Texture2D(64, 64);
 		moves.Font27 = moves.Font54 = moves.Font60 = moves.Font120 = new Font();
 
-		GameObject itemButton = Button(hud.HUD, "Item Button", hudController, "UseItem");
+		// the item buttons stay outside the HUD, which bonus levels hide: the torch is used there
+		GameObject itemButton = Button(root, "Item Button", hudController, "UseItem");
 		hud.itemButton = itemButton.Add<UIImageButton>();
 		hud.itemButton.target = Sprite(itemButton, "Item Sprite", "KQ_HUD_BossBattle_00");
 		hud.inventoryAni = hud.itemButton.target.gameObject.Add<AnimateNGUI>();
 		hud.inventory = Obj("Inventory", itemButton);
 		hud.inventoryLabelBg = Sprite(hud.inventory, "Inventory Background", "KQ_HUD_itemsNumberContainer_00").transform;
 		hud.inventoryLabel = Label(hud.inventory, "Inventory Label", "0");
-		Button(hud.HUD, "Next Item Button", hudController, "NextItem");
-		Button(hud.HUD, "Previous Item Button", hudController, "PreviousItem");
+		Button(root, "Next Item Button", hudController, "NextItem");
+		Button(root, "Previous Item Button", hudController, "PreviousItem");
+		// a sprite for each of the nine items (InGameHUD.itemTypes)
+		hud.items = new[] { "KQ_HUD_shovel_00", "KQ_HUD_shovelGold_00", "KQ_HUD_bomb_00", "KQ_HUD_torch_00", "KQ_HUD_gemFinder_00", "KQ_HUD_path1_00", "KQ_HUD_pathSpeed_00", "KQ_HUD_puppyPath_00", "KQ_HUD_optimumPath_00" };
 		hud.storeLabel = Label(hud.HUD, "Store Label", key: "HUD_Store");
 		Button(hud.HUD, "Store Button", hudController, "LoadStore");
 		hud.storeMessage = Label(hud.HUD, "Store Message", key: "HUD_NoItems").gameObject;
@@ -239,8 +242,10 @@ public static class InGameScene
 	{
 		GameObject manager = Obj("InventoryManager", root);
 		InventoryManager inventory = manager.Add<InventoryManager>();
-		GameObject dirt = Effect("Dirt"), blast = Effect("Explosion"), sparkle = Effect("Gem Sparkle");
+		GameObject dirt = Effect("Dirt"), blast = Effect("Explosion");
 		GameObject flame = Engine.Asset(() => { GameObject f = Obj("Torch Flame"); f.Add<TorchFlameOffset>(); return f; });
+		// the gem finder's sparkle marks the tile to dig until the shovel digs there
+		GameObject sparkle = Engine.Asset(() => { GameObject s = Obj("Gem Sparkle"); s.Add<ParticleSystem>(); return s; });
 
 		GemFinder finder = Obj("Gem Finder", manager).Add<GemFinder>();
 		finder.particlePrefab = sparkle;

@@ -10,6 +10,7 @@
 //                   to send the beam down column 3 onto the crystal (3,-1), which raises the bridge (4,2);
 //                   pushable mirror (1,2)
 //   BonusLevel      hidden tiles on the perfect path only (the BonusLevelTrigger preview shows them), no dog
+// Some worlds add switchable objects (LevelSwitches.cs).
 using UnityEngine;
 using static Kit;
 using static LevelKit;
@@ -110,6 +111,7 @@ public static class LevelScene
 				Switches(Crystal(3f, -1f), Bridge());
 				break;
 		}
+		LevelSwitches.Build(type);
 	}
 
 	static void Tile(GameObject parent, int x, int z, bool ice)
@@ -136,12 +138,13 @@ public static class LevelScene
 
 	/// <summary>
 	/// The exit: Kaia entering its trigger toggles its state to "End Game", whose OnEnable_EndGame (it hides
-	/// itself in Awake) tells everyone that the player reached the end.
+	/// itself in Awake) tells everyone that the player reached the end, and deletes the ghost Kaia.
 	/// </summary>
 	static void Exit()
 	{
 		GameObject exit = Obj("Exit", null, ExitTile.x, 0f, ExitTile.z).Tagged("Exit").OnLayer("Ignore Raycast");
 		Box(exit, 0.6f, 1f, true);
+		exit.Add<OnTriggerEnter_DeleteGhostKaia>();
 		OnTriggerEnter_ToggleState toggle = exit.Add<OnTriggerEnter_ToggleState>();
 		toggle.ValidTags = new[] { "Player" };
 		toggle.ToggleOnce = true;
@@ -151,7 +154,7 @@ public static class LevelScene
 	}
 
 	/// <summary>A LevelObjectState with an (active) inactive state and a (hidden) active state child.</summary>
-	static GameObject States(GameObject go, string inactive, string active)
+	public static GameObject States(GameObject go, string inactive, string active)
 	{
 		LevelObjectState state = go.Add<LevelObjectState>();
 		state.InactiveState = Obj(inactive, go);
@@ -199,7 +202,8 @@ public static class LevelScene
 			Obj("Marker", tile).Add<MeshRenderer>();
 			return tile;
 		});
-		draw.cantMovePrefab = Effect("cantMove");
+		// the mark of a rejected move fades out and is destroyed
+		draw.cantMovePrefab = Engine.Asset(() => { GameObject mark = Obj("cantMove"); mark.Add<Fade>().myRenderer = mark.Add<MeshRenderer>(); return mark; });
 		draw.cancelSound = new AudioClip("cancel", 0.5f);
 		draw.confirmSound = new AudioClip("confirm", 0.5f);
 		draw.soundList = Clips(10);
@@ -233,6 +237,7 @@ public static class LevelScene
 		cageAnim.AddClip(new AnimationClip("CageClose", 0.5f), "CageClose");
 		GameObject caged = Obj("Caged Dog", dog);
 		caged.Add<MeshRenderer>();
+		Sfx<PlayDogSFX>(caged, 5);
 
 		OnMoveToThisTile_RescueDog rescue = dog.Add<OnMoveToThisTile_RescueDog>();
 		rescue.ValidTags = new[] { "Player" };
@@ -322,12 +327,28 @@ public static class LevelScene
 		return crystal;
 	}
 
-	/// <summary>The bridge over the gap at (4,2): its active state is a floor tile.</summary>
-	static GameObject Bridge()
+	/// <summary>
+	/// The bridge over the gap at (4,2): a floor tile whose collider its states switch on while it is up
+	/// (OnEnable_SetCollision); they play its raising, backwards when it goes down (OnEnable_PlayAnim).
+	/// </summary>
+	public static GameObject Bridge()
 	{
 		GameObject bridge = States(Obj("Bridge", null, 4f, 0f, 2f), "Bridge Down", "Bridge Up");
-		GameObject up = bridge.transform.Find("Bridge Up").gameObject.Tagged("Floor").OnLayer("Floor");
-		Box(up, 1f, 1f, false, -1f);
+		GameObject deck = Obj("Bridge Deck", bridge).Tagged("Floor").OnLayer("Floor");
+		Box(deck, 1f, 1f, false, -1f).enabled = false;
+		deck.Add<Animation>();
+		AnimationClip raise = new AnimationClip("BridgeRaise", 0.5f);
+		foreach (Transform state in new[] { bridge.transform.Find("Bridge Down"), bridge.transform.Find("Bridge Up") })
+		{
+			bool up = state.name == "Bridge Up";
+			OnEnable_SetCollision floor = state.gameObject.Add<OnEnable_SetCollision>();
+			floor.CollisionGameObject = deck;
+			floor.EnableCollision = up;
+			OnEnable_PlayAnim anim = state.gameObject.Add<OnEnable_PlayAnim>();
+			anim.AnimGameObject = deck;
+			anim.AnimClip = raise;
+			anim.Speed = up ? 1f : -1f;
+		}
 		return bridge;
 	}
 
