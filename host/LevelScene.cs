@@ -315,15 +315,16 @@ public static class LevelScene
 		LightBeam light = beam.Add<LightBeam>();
 		light.useCustomLineRenderer = true;
 		light._CustomLineRender = beam.Add<CustomLineRenderer>();
-		light.LayersThatBlockLight = new[] { "Default", "Pushable", "Door" };
+		light.LayersThatBlockLight = new[] { "Default", "Pushable", "Door", "LightCrystal" };
 	}
 
-	/// <summary>A crystal: lit, it sets its state active (OnLightHit_SetState).</summary>
+	/// <summary>A crystal: lit, it sets its state active (OnLightHit_SetState); the light stops on it (OnLightHit_StopLight).</summary>
 	static GameObject Crystal(float x, float z)
 	{
 		GameObject crystal = States(Obj("Crystal", null, x, 0f, z).OnLayer("LightCrystal"), "Crystal Off", "Crystal On");
 		Box(crystal, 0.8f, 1.4f);
 		crystal.Add<OnLightHit_SetState>();
+		crystal.Add<OnLightHit_StopLight>();
 		return crystal;
 	}
 
