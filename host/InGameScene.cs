@@ -266,7 +266,8 @@ public static class InGameScene
 		Torch torch = Obj("Torch", manager).Add<Torch>();
 		torch.particlePrefab = flame;
 		Sfx<PlaySFX>(torch.gameObject, 3);
-		Box(torch.gameObject, 0.5f, 1f, true).enabled = false;
+		// lit, it reaches the tiles around Kaia
+		Box(torch.gameObject, 2.5f, 1f, true, -0.5f).enabled = false;
 		ExtraPath extra = Obj("Extra Path", manager).Add<ExtraPath>();
 		GameObject ghost = GhostKaia();
 		OptimumPath[] paths = new OptimumPath[3];
