@@ -67,6 +67,10 @@ public class ItemTests
 	{
 		TestGame.Level(3);
 		DR.AddToInventory(0, 2);
+		GameHost.Do("drag 0,0 0,1");
+		GameHost.Click("Item Button");	// not while she walks
+		Assert.Equal(2, DR.Inventory[0]);
+		GameHost.Do("wait 1");
 		Random.seed = 5;
 		GameHost.Click("Item Button");
 		GameHost.Do("wait 3");
@@ -79,8 +83,8 @@ public class ItemTests
 		Assert.NotNull(GameObject.Find("Gem Sparkle(Clone)"));
 		GameHost.Do("wait 2");
 		Assert.NotNull(GameObject.Find("Gem Sparkle(Clone)"));
-		GameHost.Do("drag 0,0 1,0");
-		GameHost.Do("wait 1");
+		GameHost.Do("drag 0,1 0,0 1,0");
+		GameHost.Do("wait 1.5");
 		GameHost.Click("Previous Item Button");	// back to the shovel
 		GameHost.Click("Item Button");
 		GameHost.Do("wait 3");
