@@ -17,7 +17,7 @@ public static class LevelSwitches
 	{
 		if (type == "Light" || type == "PushableMirror")
 		{
-			OnMoveToThisTile_SetMoveMode push = GameObject.Find("Mirror").AddComponent<OnMoveToThisTile_SetMoveMode>();
+			OnMoveToThisTile_SetMoveMode push = GameObject.Find("Mirror").Add<OnMoveToThisTile_SetMoveMode>();
 			push.ValidTags = new[] { "Player" };
 			push.ValidIncomingMoveModes = Steps;
 			push.MoveMode = MovementMode.Push;
@@ -36,7 +36,7 @@ public static class LevelSwitches
 		}
 		if (type == "PushableMirror")
 		{
-			OnTurnSwitch_SetMoveMode mode = GameObject.Find("Turn Switch").AddComponent<OnTurnSwitch_SetMoveMode>();
+			OnTurnSwitch_SetMoveMode mode = GameObject.Find("Turn Switch").Add<OnTurnSwitch_SetMoveMode>();
 			mode.ValidTags = new[] { "Player" };
 			mode.ValidIncomingMoveModes = Steps;
 			mode.ClockWiseMoveMode = mode.CCWMoveMode = MovementMode.Push;

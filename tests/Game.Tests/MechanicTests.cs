@@ -85,7 +85,7 @@ public class MechanicTests
 		Assert.Equal("Colour 0", plate.materials[0].mainTexture.name);
 		Assert.Equal("Colour 0", bridge.materials[1].mainTexture.name);
 
-		GameHost.Do("drag 0,0 1,0 1,1 2,1 2,2");	// up the ice, sliding onto the plate (2,3)
+		GameHost.Do("drag 0,0 1,0 2,0 2,1 2,2");	// up the ice, sliding onto the plate (2,3)
 		for (int i = 0; i < 200 && Find("Switch Plate/Switch Down") == null; i++) Engine.Step();
 		Assert.False(Up());
 		GameHost.Do("wait 1.5");
