@@ -1,5 +1,6 @@
-// J21 dog rescue and J22 ghost hints on level 1: the follower trails Kaia and undo cages the dog again; the
-// path items (given as the store would) send the ghost Kaia along the level's solution.
+// J21 dog rescue and J22 ghost hints: the follower trails Kaia and undo cages the dog again; the path items
+// (given as the store would) send the ghost Kaia along the level's solution (on level 2: level 1's tutorial
+// has a ghost Kaia of its own).
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -52,7 +53,7 @@ public class RescueTests
 	[Fact]	// J22, and issue 4: a QuickPath item on a level with a solution file makes the ghost walk it and stop
 	public void QuickPathGhostWalksTheSolutionToTheExitAndGoesWhenKaiaGetsThere()
 	{
-		TestGame.Level(3);
+		TestGame.Level(4);
 		List<Vector3> steps = GhostWalk(6, 5f);
 		Assert.Equal(new[] { Vector3.zero, new Vector3(1, 0, 0), new Vector3(2, 0, 0), new Vector3(3, 0, 0), new Vector3(4, 0, 0) }, steps);
 		Assert.Equal(0, DR.Inventory[6]);
@@ -67,7 +68,7 @@ public class RescueTests
 	[Fact]	// J22: the ghost waits when more than three tiles ahead of Kaia; the animal path's ghost goes with the dog
 	public void AnimalPathGhostWaitsForKaiaAndGoesWhenTheDogIsRescued()
 	{
-		TestGame.Level(3);
+		TestGame.Level(4);
 		List<Vector3> steps = GhostWalk(7, 5f);
 		Assert.Equal(new Vector3(3, 0, 1), steps[steps.Count - 1]);	// (4,1) would be past three tiles
 		Assert.False(GameObject.Find("Animal Path").GetComponent<OptimumPath>().isMoving);
@@ -81,7 +82,7 @@ public class RescueTests
 	[Fact]	// J22: the exit deletes a ghost still waiting on the way
 	public void WaitingGhostGoesWhenKaiaReachesTheExit()
 	{
-		TestGame.Level(3);
+		TestGame.Level(4);
 		List<Vector3> steps = GhostWalk(8, 5f);
 		Assert.Equal(new Vector3(3, 0, 1), steps[steps.Count - 1]);
 		GameHost.Do("drag 0,0 1,0 2,0 3,0 4,0");
@@ -93,7 +94,7 @@ public class RescueTests
 	[Fact]	// J22: no solution file for the level: no ghost
 	public void PathItemWithoutASolutionFileSendsNoGhost()
 	{
-		TestGame.Level(4);
+		TestGame.Level(5);
 		Assert.Empty(GhostWalk(8, 1f));
 		Assert.Empty(Engine.Exceptions);
 	}
