@@ -96,8 +96,7 @@ public class ItemTests
 	[Fact]	// J29: a bomb clears the boulder beside Kaia, which raises the bridge (OnDisable_SetStateActive)
 	public void BombClearsTheBoulder()
 	{
-		TestGame.Paid();
-		TestGame.Level(35);
+		TestGame.Level(35, paid: true);
 		GameHost.Do("drag 0,0 1,0 2,0 3,0 3,1");	// up the ice to the boulder (3,3)
 		GameHost.Do("wait 4");
 		DR.AddToInventory(2, 1);

@@ -14,8 +14,7 @@ public class MechanicTests
 	[Fact]	// J17, and issue 4: the beam reflected by a mirror stops on a crystal, which activates
 	public void PushedMirrorSendsTheBeamOntoTheCrystalWhichRaisesTheBridge()
 	{
-		TestGame.Paid();
-		TestGame.Level(19);
+		TestGame.Level(19, paid: true);
 		Near(new Vector3(5f, 0.7f, 3f), Beam()[1]);
 		Assert.True(Beam()[19].x < -100f);	// past the mirror at (1,2)
 		Assert.False(Up());
@@ -38,8 +37,7 @@ public class MechanicTests
 	[Fact]	// J18
 	public void TurnSwitchTurnsTheMirrorOntoTheCrystalAndOnToItsBack()
 	{
-		TestGame.Paid();
-		TestGame.Level(67);
+		TestGame.Level(67, paid: true);
 		Transform mirror = Find("Turning Mirror").transform;
 		List<MovementMode> modes = new List<MovementMode>();
 		System.EventHandler<KaiaSimpleMoveEventArgs> log = (s, e) => { if (e.End == new Vector3(1f, 0f, 1f)) modes.Add(e.MoveMode); };
@@ -78,8 +76,7 @@ public class MechanicTests
 	[Fact]	// J19: a switch plate toggles its paired bridge half a second later; both light in their colour
 	public void SwitchPlateTogglesTheColouredBridge()
 	{
-		TestGame.Paid();
-		TestGame.Level(35);
+		TestGame.Level(35, paid: true);
 		Renderer plate = Find("Switch Plate").renderer, bridge = Find("Bridge").renderer;
 		Animation deck = Find("Bridge/Bridge Deck").animation;
 		Assert.Equal("Colour 0", plate.materials[0].mainTexture.name);
@@ -109,8 +106,7 @@ public class MechanicTests
 	[Fact]	// J19: the sand slide pushes Kaia on, and she stops sliding where it ends; onto the mirror she pushes
 	public void SandSlidePushesKaiaOnAndSheMovesOntoTheMirrorPushing()
 	{
-		TestGame.Paid();
-		TestGame.Level(19);
+		TestGame.Level(19, paid: true);
 		GameObject kaia = Find("Kaia Player");
 		List<MovementMode> modes = new List<MovementMode>();
 		System.EventHandler<KaiaSimpleMoveEventArgs> log = (s, e) => { if (e.End == new Vector3(1f, 0f, 2f)) modes.Add(e.MoveMode); };
