@@ -489,10 +489,12 @@ namespace UnityEngine
 				finally { EndDefer(); }
 			}
 			finally { Application.s_IsLoadingLevel = false; }
-			if (additive) return;
-			Application.s_LoadedLevelName = s_SceneOrder[index];
-			Application.s_LoadedLevel = index;
-			Time.s_LevelLoadTime = Time.time;
+			if (!additive)
+			{
+				Application.s_LoadedLevelName = s_SceneOrder[index];
+				Application.s_LoadedLevel = index;
+				Time.s_LevelLoadTime = Time.time;
+			}
 			foreach (MonoBehaviour mb in Behaviours())
 				if (!mb.m_Destroyed && mb.m_Awoken) Call(mb, "OnLevelWasLoaded", index);
 		}

@@ -25,6 +25,7 @@ public class ItemTests
 
 		DR.AddToInventory(5, 2);
 		Assert.Equal("2", GameHost.Visible("Inventory Label").GetComponent<UILabel>().text);
+		Engine.Run(0.1f);	// the tutorial's two windows go first
 		Assert.NotNull(GameHost.Visible("Item Description Window(Clone)/Title"));
 		GameHost.Click("Item Button");
 		Assert.Equal(1, DR.Inventory[5]);
@@ -41,6 +42,9 @@ public class ItemTests
 	public void TorchWorksOnlyInBonusLevels()
 	{
 		TestGame.Level(3);
+		IOSDocumentPrefs.SetInt("InputError", 3);	// the drawing hint seen: it no longer holds up the window queue
+		KQSceneManager.LoadScene(3);
+		Engine.Run(2f);
 		DR.AddToInventory(3, 1);
 		GameHost.Click("Item Button");
 		Assert.Equal(1, DR.Inventory[3]);

@@ -49,7 +49,7 @@ public class MetaTests : IDisposable
 		Assert.True(Within(5f, () => error.enabled));
 		Assert.Equal("Tutorial_DrawFromKaia", GameHost.Visible("Input Error Message/Label").GetComponent<UILabel>().text);
 		Assert.True(Within(2.5f, () => !error.enabled));
-		Assert.Equal(2, IOSDocumentPrefs.GetInt("InputError"));
+		Assert.Equal(3, IOSDocumentPrefs.GetInt("InputError"));	// the hint took two, on the HUD's two HUDLoaded
 
 		IOSDocumentPrefs.SetInt("InputError", 3);
 		KQSceneManager.LoadScene(3);

@@ -207,20 +207,20 @@ public class PlayTests
 	public void RunOffTheGridIsRejectedAndAWalkSkipsTheStep()
 	{
 		TestGame.Level(3);
-		Assert.Equal(1, IOSDocumentPrefs.GetInt("InputError", 0));	// the HUD's first hint
+		Assert.Equal(2, IOSDocumentPrefs.GetInt("InputError", 0));	// the hint, on each HUDLoaded (InGameHUD's Awake and OnLevelWasLoaded)
 		GameHost.Do("drag 0,0 -1,0 -2,0 -3,0 -4,0 -5,0");
 		Assert.NotNull(GameObject.Find("cantMove(Clone)"));
 		Engine.Run(1f);
 		Near(Tile(0, 0), Kaia.transform.position);
 		Assert.Equal(0, GameManager.Instance.playerPaths);
 		Assert.False(UndoManager.CanUndo());
-		Assert.Equal(2, IOSDocumentPrefs.GetInt("InputError", 0));
+		Assert.Equal(3, IOSDocumentPrefs.GetInt("InputError", 0));
 
 		GameHost.Do("drag 0,0 0,-1 1,-1");
 		Engine.Run(2f);
 		Near(Tile(1, 0), Kaia.transform.position);
 		Assert.Equal(1, GameManager.Instance.playerPaths);
-		Assert.Equal(2, IOSDocumentPrefs.GetInt("InputError", 0));
+		Assert.Equal(3, IOSDocumentPrefs.GetInt("InputError", 0));
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -232,7 +232,7 @@ public class PlayTests
 		Engine.Run(8f);
 		Near(Tile(4, 1), Kaia.transform.position);
 		Assert.Equal(1, GameManager.Instance.playerPaths);
-		Assert.Equal(2, IOSDocumentPrefs.GetInt("InputError", 0));
+		Assert.Equal(3, IOSDocumentPrefs.GetInt("InputError", 0));
 		for (int i = 0; i < 2; i++)
 		{
 			GameHost.Do("drag 4,1 5,1 6,1 7,1 8,1 9,1");

@@ -11,6 +11,8 @@ public static class TestGame
 	public static void Start(bool untilMenu = true, bool paid = false)
 	{
 		Engine.Reset();	// the last test's objects go before the fresh data folder is read
+		foreach (FieldInfo f in typeof(EventPublisher).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+			if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);	// no handlers at launch
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Application.persistentDataPath);
 		if (paid) Paid();
