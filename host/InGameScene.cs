@@ -12,7 +12,13 @@ public static class InGameScene
 	{
 		// far above the level, so that its button colliders stay out of the level's raycasts
 		GameObject root = Obj("UI Root", null, 0f, 1000f).Tagged("UIRoot");
-		Cam("HUD Camera", false, root);
+		// the HUD camera is kept from a level to the next, whose own copy goes (and pops the loading screen), and
+		// goes where the loaded id is no level (GUIDestroyer). The UI Root is not kept: the level code wants a
+		// fresh HUD each level (GameManager hides its TutorialBonus in world levels, Tutorials hang under it).
+		GameObject hudCam = Cam("HUD Camera", false).gameObject.Tagged("HUDCamera");
+		hudCam.Add<DontDestroy>();
+		hudCam.Add<DestroyIfDuplicate>();
+		hudCam.Add<GUIDestroyer>();
 		GameObject centre = Obj("UI Anchor Centre", root), topRight = null;
 		foreach (string anchor in new[] { "Bottom Left", "Top", "Top Left", "Top Right", "Bottom Right" })
 			topRight = Obj("UI Anchor " + anchor, root);

@@ -50,6 +50,28 @@ public class MenuTests : IDisposable
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	[Fact]	// J2: the HUD camera stays from a level into the next (its copy goes), goes in the menu and comes with a level
+	public void HudCameraIsKeptFromLevelToLevelAndGoesInTheMenu()
+	{
+		TestGame.Level(3);
+		GameObject cam = GameObject.FindGameObjectWithTag("HUDCamera");
+		GameHost.Do("drag 0,0 0,1 0,2 0,3");	// the bonus entrance
+		for (int i = 0; i < 300 && KQSceneManager.LoadedLevelID != 83; i++) Engine.Step();
+		GameHost.Do("wait 1");
+		Assert.Equal(new[] { cam }, GameObject.FindGameObjectsWithTag("HUDCamera"));
+		Assert.Single(GameObject.FindGameObjectsWithTag("UIRoot"));
+		GameHost.Click("Pause Button");
+		GameHost.Click("Main Menu Button");
+		GameHost.Do("wait 2");
+		Assert.NotNull(GameHost.Visible("Play Button"));
+		Assert.Empty(GameObject.FindGameObjectsWithTag("HUDCamera"));
+		Assert.Empty(GameObject.FindGameObjectsWithTag("UIRoot"));
+		KQSceneManager.LoadScene(4);
+		GameHost.Do("wait 2");
+		Assert.Single(GameObject.FindGameObjectsWithTag("HUDCamera"));
+		Assert.Empty(Engine.Exceptions);
+	}
+
 	[Fact]	// J3
 	public void IntroCanBeSkippedAndTheBackKeyWalksBackToTheExitDialog()
 	{
