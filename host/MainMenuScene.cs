@@ -488,7 +488,7 @@ public static class MainMenuScene
 		Nav(Button(options, "Credits Button"), Objs(movie));
 		movie.Hidden();
 		Button(options, "Gift Button", mgr.gameObject, "GiftThisApp");
-		mgr.GiftAppURL = "market://details?id=com.bigfishgames.kaiasquestgoogfull";	// the store page of the product MainMenuManager sells
+		mgr.GiftAppURL = "market://details?id=gift";	// an inspector value the code does not give
 		Button(options, "Support Button").Add<OnClickTriggerBFGCallback>().state = OnClickTriggerBFGCallback.Callback.Support;
 		Label(options, "Version Label").gameObject.Add<OnEnable_GetVersionNumber>();
 	}

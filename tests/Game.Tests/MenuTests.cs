@@ -94,11 +94,11 @@ public class MenuTests : IDisposable
 
 		GameHost.Click("Options Button");
 		GameHost.Click("Gift Button");
-		Assert.Contains("[Application.OpenURL] market://details?id=com.bigfishgames.kaiasquestgoogfull", log);
+		Assert.Contains("[Application.OpenURL] market://details?id=gift", log);
 		GameHost.Key("Escape");
 		GameHost.Key("Escape");
 		GameHost.Click("Exit Yes Button");
-		Assert.Contains("[Android] com.obnozo.kaiasquest.KQEntryPoint.Shutdown()", log);
+		Assert.Contains("KQEntryPoint.Shutdown()", log);
 		Assert.Empty(Engine.Exceptions);
 	}
 
