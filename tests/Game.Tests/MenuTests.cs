@@ -98,7 +98,7 @@ public class MenuTests : IDisposable
 		GameHost.Key("Escape");
 		GameHost.Key("Escape");
 		GameHost.Click("Exit Yes Button");
-		Assert.Contains("KQEntryPoint.Shutdown()", log);
+		Assert.Contains(log, l => l.EndsWith("KQEntryPoint.Shutdown()"));
 		Assert.Empty(Engine.Exceptions);
 	}
 
