@@ -1,9 +1,8 @@
 // Stand-ins for the device side of Unity: the Android Java bridge (no Java here: each call is logged and
 // answers a default value, or a blank Java object where one is asked for; a java.util.HashMap keeps what
 // JNI puts into it and a Java object prints as its constructor's text, so the log shows what was sent),
-// full-screen movies (return at
-// once), WWW (a file:// address is read from disk; any other address gives an offline error) and the
-// iPhone keyboard settings.
+// full-screen movies (return at once), WWW (a file:// address is read from disk; any other address gives
+// an offline error) and the iPhone keyboard settings.
 using System;
 using System.Collections.Generic;
 using System.IO;
