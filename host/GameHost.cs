@@ -19,6 +19,9 @@ public static class GameHost
 		Screen.width = 1024;
 		Screen.height = 768;
 		Application.persistentDataPath = dataPath;
+		// the device's answers: connected to a network, and the app's version
+		AndroidJavaObject.Answers["isNetworkConnected"] = true;
+		AndroidJavaObject.Answers["app_ver"] = typeof(GameManager).Assembly.GetName().Version.ToString();
 		Scenes.Register();
 		Engine.LoadScene(Scenes.First);
 		Engine.Run(1f);

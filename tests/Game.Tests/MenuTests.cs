@@ -210,17 +210,11 @@ public class MenuTests : IDisposable
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	[Fact]	// J7: no network, then the billing stand-in's failure; the game stays free
+	[Fact]	// J7: the billing stand-in's failure on the host's connected device, then no network; the game stays free
 	public void BuyingTheFullGameShowsTheSpinnerThenTheError()
 	{
 		TestGame.Start();
 		GameHost.Click("Unlock Now Button");
-		GameHost.Click("Buy Full Game Button");
-		Assert.Equal("Error_NoWiFi", GameHost.Visible("Message Label").GetComponent<UILabel>().text);
-		Assert.Null(GameHost.Visible("Loading Spinner"));
-		GameHost.Click("Message OK Button");
-
-		AndroidJavaObject.Answers["isNetworkConnected"] = true;
 		GameHost.Click("Buy Full Game Button");
 		Assert.NotNull(GameHost.Visible("Loading Spinner"));
 		Assert.Null(GameHost.Visible("Paywall Back Button"));
@@ -238,6 +232,11 @@ public class MenuTests : IDisposable
 		Assert.Null(GameHost.Visible("Loading Spinner"));
 		Assert.NotNull(GameHost.Visible("Paywall Back Button"));
 		Assert.True(GlobalSettings.FreeVersion);
+
+		AndroidJavaObject.Answers["isNetworkConnected"] = false;
+		GameHost.Click("Buy Full Game Button");
+		Assert.Equal("Error_NoWiFi", GameHost.Visible("Message Label").GetComponent<UILabel>().text);
+		Assert.Null(GameHost.Visible("Loading Spinner"));
 		Assert.Empty(Engine.Exceptions);
 	}
 

@@ -161,7 +161,6 @@ public class MetaTests : IDisposable
 		Assert.Contains("[Android] sharedInstance.logEvent(Completed Level, {Grasslands=Level01})", log);
 		Assert.DoesNotContain("[Android] sharedInstance.logEvent(Animal Star, {Grasslands=Level01})", log);
 
-		AndroidJavaObject.Answers["app_ver"] = "1.2.3";
 		OnClick_SetScreenType.LastScreen = 0;	// as at start-up: the store's back button leads to the title panel
 		KQSceneManager.LoadScene(0);
 		Engine.Run(2f);
@@ -170,7 +169,7 @@ public class MetaTests : IDisposable
 			GameHost.Click(button);
 		Assert.Equal(new[] { "[BigFishCallbacks] ShowMoreGames()", "[BFGAdController] pause()", "[BFGAdController] resume()", "[Android] AndroidGameReporting.logPaywallShown()", "[Android] AndroidGameReporting.logUnlockNowClicked()", "[BigFishCallbacks] ShowSupport()" },
 			log.FindAll(l => l.StartsWith("[B") || l.StartsWith("[Android] AndroidGame")));
-		Assert.Equal("1.2.3", GameHost.Visible("Version Label").GetComponent<UILabel>().text);
+		Assert.Equal("1.0.0.0", GameHost.Visible("Version Label").GetComponent<UILabel>().text);
 		Assert.Empty(Engine.Exceptions);
 	}
 

@@ -116,6 +116,7 @@ public class StoreTests : IDisposable
 	public void GemPacksAreNotSoldWithoutTheBillingService()
 	{
 		TestGame.Start();
+		AndroidJavaObject.Answers["isNetworkConnected"] = false;
 		GameHost.Click("Gem Button");
 		GameHost.Click("100 Gems");
 		Assert.Equal("Error_NoWiFi", Text("Message Label"));
