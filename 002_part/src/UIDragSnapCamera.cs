@@ -33,7 +33,7 @@ public class UIDragSnapCamera :  IgnoreTimeScale
 	int slide = 0;
 	Vector3 mMomentum = Vector3.zero;
 	public static Transform currentCentredObject;
-	static Transform nextObject;
+	public static Transform nextObject;
 	public static bool startedSlide = false;
 	public float momentumAmount = 35f;
 	public static UIDragSnapCamera currentSlidingObject = null;

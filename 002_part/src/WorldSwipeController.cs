@@ -1,7 +1,7 @@
 /*
  * Moves the world-select camera onto a world's button: at start onto DefaultObject (the world last
  * chosen), and with a spring on PanToObject, which ends a slide a drag began. The button becomes the centred
- * one for the snapping.
+ * one for the snapping, and the one a cancelled slide eases back to.
  */
 using UnityEngine;
 
@@ -31,7 +31,7 @@ public class WorldSwipeController : MonoBehaviour
 
 	Vector3 Centre(int id)
 	{
-		UIDragSnapCamera.currentCentredObject = objects[id];
+		UIDragSnapCamera.currentCentredObject = UIDragSnapCamera.nextObject = objects[id];
 		UIBackgroundSnapCamera.UpdateSnapTarget(objects[id]);
 		Vector3 pos = target.transform.localPosition;
 		pos.x = objects[id].localPosition.x;

@@ -146,6 +146,9 @@ public class MenuTests : IDisposable
 		Engine.Run(2f);
 		Assert.Equal(0f, cam.localPosition.x, 1);
 		Assert.Equal("KQ_HUD_dotOff_00", GameHost.Visible("World Dot 2").GetComponent<UISprite>().spriteName);
+		GameHost.Drag("1. Grasslands Button 100");	// no world left of world 1: the view stays
+		Engine.Run(2f);
+		Assert.Equal(0f, cam.localPosition.x, 1);
 		Assert.Empty(Engine.Exceptions);
 	}
 
