@@ -55,7 +55,7 @@ public class KaiaSimpleMoveRejectByTurnSwitch : MonoBehaviour
 			dir.Normalize();
 
 			// if the trigger line actually hits the proper face of the turn switch
-			if ( Vector3.Dot( dir, transform.forward) < -0.9f )
+			if ( Vector3.Dot( dir, hitInfo.transform.forward) < -0.9f )
 			{
 				args.RejectMove = true;
 			}			

@@ -73,6 +73,22 @@ public class MechanicTests
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	[Fact]	// J18: the switch's face decides, not the way Kaia faces: off it and straight back on
+	public void KaiaStepsOffTheTurnSwitchAndBackOntoIt()
+	{
+		TestGame.Level(67, paid: true);
+		GameHost.Do("drag 0,0 1,0 1,1");
+		GameHost.Do("wait 4");
+		GameHost.Do("drag 1,1 1,0");
+		GameHost.Do("wait 2");
+		float turned = Find("Turn Switch").transform.eulerAngles.y;
+		GameHost.Do("drag 1,0 1,1");
+		GameHost.Do("wait 4");
+		Near(new Vector3(1f, 0f, 1f), Find("Kaia Player").transform.position);
+		Assert.NotEqual(turned, Find("Turn Switch").transform.eulerAngles.y);
+		Assert.Empty(Engine.Exceptions);
+	}
+
 	[Fact]	// J19: a switch plate toggles its paired bridge half a second later; both light in their colour
 	public void SwitchPlateTogglesTheColouredBridge()
 	{
