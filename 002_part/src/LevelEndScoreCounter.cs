@@ -39,8 +39,8 @@ public class LevelEndScoreCounter : Counter
         if(tempScore < score)
         {
             // Adds score times the frame time each frame, so the count reaches the total in about
-            // one second.
-            tempScore += (int)(score * Time.deltaTime);
+            // one second, and stops on it.
+            tempScore = Mathf.Min(tempScore + (int)(score * Time.deltaTime), score);
             DisplayText(tempScore);
         }
 		else

@@ -39,6 +39,7 @@ public class LevelTests
 		Assert.Equal(1, IOSDocumentPrefs.GetInt("Level_4_unlocked", 0));
 		Assert.Equal(3, IOSDocumentPrefs.GetInt("World1Stars", 0));
 		Assert.InRange(IOSDocumentPrefs.GetFloat("Box_Level01_03_bestTime", -1f), 1f, 4f);
+		Assert.Equal("17800", GameObject.Find("Score Counter").GetComponent<UILabel>().text);	// 118 s under par, 2 paths, the dog
 		Assert.NotNull(GameHost.Visible("Main Menu Button"));
 		Assert.Null(GameHost.Visible("Undo Button"));
 		Assert.Empty(Engine.Exceptions);
