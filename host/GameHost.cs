@@ -50,12 +50,20 @@ public static class GameHost
 
 	static void Settle() { for (int i = 0; i < SettleFrames; i++) Engine.Step(); }
 
-	/// <summary>What UICamera sends to the object under a tap: press, release, click.</summary>
+	/// <summary>What UICamera sends to the object under a tap: press, release, click; with no such object, a tap on the GUI button of that text.</summary>
 	public static void Click(string name)
 	{
 		GameObject go = Visible(name);
-		if (go == null) { Console.WriteLine("host: no visible object named '" + name + "'"); return; }
-		UICamera.Click(go);
+		Rect button;
+		if (go != null) UICamera.Click(go);
+		else if (GUI.LastFrameButton(name, out button))
+		{
+			Input.mousePosition = new Vector3(button.center.x, Screen.height - button.center.y, 0f);
+			Input.SetMouseButton(0, true);
+			Engine.Step();
+			Input.SetMouseButton(0, false);
+		}
+		else { Console.WriteLine("host: no visible object named '" + name + "'"); return; }
 		Settle();
 	}
 

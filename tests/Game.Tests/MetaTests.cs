@@ -218,7 +218,7 @@ public class MetaTests : IDisposable
 		Assert.Equal(new[] { "[intro]" }, GUI.LastFrameTexts);
 		Tap(new Vector2(300f, Screen.height - 35f));
 		Assert.Equal(new[] { "[intro]" }, GUI.LastFrameTexts);
-		Tap(new Vector2(60f, Screen.height - 35f));
+		GameHost.Click("intro");
 		Assert.Equal(new[] { "[-> intro]" }, GUI.LastFrameTexts);
 		Assert.True(intro.animation.IsPlaying("intro"));
 
