@@ -45,7 +45,7 @@ public class AchievementChecker : MonoBehaviour
 		}
 		
 		achievementName = transform.name;
-		RemoveNumber();
+		if(removeNumber) RemoveNumber();
 		achievementName = achievementName.Replace("(Clone)",string.Empty);
 
 		

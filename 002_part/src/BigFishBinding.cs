@@ -49,8 +49,8 @@ public class BigFishBinding
         using (AndroidJavaClass pluginClass = new AndroidJavaClass("com.obnozo.kaiasquest.KQEntryPoint"))
         {
             // Reads the plugin's static instance field and calls TriggerRating on that object.
-            AndroidJavaObject instance = pluginClass.GetStatic<AndroidJavaObject>("instance");
-            instance.Call("TriggerRating");
+            using (AndroidJavaObject instance = pluginClass.GetStatic<AndroidJavaObject>("instance"))
+                instance.Call("TriggerRating");
         }
     }
 

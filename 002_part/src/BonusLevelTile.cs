@@ -26,7 +26,7 @@ public class BonusLevelTile : MonoBehaviour, IUndoable
 			if (alpha < 1.0f)
 			{
 				myRenderer.materials[0].color = new Color(1.0f, 1.0f, 1.0f, alpha += Time.deltaTime * 1.5f);
-				if (myRenderer.materials.Length > 1) myRenderer.materials[1].color = new Color(1.0f, 1.0f, 1.0f, alpha += Time.deltaTime * 1.5f);
+				if (myRenderer.materials.Length > 1) myRenderer.materials[1].color = new Color(1.0f, 1.0f, 1.0f, alpha);
 			}
 			else if (!stayLit)
 			{
@@ -36,7 +36,7 @@ public class BonusLevelTile : MonoBehaviour, IUndoable
 		else if (!fadeIn && !stayLit)
 		{
 			myRenderer.materials[0].color = new Color(1.0f, 1.0f, 1.0f, alpha -= Time.deltaTime * 1.5f);
-			if (myRenderer.materials.Length > 1) myRenderer.materials[1].color = new Color(1.0f, 1.0f, 1.0f, alpha -= Time.deltaTime * 1.5f);
+			if (myRenderer.materials.Length > 1) myRenderer.materials[1].color = new Color(1.0f, 1.0f, 1.0f, alpha);
 			if (alpha <= 0.0f) enabled = false;
 		}
 	}
@@ -70,6 +70,7 @@ public class BonusLevelTile : MonoBehaviour, IUndoable
 		return delegate {
 			alpha = oldAlpha;
 			stayLit = oldStayLit;
+			fadeIn = oldFadeIn;
 		};
 	}
 	

@@ -87,6 +87,7 @@ public class ColourPair : MonoBehaviour, IUndoable
     return () => 
     {
       ren.materials[0].mainTexture = savedTexture;
+      if(ren.materials.Length > 1) ren.materials[1].mainTexture = savedTexture;
     };
   }
 }

@@ -260,7 +260,7 @@ public class DR : MonoBehaviour {
 					}
 				}
 			}
-			for(int i = 0; i < 4; i++)
+			for(int i = 0; i < worldCollectedStarsArray.Length; i++)
 			{
 				worldCollectedStarsArray[i] = IOSDocumentPrefs.GetInt("World"+(i+1)+"Stars",0);
 			}

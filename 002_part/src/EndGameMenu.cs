@@ -1,5 +1,5 @@
 /*
- * Starts the level-end animation when the LevelEnd event fires. It subscribes in Awake and
+ * Starts the level-end animation when the LevelEnd event fires. It subscribes in OnEnable and
  * unsubscribes in OnDisable.
  */
 using UnityEngine;
@@ -9,7 +9,7 @@ public class EndGameMenu : MonoBehaviour
 {
 	
 	AnimationManager animationManager;
-	void Awake()
+	void OnEnable()
 	{
 		EventPublisher.LevelEnd += HandleLevelEnd;
 

@@ -32,9 +32,7 @@ public class ItemIconSwapper : MonoBehaviour {
         DR.Load();
         if(index - 1 >= 0 && DR.Inventory[index - 1] > 0){
             uiSprite.enabled = true;
-            if(DR.Inventory[index - 1] > 1){
-                container.SetActiveRecursively(true);
-            }
+            container.SetActiveRecursively(DR.Inventory[index - 1] > 1);
             uiLabel.text = DR.Inventory[index - 1].ToString();
             uiLabel.OnUpdate();
         }

@@ -5,7 +5,7 @@ public class OnEnable_DeactivateAfterDelay : MonoBehaviour
 {
     public float delay = 0.0f;
     
-	void Start()
+	void OnEnable()
     {
         StartCoroutine("DelayedDeactivate");
     }

@@ -13,7 +13,7 @@ public class OnEnable_SetStateActive : MonoBehaviour
         
         if(gobList == null || gobList.Length == 0 )
         {
-            yield return null;
+            yield break;
         }
 
         foreach( GameObject gob in gobList )

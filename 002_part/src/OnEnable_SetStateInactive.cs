@@ -11,7 +11,7 @@ public class OnEnable_SetStateInactive : MonoBehaviour
     {
         if(gobList == null || gobList.Length == 0 )
         {
-            yield return null;
+            yield break;
         }
 
         foreach( GameObject gob in gobList )

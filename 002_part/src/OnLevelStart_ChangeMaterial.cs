@@ -5,7 +5,7 @@ public class OnLevelStart_ChangeMaterial : MonoBehaviour
 	public Material[] materialArray;
 	public Renderer[] rendererArray;
 	
-	void Awake () 
+	void OnEnable () 
 	{
 		EventPublisher.LevelStart += LevelStartEventHandler;
 	}

@@ -76,11 +76,13 @@ public class OnMoveToThisTile_SpawnParticleEffect : MonoBehaviour, IUndoable
 	
 	public System.Action OnSaveUndoSnapshot()
 	{
+		bool savedState = AlreadyTriggered;
+		
 		return () =>
 		{
 			if (OnceOnly && AlreadyTriggered)
 			{
-				AlreadyTriggered = false;
+				AlreadyTriggered = savedState;
 			}
 		};
 	}

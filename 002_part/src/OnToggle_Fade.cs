@@ -10,6 +10,7 @@ public class OnToggle_Fade : MonoBehaviour
 	
 	void OnEnable()
 	{
+		timer = 0;
 		CameraFade.FadeInMain(fadeInTime);
 	}
 	

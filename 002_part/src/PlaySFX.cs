@@ -26,7 +26,7 @@ public class PlaySFX : MonoBehaviour {
 	{
 		get
 		{
-			return this.audio.isPlaying;
+			return audioSource.isPlaying;
 		}
 	}
 	

@@ -96,7 +96,6 @@ public class Shovel : Item {
 		if(itemFound){
 			AchievementManager.SetAchievementAdditive ("KQ.Treasure_Hunter");	
 		}
-		itemFound = false;
 	}
 	
 	private IEnumerator SpawnDirt (){

@@ -17,6 +17,10 @@ public class StoreButtonReminder : MonoBehaviour {
 	}
 	void OnDisable()
 	{
+		foreach(UIPanel panel in panelArray)
+		{
+			panel.enabled = true;
+		}
 	}
 	IEnumerator ClearScreen()
 	{

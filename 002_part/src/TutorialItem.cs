@@ -30,6 +30,7 @@ public class TutorialItem : Tutorial
 	protected override void Awake()
 	{		
 		base.Awake();
+		EventPublisher.LevelEnd += LevelEndHandler;
 	}
 	
 	private void Start()

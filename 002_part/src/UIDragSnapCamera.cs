@@ -254,7 +254,7 @@ public class UIDragSnapCamera :  IgnoreTimeScale
 			if(nextObject){
 				Vector3 next = new Vector3(nextObject.localPosition.x, mTrans.localPosition.y, mTrans.localPosition.z);
 				// Only x is eased toward the next object, while y and z stay where they are.
-				mTrans.localPosition = NGUIMath.SpringLerp(mTrans.localPosition, next, 1, Time.deltaTime*9);
+				mTrans.localPosition = NGUIMath.SpringLerp(mTrans.localPosition, next, 1, realTime*9);
 				float distanceToNext = Vector3.Distance(mTrans.localPosition, nextObject.localPosition);
 				// Within 170 units the next object already counts as centred and the background is
 				// updated, but the camera keeps easing until it is closer than 1 unit and then
