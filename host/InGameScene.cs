@@ -157,8 +157,8 @@ public static class InGameScene
 	}
 
 	/// <summary>
-	/// The bonus level tutorial (GameManager starts it on the first visit): three windows, the third ending
-	/// in the preview of the path, then the torch.
+	/// The bonus level tutorial (GameManager starts it on the first visit): four windows, the third ending
+	/// in the preview of the path, then the torch (its description shows first) and the fourth.
 	/// </summary>
 	static GameObject BonusTutorial(GameObject parent)
 	{

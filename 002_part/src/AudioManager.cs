@@ -81,6 +81,7 @@ public class AudioManager : MonoBehaviour {
 	
 	private void OnDisable() {
 		EventPublisher.LevelStart -= HandleLevelStartEvent;
+		myAudioSource.volume = defaultVolume;
 	}
 	
 	private void OnDestroy(){

@@ -87,8 +87,12 @@ public class	CJRMAnimState : CJAnimState
 			
 			if (loopTime - deltaTime < 0.0f)
 			{
-				RootDeltaBoneAtom = LastFrameRootBoneAtom - prevBoneAtom;
+				RootDeltaBoneAtom = LastFrameRootBoneAtom - GetBoneAtomAtTime(_RootMotionBone, loopTime - deltaTime + length);
 				RootDeltaBoneAtom += curBoneAtom - FirstFrameRootBoneAtom;
+			}
+			else
+			{
+				RootDeltaBoneAtom = curBoneAtom - GetBoneAtomAtTime(_RootMotionBone, loopTime - deltaTime);
 			}
 		}
 		

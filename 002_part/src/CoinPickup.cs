@@ -54,7 +54,7 @@ public class CoinPickup : MonoBehaviour
         yield return new WaitForSeconds(1.4f);
         // Subtracting half the screen size turns screen pixels into an offset from the centre; the
         // 0.25 offset moves the point up and right of the item.
-        tempPosition = Camera.main.WorldToScreenPoint(itemLoc + new Vector3(0.25f, 0.25f, 0)) - new Vector3(Camera.main.GetScreenWidth() * 0.5f, Camera.main.GetScreenHeight() * 0.5f);
+        tempPosition = Camera.main.WorldToScreenPoint(itemLoc + new Vector3(0.25f, 0.25f, 0)) - new Vector3(Camera.GetScreenWidth() * 0.5f, Camera.GetScreenHeight() * 0.5f);
         tempPosition.z = zOffset;
         container.transform.localPosition = tempPosition;
         

@@ -16,6 +16,7 @@ public class FadeAudio : MonoBehaviour {
 	public bool resetOnFinish = false;
 	
 	void	OnEnable () {
+		timer = 0;
 		fadeStartPoint = audio.clip.length * fadeStart;
 		fadeEndPoint = audio.clip.length * fadeEnd;
 	}
@@ -36,7 +37,9 @@ public class FadeAudio : MonoBehaviour {
 			}
 			
 			
-			if(timer >= fadeEndPoint)
+			// The clip stops on reaching its length, before timer does, so the frame that will reach
+			// the end point finishes it.
+			if(timer + Time.deltaTime >= fadeEndPoint)
 			{
 				
 				Debug.Log("Music Faded!");

@@ -533,7 +533,10 @@ public class GameManager : MonoBehaviour
 	void Update()
 	{
 		if(testEndGame)
+		{
+			testEndGame = false;
 			StartCoroutine("FinishLevel");
+		}
 	}
 	
 	void OnApplicationPause()

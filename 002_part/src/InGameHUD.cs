@@ -70,16 +70,16 @@ public class InGameHUD : MonoBehaviour {
     public GameObject pathsObject;
     
     void Awake(){
+        EventPublisher.OnHUDLoaded();
+    }
+    
+    void OnEnable(){
         EventPublisher.LevelStart += LevelStartHandler;
         EventPublisher.LevelEnd += LevelEndHandler;
         EventPublisher.LevelEvent += LevelEventHandler;
         EventPublisher.PauseEvent += PauseEventHandler;
         EventPublisher.InventoryChanged += ItemCheck;
         EventPublisher.InventoryChanged += UpdateInventory;
-        EventPublisher.OnHUDLoaded();
-    }
-    
-    void OnEnable(){
         inventory.active = true;
         UpdateInventory();
         scrollCameraScript = Camera.main.GetComponent<ScrollCameraScript>();
@@ -117,6 +117,7 @@ public class InGameHUD : MonoBehaviour {
         EventPublisher.LevelEnd -= LevelEndHandler;
         EventPublisher.LevelEvent -= LevelEventHandler;
         EventPublisher.PauseEvent -= PauseEventHandler;
+        EventPublisher.InventoryChanged -= ItemCheck;
         EventPublisher.InventoryChanged -= UpdateInventory;
     }
     

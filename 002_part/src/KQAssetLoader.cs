@@ -78,6 +78,10 @@ public class KQAssetLoader : MonoBehaviour {
 		yield return wwwLoader;
 		if (wwwLoader.error != null) {
        		Debug.Log("[KQAssetLoader] www Error: " + wwwLoader.error);
+			LoadingScreen.SetActiveRecursively(false);
+			DownloadScreen.SetActiveRecursively(true);
+			DownloadButton.SetActiveRecursively(false);
+			CheckWiFi();
 		}else{
 			Application.LoadLevelAsync("UnlockChecker");	
 		}

@@ -38,9 +38,9 @@ public class LevelEndScoreCounter : Counter
     {
         if(tempScore < score)
         {
-            // Adds score times the frame time each frame, so the count reaches the total in about
-            // one second, and stops on it.
-            tempScore = Mathf.Min(tempScore + (int)(score * Time.deltaTime), score);
+            // Adds score times the frame time each frame, rounded up so that a small score still
+            // counts, so the count reaches the total in about one second, and stops on it.
+            tempScore = Mathf.Min(tempScore + Mathf.CeilToInt(score * Time.deltaTime), score);
             DisplayText(tempScore);
         }
 		else

@@ -36,11 +36,12 @@ public class LightBeam : MonoBehaviour {
 	
 	IEnumerator LateStart() {
 		yield return new WaitForSeconds(0.1f);
-		if(useCustomLineRenderer) {
-			_CustomLineRender.SetVertexCount(MAX_LIGHT_VERTEX_COUNT);
+		{
+			if(useCustomLineRenderer)
+				_CustomLineRender.SetVertexCount(MAX_LIGHT_VERTEX_COUNT);
 			Vector3 roundedRot = transform.localEulerAngles;
 			
-			switch( (int)roundedRot.y ) {
+			switch( Mathf.RoundToInt(roundedRot.y) ) {
 				case (-270):
 					direction = Vector3.left;
 					break;

@@ -39,6 +39,7 @@ public class OnTriggerEnter_ToggleState : MonoBehaviour, IUndoable
 		
 		if (DeactivateAfterCheck)
 		{
+			this.collider.enabled = false;
 			this.enabled = false;
 		}
 

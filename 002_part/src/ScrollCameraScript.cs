@@ -235,7 +235,7 @@ public class ScrollCameraScript : MonoBehaviour
         transform.position = new Vector3(GameObject.FindWithTag("Exit").transform.position.x, cameraHeight, GameObject.FindWithTag("Exit").transform.position.z - 5f);
 		
 		targetPosition = player.transform.position;
-		targetPosition.y = cameraHeight + camTarget.transform.position.y;
+		targetPosition.y = cameraHeight + (camTarget ? camTarget.transform.position.y : targetPosition.y);
 		
 		yield return new WaitForFixedUpdate();
 		
@@ -260,7 +260,7 @@ public class ScrollCameraScript : MonoBehaviour
 				targetPosition = player.transform.position;
 		}
 		
-		targetPosition.y = cameraHeight + camTarget.transform.position.y;
+		targetPosition.y = cameraHeight + targetPosition.y;
 		
 		StartCoroutine( SetFov(80f) );			
 		

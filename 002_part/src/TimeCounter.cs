@@ -12,11 +12,6 @@ public class TimeCounter : Counter {
 	float playerTime = 0;
 	bool playerHasMoved = false;
 		
-	void Awake () {
-		EventPublisher.LevelStart += LevelStartHandler;
-		EventPublisher.PlayerMove += PlayerMoveHandler;
-	}
-	
 	protected override void OnEnable () {
 		EventPublisher.LevelStart += LevelStartHandler;
 		EventPublisher.PlayerMove += PlayerMoveHandler;

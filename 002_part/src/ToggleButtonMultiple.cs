@@ -84,16 +84,30 @@ public class ToggleButtonMultiple : MonoBehaviour
                 if (isActive)
                 {
                     Debug.Log(pref + " is " + isActive);
-                    imageButton.normalSprite = spriteNameArray[1];
-                    imageButton.hoverSprite = spriteNameArray[1];
-                    imageButton.pressedSprite = spriteNameArray[1].Insert(spriteNameArray[1].Length - 3, "_Down");
+                    if (imageButton)
+                    {
+                        imageButton.normalSprite = spriteNameArray[1];
+                        imageButton.hoverSprite = spriteNameArray[1];
+                        imageButton.pressedSprite = spriteNameArray[1].Insert(spriteNameArray[1].Length - 3, "_Down");
+                    }
+                    else
+                    {
+                        sprite.spriteName = spriteNameArray[1];
+                    }
                     break;
                 }
                 else
                 {
-                    imageButton.normalSprite = spriteNameArray[0];
-                    imageButton.hoverSprite = spriteNameArray[0];
-                    imageButton.pressedSprite = spriteNameArray[0].Insert(spriteNameArray[0].Length - 3, "_Down");
+                    if (imageButton)
+                    {
+                        imageButton.normalSprite = spriteNameArray[0];
+                        imageButton.hoverSprite = spriteNameArray[0];
+                        imageButton.pressedSprite = spriteNameArray[0].Insert(spriteNameArray[0].Length - 3, "_Down");
+                    }
+                    else
+                    {
+                        sprite.spriteName = spriteNameArray[0];
+                    }
                 }
             }
             else
@@ -101,7 +115,10 @@ public class ToggleButtonMultiple : MonoBehaviour
                 SetState(true);
             }
         }
-        imageButton.UpdateSprite();
+        if (imageButton)
+        {
+            imageButton.UpdateSprite();
+        }
     }
 
 }

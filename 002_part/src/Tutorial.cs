@@ -309,7 +309,7 @@ public class Tutorial : MonoBehaviour
 				EventPublisher.HUDLoaded -= Initialize;
 				
 				oldTutorialActive = false;
-				if (tutorialImageWidgetArray.Length > 0 && tutorialImageWidgetArray[tutorialIndex] != null)
+				if (tutorialIndex < tutorialImageWidgetArray.Length && tutorialImageWidgetArray[tutorialIndex] != null)
 				{
 					tutorialImageWidgetArray[tutorialIndex].active = false;
 				}
@@ -440,7 +440,7 @@ public class Tutorial : MonoBehaviour
 			}
 			else if (tutorialImageWidgetArray.Length > 0)
 			{
-				if (tutorialIndex > 0)
+				if (tutorialIndex > 0 && tutorialIndex <= tutorialImageWidgetArray.Length)
 				{
 					if (tutorialImageWidgetArray[tutorialIndex-1] != null)
 					{
@@ -448,7 +448,7 @@ public class Tutorial : MonoBehaviour
 					}
 				}
 				
-				if (tutorialImageWidgetArray[tutorialIndex] == null)
+				if (tutorialIndex >= tutorialImageWidgetArray.Length || tutorialImageWidgetArray[tutorialIndex] == null)
 				{
 					Debug.LogWarning(name+": No tutorial image at this index!");
 				}
@@ -638,7 +638,7 @@ public class Tutorial : MonoBehaviour
 				    g.active = false;
 			}
 			//Set current active
-			if (tutorialImageWidgetArray.Length > 0)
+			if (tutorialIndex < tutorialImageWidgetArray.Length)
 			{
 				if (tutorialImageWidgetArray[tutorialIndex] != null)
 				{

@@ -22,12 +22,6 @@ public class TutorialHandAnimation : MonoBehaviour
 
 	#region Methods
 
-	// Use this for initialization
-	void Start()
-	{
-		EventPublisher.LevelEnd += LevelEndHandler;
-	}
-
 	private void OnEnable()
 	{
 		EventPublisher.LevelEnd += LevelEndHandler;
@@ -79,6 +73,7 @@ public class TutorialHandAnimation : MonoBehaviour
 					}
 					else
 					{
+						positionID = 0;
 						this.enabled = false;
 					}
 				}

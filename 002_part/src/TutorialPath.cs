@@ -166,7 +166,7 @@ public class TutorialPath : OptimumPath
             currentIteration = breakPointArray[pathIndex];
             if (pathIndex != 0)
             {
-                for (int i = pathIndex - 1; i > 0; --i)
+                for (int i = pathIndex - 1; i >= 0; --i)
                 {
                     if (breakPointArray[i] > 0)
                     {

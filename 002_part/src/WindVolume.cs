@@ -96,7 +96,7 @@ public class WindVolume : MonoBehaviour {
 	public bool PointInWind(Vector3 Point){
 		Vector3 p = transform.position;
 		p.y = Point.y;
-		if (((int)Vector3.Dot((p - Point).normalized, transform.forward))==-1){
+		if (Mathf.Approximately(Vector3.Dot((p - Point).normalized, transform.forward), -1f)){
 			return (Vector3.Distance(p, Point) <= CurrentLength);
 		}
 		return false;

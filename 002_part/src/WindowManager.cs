@@ -144,6 +144,7 @@ public class WindowManager : MonoBehaviour {
 		if(Instance.CurrentWindow.panel != null)
 		{
 			Instance.CurrentWindow.panel.enabled = false;
+			Instance.CurrentWindow = new Window(null, 0f, false);
 			Instance.StopCoroutine("DisplayWindow");
 			Instance.DisplayWindowRunning = false;
 			EventPublisher.OnLevelEvent(Instance, EventTriggerType.Delay, -1);
@@ -202,7 +203,11 @@ public class WindowManager : MonoBehaviour {
 				if( CurrentWindow.delay > 0 )
 				{
 					yield return new WaitForSeconds(CurrentWindow.delay);
-					RemoveCurrentWindow();
+					// Removed here without RemoveCurrentWindow, which would stop this coroutine and
+					// leave the rest of the queue unshown.
+					CurrentWindow.panel.enabled = false;
+					CurrentWindow = new Window(null, 0f, false);
+					EventPublisher.OnLevelEvent(this, EventTriggerType.Delay, -1);
 				}
 				else
 				{

@@ -19,8 +19,8 @@ namespace UnityEngine
 		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
 		public float pixelWidth { get { return pixelRect.width; } }
 		public float pixelHeight { get { return pixelRect.height; } }
-		public float GetScreenWidth() { return Screen.width; }
-		public float GetScreenHeight() { return Screen.height; }
+		public static float GetScreenWidth() { return Screen.width; }
+		public static float GetScreenHeight() { return Screen.height; }
 
 		public static Camera main
 		{

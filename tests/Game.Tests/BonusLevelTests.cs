@@ -35,6 +35,11 @@ public class BonusLevelTests
 		GameHost.Do("wait 4");
 		Assert.Null(GameObject.Find("BonusLevelTrigger"));
 		Assert.True(GameObject.Find("Kaia Player").GetComponent<KaiaDrawPathInput>().enabled);
+		Tap(1);	// the torch's window for 4 s, then the fourth window, which a tap puts away
+		GameHost.Do("wait 4");
+		Assert.Equal("Tutorial_Bonus_4", GameHost.Visible("TutorialBonus").transform.Find("Label").GetComponent<UILabel>().text);
+		Tap(1);
+		Assert.Null(GameHost.Visible("TutorialBonus"));
 
 		GameHost.Do("drag 0,0 0,1 1,1 2,1 2,0 3,0 4,0");
 		GameHost.Do("wait 9");
@@ -50,6 +55,9 @@ public class BonusLevelTests
 		IntoTheBonusLevel();
 		Tap(3);
 		GameHost.Do("wait 5");
+		Tap(1);
+		GameHost.Do("wait 4");
+		Tap(1);
 		for (int falls = 1; falls <= 4; falls++)
 		{
 			GameHost.Do("drag 0,0 1,0");	// off the hidden path

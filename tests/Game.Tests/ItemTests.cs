@@ -12,6 +12,9 @@ public class ItemTests
 	public void ItemButtonsPickAndUseTheItemsHeld()
 	{
 		TestGame.Level(3);
+		GameObject controller = GameObject.Find("HUDController");
+		controller.active = false;	// hidden and shown again, the HUD still hears the level (its undo button below)
+		controller.active = true;
 		GameHost.Click("Item Button");	// nothing held: the store message
 		Assert.NotNull(GameHost.Visible("Store Message"));
 
@@ -35,6 +38,7 @@ public class ItemTests
 		GameHost.Do("wait 8");
 		Assert.Equal(new Vector3(2f, 0f, 3f), GameObject.Find("Kaia Player").transform.position);
 		Assert.Equal(10, KaiaDrawPathInput.MaxPathLength);
+		Assert.NotNull(GameHost.Visible("Undo Button"));
 		Assert.Empty(Engine.Exceptions);
 	}
 

@@ -27,6 +27,19 @@ public class MechanicTests
 		Assert.NotNull(Find("Crystal/Crystal On"));
 		Assert.True(Up());
 
+		LineRenderer line = null;	// a beam on the plain line renderer, turned a hair under 90 degrees, goes -x too
+		Transform source = Find("Light Beam").transform;
+		Engine.Build(() =>
+		{
+			LightBeam plain = new GameObject("Plain Beam").AddComponent<LightBeam>();
+			plain.transform.position = source.position + new Vector3(0f, 0.7f, 0f);
+			plain.transform.localRotation = Quaternion.Euler(0f, 89.99999f, 0f);
+			plain._LineRender = line = plain.gameObject.AddComponent<LineRenderer>();
+			plain.LayersThatBlockLight = new string[0];
+		});
+		Engine.Run(0.5f);
+		Assert.True(line.GetPosition(2).x < source.position.x - 1f);
+
 		GameHost.Click("Undo Button");
 		GameHost.Do("wait 2");
 		Assert.Null(Find("Crystal/Crystal On"));

@@ -54,6 +54,13 @@ public class MetaTests : IDisposable
 		IOSDocumentPrefs.SetInt("InputError", 3);
 		KQSceneManager.LoadScene(3);
 		Assert.False(Within(4f, () => GameHost.Visible("Input Error Message/Label") != null));
+
+		UIPanel first = null, second = null;	// two timed windows in turn
+		Engine.Build(() => { first = new GameObject("First").AddComponent<UIPanel>(); second = new GameObject("Second").AddComponent<UIPanel>(); });
+		WindowManager.AddToList(first, 1f, false);
+		WindowManager.AddToList(second, 1f, false);
+		Assert.True(Within(1.5f, () => second.enabled));
+		Assert.True(Within(1.5f, () => !second.enabled));
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -83,6 +90,9 @@ public class MetaTests : IDisposable
 		Assert.Same(level.musicArray[(int)LevelType.Box], level.myAudioSource.clip);
 		Assert.True(level.myAudioSource.isPlaying);
 		Assert.Equal(0.495f, level.myAudioSource.volume, 3);
+		level.gameObject.active = false;
+		level.gameObject.active = true;
+		Assert.Equal(0.495f, level.myAudioSource.volume, 3);
 		Assert.Null(GameObject.Find("Kaia VO").audio.clip);
 
 		GameHost.Do("pause");
@@ -109,13 +119,16 @@ public class MetaTests : IDisposable
 			PlaySFX sfx = go.AddComponent<PlaySFX>();
 			sfx.SFXArray = new[] { new AudioClip("gust", 10f) };
 			sfx.fade = true;
-			go.AddComponent<FadeAudio>().enabled = false;
+			FadeAudio fade = go.AddComponent<FadeAudio>();
+			fade.enabled = false;
+			fade.disableOnFinish = true;
 		});
 		source.GetComponent<PlaySFX>().PlayAudio(0);
 		Engine.Run(9f);
 		Assert.Equal(AudioManager.MusicVolume / 2f, source.volume, 1);
 		Engine.Run(1.2f);
 		Assert.False(source.isPlaying);
+		Assert.False(source.GetComponent<FadeAudio>().enabled);
 		Assert.Empty(Engine.Exceptions);
 	}
 

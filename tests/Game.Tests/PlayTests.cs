@@ -332,6 +332,10 @@ public class PlayTests
 		Near(Tile(3, 2), Kaia.transform.position);
 		Near(Tile(4, 3), box.transform.position);
 		Near(Tile(4, 3), box.transform.Find("Box Model").position);
+
+		Transform wind = GameObject.Find("Wind Volume").transform;
+		wind.rotation = Quaternion.Euler(0f, 90f, 0f);	// blowing +x, the point a tile ahead is in the wind
+		Assert.True(wind.GetComponent<WindVolume>().PointInWind(wind.position + Vector3.right));
 	}
 
 	[Fact]	// J26

@@ -30,11 +30,11 @@ public class SlipTests : IDisposable
 	}
 
 	// The level camera with what it finds: the exit, the player, CamTarget and the extents.
-	static ScrollCameraScript LevelCamera()
+	static ScrollCameraScript LevelCamera(bool camTarget = true)
 	{
 		Obj("Exit", z: 6).Tagged("Exit");
 		Obj("Kaia Player").Tagged("Player");
-		Obj("CamTarget", x: 3, z: 2);
+		if (camTarget) Obj("CamTarget", x: 3, z: 2);
 		foreach (string side in new[] { "Left", "Right", "Up", "Down" }) Obj("CamExtent" + side);
 		return Cam("Main Camera", true).gameObject.Add<ScrollCameraScript>();
 	}
@@ -94,8 +94,29 @@ public class SlipTests : IDisposable
 		Assert.Equal(new Vector3(3f, cam.cameraHeight, 2f), cam.transform.position);
 	}
 
+	[Fact]	// J10: with no CamTarget in the scene, the fixed camera goes over Kaia
+	public void FixedCameraWithoutCamTargetGoesOverKaia()
+	{
+		ScrollCameraScript cam = null;
+		Engine.Build(() => cam = LevelCamera(false));
+		cam.CurrentMode = CameraMode.FixedPan;
+		Engine.Run(6f);
+		Assert.Equal(new Vector3(0f, cam.cameraHeight, 0f), cam.transform.position);
+	}
+
 	[Fact]	// J37
 	public void TutorialGhostWalksItsPath()
+	{
+		Assert.Equal(2f, GhostAtStep(0).transform.position.x, 3);
+	}
+
+	[Fact]	// J37: a later step's ghost is put at its start and walks on from the break point before
+	public void TutorialGhostOfALaterStepWalksOnFromTheBreakPointBefore()
+	{
+		Assert.Equal(4f, GhostAtStep(1).transform.position.x, 3);
+	}
+
+	static GameObject GhostAtStep(int step)
 	{
 		Tutorial tutorial = null;
 		GameObject ghost = null;
@@ -112,14 +133,50 @@ public class SlipTests : IDisposable
 			path.moveScript.SimpleMover = ghost.Add<KaiaSimpleMoveCharacter>();
 			path.moveListString = new[] { Right, Right, Right, Right };
 			path.breakPointArray[0] = 2;
-			path.startPositionArray = new Vector3[1];
+			path.breakPointArray[1] = 4;
+			path.startPositionArray = new[] { Vector3.zero, new Vector3(2f, 0f, 0f) };
 			tutorial = Obj("Tutorial").Add<Tutorial>();
 			tutorial.tutorialPath = path;
 			tutorial.tutorialHandArray = tutorial.tutorialImageWidgetArray = new GameObject[0];
 		});
+		tutorial.tutorialIndex = step;
 		tutorial.SendMessage("ActivateGhost");
 		Engine.Run(3f);
-		Assert.Equal(2f, ghost.transform.position.x, 3);
+		return ghost;
+	}
+
+	[Fact]	// J37: a hand that plays once sweeps again from its first point when shown again
+	public void TutorialHandThatPlaysOnceSweepsAgainWhenShownAgain()
+	{
+		TutorialHandAnimation hand = null;
+		Engine.Build(() =>
+		{
+			hand = Obj("Tutorial Hand").Add<TutorialHandAnimation>();
+			hand.loop = false;
+			hand.positionArray = new[] { Vector3.zero, new Vector3(3f, 0f, 0f) };
+		});
+		Engine.Run(2f);
+		Assert.False(hand.enabled);
+		hand.enabled = true;
+		Engine.Run(0.5f);
+		Assert.InRange(hand.transform.position.x, 0.1f, 2.9f);
+	}
+
+	[Fact]	// J39: a sound toggle drawn by its sprite alone shows the saved state
+	public void SoundToggleWithoutImageButtonShowsTheSavedState()
+	{
+		IOSDocumentPrefs.SetString("Music", "False");
+		IOSDocumentPrefs.SetString("SFX", "True");
+		UISprite sprite = null;
+		Engine.Build(() =>
+		{
+			GameObject toggle = Obj("Sound Toggle");
+			sprite = Sprite(toggle, "Background", "KQ_HUD_soundOff_00");
+			ToggleButtonMultiple both = toggle.Add<ToggleButtonMultiple>();
+			both.playerPrefsNameArray = new[] { "Music", "SFX" };
+			both.spriteNameArray = new[] { "KQ_HUD_soundOff_00", "KQ_HUD_soundOn_00" };
+		});
+		Assert.Equal("KQ_HUD_soundOn_00", sprite.spriteName);
 	}
 
 	[Fact]	// J5: GameManager saves star 0 time, 1 path, 2 animal
@@ -248,5 +305,10 @@ public class SlipTests : IDisposable
 		close.SendMessage("OnClick");
 		Engine.Run(1.5f);
 		Assert.NotEqual(shown, timer.text);
+
+		timer.GetComponent<TimeCounter>().enabled = false;	// switched off, it no longer hears a level start
+		shown = timer.text;
+		EventPublisher.OnLevelStart(null, "Box_Edges_08", LevelType.Box, 3, 90f);
+		Assert.Equal(shown, timer.text);
 	}
 }

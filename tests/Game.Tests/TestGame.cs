@@ -23,6 +23,7 @@ public static class TestGame
 		OnClick_SetScreenType.LastScreen = ScreenType.Undefined;
 		WorldButton.WorldID = WorldButton.WorldOffset = 0;
 		StoreItemButton.AllowPurchase = true;
+		Tutorial.TutorialActive = true;
 		GameHost.Start(Application.persistentDataPath);
 		for (int i = 0; i < 600 && untilMenu && GameHost.Visible("Play Button") == null; i++) Engine.Step();
 	}

@@ -41,6 +41,22 @@ public class TutorialTests : IDisposable
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	[Fact]	// an image for the first step only: the next step, a pause and the end go on without one
+	public void TutorialWithAnImageForItsFirstStepOnlyRunsToItsEnd()
+	{
+		TestGame.Level(3);
+		GameObject.Find("Tutorial").GetComponent<Tutorial>().tutorialImageWidgetArray = new[] { new GameObject("Tutorial Image") };
+		Engine.Run(5f);
+		GameHost.Do("drag 0,0 1,0 1,1 2,1 3,1 4,1 4,0");
+		Assert.Equal("Tutorial_RescueDog", Text("Tutorial/Label"));
+		GameHost.Click("Pause Button");
+		GameHost.Click("Resume Button");
+		Engine.Run(2f);
+		Assert.True(GameManager.Instance.gotAnimal);
+		Assert.Null(GameHost.Visible("Tutorial/Label"));
+		Assert.Empty(Engine.Exceptions);
+	}
+
 	[Fact]
 	public void SkipButtonHidesAndShowsTheTutorialAndASecondVisitStartsWithTipsOff()
 	{
