@@ -9,7 +9,7 @@ public class MetaTests : IDisposable
 {
 	readonly List<string> log = new List<string>();
 
-	public MetaTests() { Tutorial.TutorialActive = true; Debug.Sink = line => { log.Add(line); }; }
+	public MetaTests() { Debug.Sink = line => { log.Add(line); }; }
 
 	public void Dispose() { Debug.Sink = Console.WriteLine; AndroidJavaObject.Answers.Clear(); }
 

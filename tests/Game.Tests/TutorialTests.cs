@@ -6,8 +6,6 @@ using Xunit;
 
 public class TutorialTests : IDisposable
 {
-	public TutorialTests() { Tutorial.TutorialActive = true; }
-
 	public void Dispose() { Tutorial.TutorialActive = true; }
 
 	static string Text(string name) { GameObject go = GameHost.Visible(name); return go == null ? null : go.GetComponent<UILabel>().text; }
