@@ -20,7 +20,7 @@ public class AnimationViewer : MonoBehaviour
 		{
 			bool curAnim = lastPlayed == animState.name;
 			
-			if (GUI.Button (new Rect (10, y, 100, 50), (curAnim == true ? "-> " : "") + animState.name))
+			if (GUI.Button (new Rect (10, y, 100, 50), (curAnim ? "-> " : "") + animState.name))
 			{
 				anim.CrossFade(animState.name, crossfadeTime);
 				lastPlayed = animState.name;
