@@ -69,10 +69,10 @@ public class	CJRMAnimState : CJAnimState
 		}
 		
 		float	deltaTime = Time.deltaTime * speed;
-		float	currRootAnimTime = Mathf.Clamp(time - deltaTime, 0.0f, length);
+		float	prevRootAnimTime = Mathf.Clamp(time - deltaTime, 0.0f, length);
 		
 		BoneAtom	curBoneAtom = GetBoneAtom(_RootMotionBone);
-		BoneAtom	prevBoneAtom = GetBoneAtomAtTime(_RootMotionBone, currRootAnimTime);
+		BoneAtom	prevBoneAtom = GetBoneAtomAtTime(_RootMotionBone, prevRootAnimTime);
 		
 		if (time < length || wrapMode != WrapMode.Loop)
 		{

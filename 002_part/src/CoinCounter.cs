@@ -91,30 +91,30 @@ public class CoinCounter : GlobalCounter
 	{
 		if(isUpdating)
 		{
-			int tempVelocity = 1;
+			int step = 1;
 			if(addValue && globalVar < tempCoins)
 			{
 				// The step is the whole gap times the frame time, so the count takes about a
 				// second, with a step of at least 1. Example: going from 20 to 80 at 0.02 s per
 				// frame gives (80 - 20) * 0.02 = 1.2, truncated to 1.
-				tempVelocity = (int)((tempCoins - tempGlobalVar) * Time.deltaTime);
-				if(tempVelocity <= 0)
+				step = (int)((tempCoins - tempGlobalVar) * Time.deltaTime);
+				if(step <= 0)
 				{
-					tempVelocity = 1;
+					step = 1;
 				}
-				globalVar += tempVelocity;
+				globalVar += step;
 				// The clamp stops the last step from overshooting the target.
 				globalVar = Mathf.Clamp(globalVar, 0, tempCoins);
 				base.CheckValue();
 			}
 			else if(!addValue && globalVar > tempCoins)
 			{
-				tempVelocity = (int)((tempGlobalVar - tempCoins) * Time.deltaTime);
-				if(tempVelocity <= 0)
+				step = (int)((tempGlobalVar - tempCoins) * Time.deltaTime);
+				if(step <= 0)
 				{
-					tempVelocity = 1;
+					step = 1;
 				}
-				globalVar -= tempVelocity;
+				globalVar -= step;
 				globalVar = Mathf.Clamp(globalVar, tempCoins, tempGlobalVar);
 				base.CheckValue();
 			}

@@ -247,7 +247,7 @@ public class DR : MonoBehaviour {
 	/// </summary>
 	public static void Load()
 		{
-		    string[] stringarray = new string[9];
+		    string[] savedInventory = new string[9];
 			int starCount = 0;
 			bool savedComplete = false;
 			for(int i = 3; i < totalStandardLevels + 3; i++)
@@ -264,13 +264,13 @@ public class DR : MonoBehaviour {
 			{
 				worldCollectedStarsArray[i] = IOSDocumentPrefs.GetInt("World"+(i+1)+"Stars",0);
 			}
-			stringarray = IOSDocumentPrefs.GetString("Inventory",string.Empty).Split(',');
+			savedInventory = IOSDocumentPrefs.GetString("Inventory",string.Empty).Split(',');
 			
-			if(stringarray[0]!= string.Empty)
+			if(savedInventory[0]!= string.Empty)
 			{
 				for(int i = 0; i < 9; i++)
 				{
-					inventory[i] = int.Parse(stringarray[i]);
+					inventory[i] = int.Parse(savedInventory[i]);
 				}
 			}
 			else

@@ -99,11 +99,11 @@ public class DogFollowerSimpleMoveAnimation : KaiaSimpleMover, IUndoable {
 		Vector3 deltaMove = moveArgs.End - moveArgs.Start;
 		Vector3 deltaDirection = deltaMove.normalized;
 		Vector3 forDirection = transform.TransformDirection(Vector3.forward);
-		float dot = Vector3.Angle(deltaDirection, forDirection);
+		float angle = Vector3.Angle(deltaDirection, forDirection);
 		AnimMoveModeConfig moveModeConfig = GetAnimGroup(moveArgs);
-		if (dot < 45){
+		if (angle < 45){
 			return PlayActionAnim(moveModeConfig.Forward);
-		}else if (dot > 145){
+		}else if (angle > 145){
 			return PlayActionAnim(moveModeConfig.Backward);
 		}else if (Vector3.Cross(deltaDirection, forDirection).y > 0) {
 			return PlayActionAnim(moveModeConfig.Left);

@@ -101,9 +101,9 @@ public class GameManager : MonoBehaviour
 			}
 			else if(instance != this)
 			{
-				GameManager oldGO=instance;
+				GameManager oldInstance=instance;
 				instance=this; 
-				DestroyObject(oldGO.gameObject);
+				DestroyObject(oldInstance.gameObject);
 			}
 			
 			//set up level
@@ -489,13 +489,13 @@ public class GameManager : MonoBehaviour
 		DR.TotalCollectedStars = currentStars;
 		AchievementManager.SetAchievement(12, currentStars);
 		
-		int temp = IOSDocumentPrefs.GetInt("World"+WorldButton.WorldID+"Stars",0);
-		temp+= starCount;
+		int worldStars = IOSDocumentPrefs.GetInt("World"+WorldButton.WorldID+"Stars",0);
+		worldStars+= starCount;
 		if (WorldButton.WorldID > 0)
 		{
-			IOSDocumentPrefs.SetInt("World"+WorldButton.WorldID+"Stars",temp);
+			IOSDocumentPrefs.SetInt("World"+WorldButton.WorldID+"Stars",worldStars);
 			
-			AchievementManager.SetAchievement(WorldButton.WorldID+6, temp);
+			AchievementManager.SetAchievement(WorldButton.WorldID+6, worldStars);
 			
 			if(WorldButton.WorldID < DR.WorldUnlockValues.Length && levelType!=LevelType.Bonus)
 			{

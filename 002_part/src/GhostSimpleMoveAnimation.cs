@@ -206,13 +206,13 @@ public class GhostSimpleMoveAnimation : KaiaSimpleMover
 		
 		//Check to see if out GhostKaia is in the air
 		CancelInvoke("IdleInvoke");
-		bool TestFlag = false;
-		WindVolume CheckWind = null;
+		bool inWind = false;
+		WindVolume currentWind = null;
 		
 		foreach (GameObject WindVolumeObject in WindVolumes) {
 			if(WindVolumeObject.GetComponent<WindVolume>().ObjectInWind(this.gameObject)) {
-				TestFlag = true;
-				CheckWind = WindVolumeObject.GetComponent<WindVolume>();
+				inWind = true;
+				currentWind = WindVolumeObject.GetComponent<WindVolume>();
 				break;
 			}
 		}
@@ -247,8 +247,8 @@ public class GhostSimpleMoveAnimation : KaiaSimpleMover
 		}
 		
 		//Blend out other idle animations, and set the correct idle animatiion
-		if(TestFlag) {	
-			float Angle = Vector3.Angle(CheckWind.transform.forward, this.transform.forward);
+		if(inWind) {	
+			float Angle = Vector3.Angle(currentWind.transform.forward, this.transform.forward);
 			if (Angle < 45f) {
 				WindIdleStates[1].weight = 1f;
                 WindIdleStates[1].enabled = true;
@@ -256,7 +256,7 @@ public class GhostSimpleMoveAnimation : KaiaSimpleMover
 				WindIdleStates[0].weight = 1f;
                 WindIdleStates[0].enabled = true;
 			} else {
-				Vector3 cross = Vector3.Cross(CheckWind.transform.forward, this.transform.forward);
+				Vector3 cross = Vector3.Cross(currentWind.transform.forward, this.transform.forward);
 			if (cross.y > 0f) {
 				WindIdleStates[3].weight = 1f;
                 WindIdleStates[3].enabled = true;

@@ -58,13 +58,13 @@ public class IceTile : MonoBehaviour
 				if(displacement != Vector3.zero)
 				{
 					// We need to determine whether this segment of finish
-					bool canMove = false, isBlocked = false;
+					bool rejectMove = false, isFalling = false;
 					Debug.DrawRay(controller.transform.position, displacement, Color.white, 5f);
 					
 					KaiaSimpleMoveRequest request = new KaiaSimpleMoveRequest(displacement* 2f, MovementMode.Ice, string.Empty);
-					controller.CanMove(request, ref canMove, ref isBlocked);
+					controller.CanMove(request, ref rejectMove, ref isFalling);
 					
-					if(canMove) {
+					if(rejectMove) {
 						controller.PushMove(new KaiaSimpleMoveRequest(displacement, MovementMode.Custom, "Slide2Stop"));
 					} else {
 						controller.PushMove(new KaiaSimpleMoveRequest(displacement, MovementMode.Ice, string.Empty));
@@ -78,12 +78,12 @@ public class IceTile : MonoBehaviour
 				if(displacement != Vector3.zero)
 				{
 					// We need to determine whether this segment of finish
-					bool canMove = false, isBlocked = false;
+					bool rejectMove = false, isFalling = false;
 					
 					KaiaSimpleMoveRequest request = new KaiaSimpleMoveRequest(displacement, MovementMode.Ice, string.Empty);
 					Debug.DrawLine(transform.position, transform.position + displacement, Color.green, 50f);
 
-					controller.CanMove(request, ref canMove, ref isBlocked);
+					controller.CanMove(request, ref rejectMove, ref isFalling);
 					controller.PushMove(new KaiaSimpleMoveRequest(displacement, MovementMode.Ice, string.Empty));
 				}
 			}

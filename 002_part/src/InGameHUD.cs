@@ -254,11 +254,11 @@ public class InGameHUD : MonoBehaviour {
     void ItemImageChange(){
         if(selectedItem < items.Length){
             
-            string testString = items[selectedItem].ToString();
+            string itemSpriteName = items[selectedItem].ToString();
             itemButton.normalSprite = items[selectedItem].ToString();
             itemButton.hoverSprite = items[selectedItem].ToString();
-            testString = items[selectedItem].ToString();
-            itemButton.pressedSprite = testString.Insert(testString.Length - 3, "DOWN");
+            itemSpriteName = items[selectedItem].ToString();
+            itemButton.pressedSprite = itemSpriteName.Insert(itemSpriteName.Length - 3, "DOWN");
             itemButton.makePixelPerfect = true;
             itemButton.UpdateSprite();
             itemButton.target.transform.localScale *= 1.7f;

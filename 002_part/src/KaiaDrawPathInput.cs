@@ -143,9 +143,9 @@ public class KaiaDrawPathInput : MonoBehaviour, IUndoable
 
 	void MoveTestEventHandler (object sender, KaiaMoveTestEventArgs e)
 	{
-		var simpleMover = sender as KaiaSimpleMoveController;
+		var controller = sender as KaiaSimpleMoveController;
 		
-		if (simpleMover.tag == "Player") {
+		if (controller.tag == "Player") {
 			if (e.RejectMove && KaiaController.PendingMoveStack.Count == 0)
 			{
 				Debug.Log ("ResetMovementTiles");
@@ -169,9 +169,9 @@ public class KaiaDrawPathInput : MonoBehaviour, IUndoable
 
 	void PostMoveEventHandler (object sender, KaiaPostSimpleMoveEventArgs e)
 	{
-		var simpleMover = sender as KaiaSimpleMoveController;
+		var controller = sender as KaiaSimpleMoveController;
 
-		if (simpleMover.tag == "Player") {
+		if (controller.tag == "Player") {
 			foreach (var tile in movementTileList)
 			{
 				Vector3 kaiaPos = new Vector3(Mathf.RoundToInt(KaiaController.transform.position.x),
@@ -430,8 +430,8 @@ public class KaiaDrawPathInput : MonoBehaviour, IUndoable
 				{
 					RaycastHit hit;
 					
-					bool ground = Physics.Raycast(ray, out hit, 100f, 1 << LayerMask.NameToLayer("Pushable"));
-					if(ground == true && hit.transform.position == activeVectorPath.Last.Value
+					bool didHit = Physics.Raycast(ray, out hit, 100f, 1 << LayerMask.NameToLayer("Pushable"));
+					if(didHit == true && hit.transform.position == activeVectorPath.Last.Value
 					   && !GhostObjects.ContainsKey(hit.transform.gameObject)) {
 						Vector3 p = activeVectorPath.Last.Value;
 						Vector3 p2 = activeVectorPath.Last.Previous.Value;
@@ -443,8 +443,8 @@ public class KaiaDrawPathInput : MonoBehaviour, IUndoable
 					}
 					
 					
-					ground = Physics.Raycast(ray, out hit, 100f, 1 << LayerMask.NameToLayer("GhostPushable"));
-					if(ground == true && hit.transform.position == activeVectorPath.Last.Value
+					didHit = Physics.Raycast(ray, out hit, 100f, 1 << LayerMask.NameToLayer("GhostPushable"));
+					if(didHit == true && hit.transform.position == activeVectorPath.Last.Value
 					   && GhostObjects.ContainsValue(hit.transform.gameObject)
 					   && hit.transform.FindChild("Error").renderer.enabled == false) {
 						Vector3 p = activeVectorPath.Last.Value;

@@ -80,15 +80,15 @@ public class KaiaPathSpawner : MonoBehaviour
 			{
 				// Only the first entry with a matching type and a prefab is used; if none matches,
 				// no tile is added, yet the previous-state fields below still advance.
-				GameObject temp = Instantiate(kpt.gObject) as GameObject;
+				GameObject spawnedTile = Instantiate(kpt.gObject) as GameObject;
 				
 				//position clones at prev position since head is already set to next position
-				temp.transform.position = prevPosition;
+				spawnedTile.transform.position = prevPosition;
 				
 				//save position for the next tile to be placed
 				head.transform.position = nextPosition;
 				//set each cloned tile's default rotation to the head's current rotation
-				temp.transform.rotation = head.transform.rotation;
+				spawnedTile.transform.rotation = head.transform.rotation;
 			
 				// The head turns after the clone has copied its rotation, so a turn piece keeps
 				// the incoming heading and the next tile gets the new one.
@@ -99,10 +99,10 @@ public class KaiaPathSpawner : MonoBehaviour
 				//Tail must face the head's first position
 				if (tileType == KaiaPathTileType.Tail) 
 				{
-					temp.transform.rotation = head.transform.rotation;
+					spawnedTile.transform.rotation = head.transform.rotation;
 				}
 				
-				tileSpawnList.Add(temp);
+				tileSpawnList.Add(spawnedTile);
 				break;
 			}
 		}

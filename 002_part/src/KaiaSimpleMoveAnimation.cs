@@ -219,15 +219,15 @@ public class KaiaSimpleMoveAnimation : KaiaSimpleMover, IUndoable
 		
         //Check to see if out GhostKaia is in the air
         CancelInvoke("IdleInvoke");
-        bool TestFlag = false;
-        WindVolume CheckWind = null;
+        bool inWind = false;
+        WindVolume currentWind = null;
 		
         foreach (GameObject WindVolumeObject in WindVolumes)
         {
             if (WindVolumeObject.GetComponent<WindVolume>().ObjectInWind(this.gameObject))
             {
-                TestFlag = true;
-                CheckWind = WindVolumeObject.GetComponent<WindVolume>();
+                inWind = true;
+                currentWind = WindVolumeObject.GetComponent<WindVolume>();
                 break;
             }
         }
@@ -264,9 +264,9 @@ public class KaiaSimpleMoveAnimation : KaiaSimpleMover, IUndoable
         }
 		
         //Blend out other idle animations, and set the correct idle animatiion
-        if (TestFlag)
+        if (inWind)
         {	
-            float Angle = Vector3.Angle(CheckWind.transform.forward, this.transform.forward);
+            float Angle = Vector3.Angle(currentWind.transform.forward, this.transform.forward);
             if (Angle < 45f)
             {
                 WindIdleStates[1].weight = 1f;
@@ -279,7 +279,7 @@ public class KaiaSimpleMoveAnimation : KaiaSimpleMover, IUndoable
             }
             else
             {
-                Vector3 cross = Vector3.Cross(CheckWind.transform.forward, this.transform.forward);
+                Vector3 cross = Vector3.Cross(currentWind.transform.forward, this.transform.forward);
                 if (cross.y > 0f)
                 {
                     WindIdleStates[3].weight = 1f;

@@ -61,14 +61,14 @@ public class KaiaSimpleMoveRejectByMoveMode : MonoBehaviour
 
 		if ( collider.bounds.Contains( point ) )
 		{
-			bool check = false;
+			bool isInvalidMode = false;
 			if(args.MoveMode != MovementMode.Custom)
 			{
 				foreach ( MovementMode mode in InvalidMoveModes )
 				{
 					if ( mode == args.MoveMode )
 					{
-						check = true;
+						isInvalidMode = true;
 						break;
 					}
 				}
@@ -79,12 +79,12 @@ public class KaiaSimpleMoveRejectByMoveMode : MonoBehaviour
 				{
 					if(value == args.CustomAnim)
 					{
-						check = true;
+						isInvalidMode = true;
 						break;
 					}
 				}
 			}
-			args.RejectMove = check;
+			args.RejectMove = isInvalidMode;
 		}
 	}
 }

@@ -16,8 +16,8 @@ public class KaiaWishingWell : MonoBehaviour {
 		
     }
 	
-	void Play (string S){ //to avoid param restrictions
-		animation.Play(S);	
+	void Play (string animName){ //to avoid param restrictions
+		animation.Play(animName);	
 	}
 	
 	void DPrint (string text){

@@ -27,7 +27,7 @@ public class LevelNameDisplay : MonoBehaviour {
     }
     
     void UpdateLevelName(LevelType levelType){
-        int levelString = KQSceneManager.LoadedLevelID - WorldButton.WorldOffset;
+        int levelNumber = KQSceneManager.LoadedLevelID - WorldButton.WorldOffset;
         switch(levelType){
             case LevelType.Box:
                 key = "Grasslands_";
@@ -52,8 +52,8 @@ public class LevelNameDisplay : MonoBehaviour {
             case LevelType.Bonus:
                 key = "Bonus_";
                 prefix = string.Empty;
-                levelString -= 82;
-                levelString += WorldButton.WorldOffset;
+                levelNumber -= 82;
+                levelNumber += WorldButton.WorldOffset;
             break;
             case LevelType.Sample:
                 key = "Sample_";
@@ -65,7 +65,7 @@ public class LevelNameDisplay : MonoBehaviour {
         key += tempKey.Replace(" ","_");
         
         if(levelType != LevelType.Bonus){
-            prefix += levelString + " ";
+            prefix += levelNumber + " ";
         }
         localization.prefix = prefix;
         localization.key = key;

@@ -16,14 +16,14 @@ public class LevelObjectPair : MonoBehaviour
 
 	public static GameObject[] FindLevelObjectPairingList (GameObject gob)
 	{
-		LevelObjectPair objectList = gob.GetComponent< LevelObjectPair > ();
-		if (objectList) {
-			return objectList.PairedGameObjectList;
+		LevelObjectPair pair = gob.GetComponent< LevelObjectPair > ();
+		if (pair) {
+			return pair.PairedGameObjectList;
 		}
 		
-		objectList = gob.GetComponentInChildren< LevelObjectPair > ();
-		if (objectList) {
-			return objectList.PairedGameObjectList;
+		pair = gob.GetComponentInChildren< LevelObjectPair > ();
+		if (pair) {
+			return pair.PairedGameObjectList;
 		}
 		
 		if (gob.transform.parent && gob.transform.parent.gameObject)

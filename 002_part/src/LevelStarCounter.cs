@@ -32,14 +32,14 @@ public class LevelStarCounter : MonoBehaviour {
         }
         for(int i = 0;i < starSpriteArray.Length; i++){
             if(starSpriteArray[i] != null){
-                bool starBool;
+                bool hasStar;
                 if(levelButton){
-                    bool.TryParse(IOSDocumentPrefs.GetString((levelButton.levelID + WorldButton.WorldOffset) + "_" + i,string.Empty), out starBool);
+                    bool.TryParse(IOSDocumentPrefs.GetString((levelButton.levelID + WorldButton.WorldOffset) + "_" + i,string.Empty), out hasStar);
                 }
                 else{
-                    bool.TryParse(IOSDocumentPrefs.GetString(KQSceneManager.LoadedLevelID + "_" + i,string.Empty), out starBool);
+                    bool.TryParse(IOSDocumentPrefs.GetString(KQSceneManager.LoadedLevelID + "_" + i,string.Empty), out hasStar);
                 }
-                if(starBool == true){
+                if(hasStar == true){
                     starSpriteArray[i].spriteName = starSpriteNameArray[0];
                 }
                 else{

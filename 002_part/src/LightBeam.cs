@@ -39,9 +39,9 @@ public class LightBeam : MonoBehaviour {
 		{
 			if(useCustomLineRenderer)
 				_CustomLineRender.SetVertexCount(MAX_LIGHT_VERTEX_COUNT);
-			Vector3 roundedRot = transform.localEulerAngles;
+			Vector3 localAngles = transform.localEulerAngles;
 			
-			switch( Mathf.RoundToInt(roundedRot.y) ) {
+			switch( Mathf.RoundToInt(localAngles.y) ) {
 				case (-270):
 					direction = Vector3.left;
 					break;

@@ -77,8 +77,8 @@ public class MainMenuManager : MonoBehaviour {
 		if (AppStartup)
 		{
 			UIWidget[] widgets = this.MainMenuRoot.GetComponentsInChildren<UIWidget>(true);
-			foreach (UIWidget go in widgets)
-				go.color = Color.clear;
+			foreach (UIWidget widget in widgets)
+				widget.color = Color.clear;
 		}
 		
 		OnBrandingComplete();
@@ -122,7 +122,7 @@ public class MainMenuManager : MonoBehaviour {
 		if (AppStartup)
 		{
 			TweenColor[] tweens = this.MainMenuRoot.GetComponentsInChildren<TweenColor>(true);
-			foreach (TweenColor go in tweens) go.enabled = true;
+			foreach (TweenColor tween in tweens) tween.enabled = true;
 			AppStartup = false;
 		}
 		

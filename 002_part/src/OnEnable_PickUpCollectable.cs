@@ -28,10 +28,10 @@ public class OnEnable_PickUpCollectable : MonoBehaviour
 
                 Instantiate(DogFollower, transform.position, CageDog.transform.rotation);
 
-                GameObject lifeKaia = GameObject.FindWithTag("Ghost Kaia");
-                if(lifeKaia != null)
+                GameObject ghostKaia = GameObject.FindWithTag("Ghost Kaia");
+                if(ghostKaia != null)
                 {
-                    lifeKaia.SendMessage("DogHasBeenCollected");
+                    ghostKaia.SendMessage("DogHasBeenCollected");
                 }
 
                 Cage.transform.parent.collider.enabled = false;

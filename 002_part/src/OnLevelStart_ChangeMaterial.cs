@@ -17,12 +17,12 @@ public class OnLevelStart_ChangeMaterial : MonoBehaviour
 	
 	void LevelStartEventHandler (object sender, LevelStartEventArgs e) 
 	{
-		int levelID = (int)e.levelType;
-		if(levelID >= 0 && levelID < materialArray.Length)
+		int levelTypeIndex = (int)e.levelType;
+		if(levelTypeIndex >= 0 && levelTypeIndex < materialArray.Length)
 		{
 			foreach(Renderer renderObject in rendererArray)
 			{
-				renderObject.material = materialArray[levelID];
+				renderObject.material = materialArray[levelTypeIndex];
 			}
 		}
 	}

@@ -100,20 +100,20 @@ public class OnTriggerEnter_TurnSwitch : MonoBehaviour, IUndoable
 	void PlayCWAnims()
 	{
 		AnimComponent.Play(CWAnimation.name);
-		GameObject[] temp = RootObject.GetComponent<LevelObjectPair>().PairedGameObjectList;
-		for (int i=0;i<temp.Length;i++)
+		GameObject[] pairedObjects = RootObject.GetComponent<LevelObjectPair>().PairedGameObjectList;
+		for (int i=0;i<pairedObjects.Length;i++)
 		{
 			
-			if((temp[i].GetComponent<RotatingMirror>()))
-				temp[i].GetComponent<RotatingMirror>().Rotate(90,CWAnimation.length);
+			if((pairedObjects[i].GetComponent<RotatingMirror>()))
+				pairedObjects[i].GetComponent<RotatingMirror>().Rotate(90,CWAnimation.length);
 			
 		}				
 		Invoke("RotateSwitchCW", CWAnimation.length);
-		GameObject[] light = GameObject.FindGameObjectsWithTag("Light");
-		foreach(GameObject i in light)
+		GameObject[] lightObjects = GameObject.FindGameObjectsWithTag("Light");
+		foreach(GameObject lightObject in lightObjects)
 		{
 			Debug.Log("Send Light message");
-			i.SendMessage("LightisMoving",CWAnimation.length,SendMessageOptions.DontRequireReceiver);
+			lightObject.SendMessage("LightisMoving",CWAnimation.length,SendMessageOptions.DontRequireReceiver);
 		}
 	}
 	
@@ -128,21 +128,21 @@ public class OnTriggerEnter_TurnSwitch : MonoBehaviour, IUndoable
 	void PlayCCWAnims()
 	{
 		AnimComponent.Play(CCWAnimation.name);
-		GameObject[] temp = RootObject.GetComponent<LevelObjectPair>().PairedGameObjectList;
-		for (int i=0;i<temp.Length;i++)
+		GameObject[] pairedObjects = RootObject.GetComponent<LevelObjectPair>().PairedGameObjectList;
+		for (int i=0;i<pairedObjects.Length;i++)
 		{
 
 
-		if((temp[i].GetComponent<RotatingMirror>()))
-			temp[i].GetComponent<RotatingMirror>().Rotate(-90,CCWAnimation.length);
+		if((pairedObjects[i].GetComponent<RotatingMirror>()))
+			pairedObjects[i].GetComponent<RotatingMirror>().Rotate(-90,CCWAnimation.length);
 		
 		}				
 		Invoke("RotateSwitchCCW", CCWAnimation.length);
-		GameObject[] light = GameObject.FindGameObjectsWithTag("Light");
-		foreach(GameObject i in light)
+		GameObject[] lightObjects = GameObject.FindGameObjectsWithTag("Light");
+		foreach(GameObject lightObject in lightObjects)
 		{
 			Debug.Log("Send Light message");
-			i.SendMessage("LightisMoving",CCWAnimation.length,SendMessageOptions.DontRequireReceiver);
+			lightObject.SendMessage("LightisMoving",CCWAnimation.length,SendMessageOptions.DontRequireReceiver);
 		}
 	}
 	

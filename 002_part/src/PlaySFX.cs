@@ -14,7 +14,7 @@ public class PlaySFX : MonoBehaviour {
 	public bool randomize = true, playOnStart = false, playOnEnable = false, playOneShot = false, loop = false, useSecondaryDelay = false;
 	protected float timer = 0;
 	public float delay = 2f, secondaryDelay = 0f;
-	private int randomNumber;
+	private int clipIndex;
 	public float sfxIndex = 0.0f;
 	public bool allowOverride = false;
 	public bool initialized = false;
@@ -71,18 +71,18 @@ public class PlaySFX : MonoBehaviour {
 			{
 				if(this.randomMax < SFXArray.Length && this.randomMin >= 0)
 				{
-					randomNumber = UnityEngine.Random.Range(this.randomMin, this.randomMax);
+					clipIndex = UnityEngine.Random.Range(this.randomMin, this.randomMax);
 				}
 				else
 				{
-					randomNumber = UnityEngine.Random.Range(0, SFXArray.Length);
+					clipIndex = UnityEngine.Random.Range(0, SFXArray.Length);
 				}
 			}
 			else
 			{
-				randomNumber = (int)sfxIndex;
+				clipIndex = (int)sfxIndex;
 			}
-			PlayAudio(randomNumber);
+			PlayAudio(clipIndex);
 		}
 	}
 

@@ -48,13 +48,13 @@ public class PlayVO : PlaySFX {
 	/// random index in [randomMin, randomMax) is played if randomMax does not exceed the clip
 	/// count, and nothing plays if it does.
 	/// </summary>
-	public void PlayVOClip(float f){
+	public void PlayVOClip(float clipIndex){
 		
 		if((checkAnim && !isSameAnim) || !checkAnim){
 			
 			if(randomMin == randomMax || !randomize)
 			{
-				PlayAudio((int)f);
+				PlayAudio((int)clipIndex);
 			}
 			else if(randomMax <= this.SFXArray.Length)
 			{

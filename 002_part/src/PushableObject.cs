@@ -37,24 +37,24 @@ public class PushableObject : MonoBehaviour , IUndoable
 
     if(Vector3.SqrMagnitude(displacement) < 0.25f)
     {
-      bool canMove = false, isBlocked = false;
+      bool rejectMove = false, isFalling = false;
       SimpleMoveController.CanMove(
           new KaiaSimpleMoveRequest(e.End - e.Start, MovementMode.Walk, string.Empty),
-          ref canMove, ref isBlocked);
+          ref rejectMove, ref isFalling);
       
-      if(!canMove)
+      if(!rejectMove)
       {
-        tempArgs = e;
+        pushArgs = e;
         Invoke("PushMove", Delay);
       }
     }
   }
 
-  KaiaSimpleMoveEventArgs tempArgs;
+  KaiaSimpleMoveEventArgs pushArgs;
   void PushMove()
   {
     SimpleMoveController.PushMove(
-        new KaiaSimpleMoveRequest(tempArgs.End - tempArgs.Start, MovementMode.Walk, string.Empty));
+        new KaiaSimpleMoveRequest(pushArgs.End - pushArgs.Start, MovementMode.Walk, string.Empty));
   }
 
   public IEnumerator BoxFall() {
@@ -71,10 +71,10 @@ public class PushableObject : MonoBehaviour , IUndoable
 
   public System.Action OnSaveUndoSnapshot()
   {
-    var isRendering = gameObject.active;
+    var wasActive = gameObject.active;
     return () => 
     {
-      if(!isRendering)
+      if(!wasActive)
         gameObject.SetActiveRecursively(false);
       else
         gameObject.SetActiveRecursively(true);

@@ -85,12 +85,12 @@ public class Spinner : MonoBehaviour {
 	{
 		while(speed > 0)
 		{
-			foreach(GameObject items in itemArray)
+			foreach(GameObject item in itemArray)
 			{
-				if(Vector3.Distance(winningSlot.transform.position,items.transform.position) < 0.18f && items != lastItem)
+				if(Vector3.Distance(winningSlot.transform.position,item.transform.position) < 0.18f && item != lastItem)
 				{
 					sfxScript.PlayAudio();
-					lastItem = items;
+					lastItem = item;
 
 				}
 				
