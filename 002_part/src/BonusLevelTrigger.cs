@@ -129,7 +129,7 @@ public class BonusLevelTrigger : MonoBehaviour {
 		if (hit.gameObject.tag == "Exit") 
 		{
 			StopPreview();
-			skipPreviewButton = GameObject.Find("Skip Preview Button") as GameObject;
+			skipPreviewButton = GameObject.Find("Skip Preview Button");
 			if(skipPreviewButton)
 			{
 				skipPreviewButton.SetActiveRecursively(false);

@@ -63,7 +63,7 @@ public class CoinPickup : MonoBehaviour
         if (coinAmount < 10)
         {
 			DR.AddToInventory(coinAmount, 1);
-			itemPickupTexture.spriteName = itemSpriteNameArray[coinAmount].ToString();
+			itemPickupTexture.spriteName = itemSpriteNameArray[coinAmount];
             itemPickupTexture.MakePixelPerfect();
             itemPickupTexture.transform.localScale *= 2f;
             CreateInstance();
@@ -73,7 +73,7 @@ public class CoinPickup : MonoBehaviour
         else
         {
 			DR.PlayerCoins += coinAmount;
-			itemPickupTexture.spriteName = itemSpriteNameArray[9].ToString();
+			itemPickupTexture.spriteName = itemSpriteNameArray[9];
 			itemPickupTexture.MakePixelPerfect();
             pickUpLabel.text = coinAmount + "";
             // Amounts of three digits get a larger background.

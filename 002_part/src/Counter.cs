@@ -45,9 +45,7 @@ public class Counter : MonoBehaviour
 
     protected void DisplayText(int number)
     {
-        string temp = number.ToString();
-
-        uiLabel.text = temp;
+        uiLabel.text = number.ToString();
     }
 
     protected void DisplayText(string text)

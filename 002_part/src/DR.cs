@@ -250,7 +250,7 @@ public class DR : MonoBehaviour {
 		    string[] savedInventory = new string[9];
 			int starCount = 0;
 			bool savedComplete = false;
-			for(int i = 3; i < totalStandardLevels + 3; i++)
+			for(int i = GameManager.GameLevelOffset; i < totalStandardLevels + GameManager.GameLevelOffset; i++)
 			{
 				for(int j = 0; j < 3; j++)
 				{

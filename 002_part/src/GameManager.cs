@@ -305,7 +305,7 @@ public class GameManager : MonoBehaviour
 		splitString[0] = splitString[0].Replace("Free", string.Empty);
 		
 		//Get levelType
-		switch(splitString[0].ToString().ToLower())
+		switch(splitString[0].ToLower())
 		{
 		case "box":
 			levelType = LevelType.Box;

@@ -53,10 +53,10 @@ public class KaiaCostumeSwap : MonoBehaviour {
 					AchievementManager.SetAchievement("KQ.Dress_Up");
 					
 					//We now retrieve the costumes mesh/material for the body
-					SkinnedMeshRenderer mesh  = (SkinnedMeshRenderer)transform.FindChild("Main_Node/Kaia_Geo/KaiaBody").GetComponent<SkinnedMeshRenderer>();
+					SkinnedMeshRenderer mesh  = transform.FindChild("Main_Node/Kaia_Geo/KaiaBody").GetComponent<SkinnedMeshRenderer>();
 					
 					//Get the costumes skinned mesh renderer
-					SkinnedMeshRenderer costumeMesh  = (SkinnedMeshRenderer)Costume.transform.FindChild("Main_Node/Kaia_Geo/KaiaBody").GetComponent<SkinnedMeshRenderer>();
+					SkinnedMeshRenderer costumeMesh  = Costume.transform.FindChild("Main_Node/Kaia_Geo/KaiaBody").GetComponent<SkinnedMeshRenderer>();
 					
 					//Copy costume mesh/material over to kaia's main body
 					mesh.sharedMesh = costumeMesh.sharedMesh;

@@ -263,8 +263,7 @@ public class KaiaDrawPathInput : MonoBehaviour, IUndoable
 
 		if (!Camera.main) return;
 		
-		var mousePosition = Input.mousePosition;
-		var ray = Camera.main.ScreenPointToRay (mousePosition);
+		var ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 		Debug.DrawRay (ray.origin, ray.direction * 100, Color.red);
 		
 		if (Input.GetMouseButtonDown (0)) {
@@ -379,8 +378,7 @@ public class KaiaDrawPathInput : MonoBehaviour, IUndoable
 			return;
 		}
 		
-		var mousePosition2 = Input.mousePosition;
-		var ray2 = Camera.main.ScreenPointToRay (mousePosition2);
+		var ray2 = Camera.main.ScreenPointToRay (Input.mousePosition);
 		
 		float rayDistance2;
 		groundPlane.Raycast (ray2, out rayDistance2);
@@ -592,8 +590,7 @@ public class KaiaDrawPathInput : MonoBehaviour, IUndoable
 		
 		for(int i = moveList.Length; i > 0; i--)
 		{
-			KaiaSimpleMoveRequest moveRequest = moveList[i - 1];
-			KaiaController.PushMove(moveRequest);
+			KaiaController.PushMove(moveList[i - 1]);
 		}
 		
 	}

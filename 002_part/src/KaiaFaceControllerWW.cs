@@ -14,7 +14,7 @@ public class KaiaFaceControllerWW : MonoBehaviour {
 	
 	private void Start(){
 		if(renderer == null){
-			renderer = (SkinnedMeshRenderer)GetComponent<SkinnedMeshRenderer>();
+			renderer = GetComponent<SkinnedMeshRenderer>();
 			if(renderer == null){
 			    Debug.LogWarning("KaiaFaceController cannot find a valid SkinnedMeshRenderer.");
 			}

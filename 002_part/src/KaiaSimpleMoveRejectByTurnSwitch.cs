@@ -10,7 +10,7 @@ public class KaiaSimpleMoveRejectByTurnSwitch : MonoBehaviour
 
 	void Awake()
 	{
-		TurnSwitchLayer = (LayerMask) LayerMask.NameToLayer("TurnSwitch");
+		TurnSwitchLayer = LayerMask.NameToLayer("TurnSwitch");
 	}
 
 

@@ -124,22 +124,22 @@ public class LevelEndStarAnimation : AnimationManager
 				// Thresholds are checked from the highest down, so 95 stars gives the Wind sprite
 				// with key WorldSelect_Forest. Below 30 the panel keeps its inspector sprite and
 				// key.
-				if (DR.TotalCollectedStars >= 120)
+				if (DR.TotalCollectedStars >= DR.WorldUnlockValues[4])
 				{
 					worldUnlockedBackground.spriteName = "Lava";
 					worldUnlockedLocalized.key = "WorldSelect_Lava";
 				}
-				else if (DR.TotalCollectedStars >= 90)
+				else if (DR.TotalCollectedStars >= DR.WorldUnlockValues[3])
 				{
 					worldUnlockedBackground.spriteName = "Wind";
 					worldUnlockedLocalized.key = "WorldSelect_Forest";
 				}
-				else if (DR.TotalCollectedStars >= 60)
+				else if (DR.TotalCollectedStars >= DR.WorldUnlockValues[2])
 				{
 					worldUnlockedBackground.spriteName = "Ice";
 					worldUnlockedLocalized.key = "WorldSelect_Ice";
 				}
-				else if (DR.TotalCollectedStars >= 30)
+				else if (DR.TotalCollectedStars >= DR.WorldUnlockValues[1])
 				{
 					worldUnlockedBackground.spriteName = "Desert";
 					worldUnlockedLocalized.key = "WorldSelect_Desert";

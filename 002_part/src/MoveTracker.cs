@@ -45,8 +45,8 @@ public class MoveTracker : MonoBehaviour {
             float xFloat = 1f;
             float scale = 1f;
             
-            yFloat = ((float)Screen.height / 1024f);
-            xFloat = ((float)Screen.width / 768f);
+            yFloat = (Screen.height / 1024f);
+            xFloat = (Screen.width / 768f);
             
             scale = ((Screen.height + Screen.width)/ 1792f);
             Vector3 positionVector = Camera.main.WorldToScreenPoint(mousePos);

@@ -58,8 +58,7 @@ public class PlayVO : PlaySFX {
 			}
 			else if(randomMax <= this.SFXArray.Length)
 			{
-				int r = UnityEngine.Random.Range(this.randomMin, this.randomMax);
-				PlayAudio(r);
+				PlayAudio(UnityEngine.Random.Range(this.randomMin, this.randomMax));
 			}
 			
 			prevAudioClip = audioSource.clip;

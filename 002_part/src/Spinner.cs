@@ -373,8 +373,7 @@ public class Spinner : MonoBehaviour {
 	{
 		if(item.name != "Lose")
 		{
-			PlayVO kaia = kaiaAnimation.GetComponent<PlayVO>();
-			kaia.PlayVOClip(Random.Range(0,3));
+			kaiaAnimation.GetComponent<PlayVO>().PlayVOClip(Random.Range(0,3));
 
 			kaiaAnimation.Play("WinYes");
 
@@ -383,8 +382,7 @@ public class Spinner : MonoBehaviour {
 		}
 		else
 		{
-			PlayVO kaia = kaiaAnimation.GetComponent<PlayVO>();
-			kaia.PlayVOClip(Random.Range(3, 5));
+			kaiaAnimation.GetComponent<PlayVO>().PlayVOClip(Random.Range(3, 5));
 			kaiaAnimation.Play("HeadScratchWW");
 			WishingWell.playerWon = false;
 		}
@@ -417,7 +415,7 @@ public class Spinner : MonoBehaviour {
 				if(icon) {Object.DestroyObject(icon);}
 				if(animatedIcon) {Object.DestroyObject(animatedIcon);}
 				//if the item has been found before, or is gems...
-				if( IOSDocumentPrefs.HasKey(winningObjectType.ToString() + "_used") || (int)winningObjectType == 0)
+				if( IOSDocumentPrefs.HasKey(winningObjectType.ToString() + "_used") || winningObjectType == ItemType.Gem)
 				{
 					icon = NGUITools.AddChild(iconPlaceholder, winningObject);
 					animatedIcon = NGUITools.AddChild(iconPlaceholder, winningObject);
@@ -432,10 +430,10 @@ public class Spinner : MonoBehaviour {
 				//decides which kind of win menu to use
 				if(iconSwapScript || iconSwapScriptDesc){
 
-					if((int)winningObjectType != 0) //if not Gems
+					if(winningObjectType != ItemType.Gem) //if not Gems
 					{
 						OnEnable_SelectAnim.useDefault = true;
-						if( IOSDocumentPrefs.HasKey(winningObjectType.ToString() + "_used") || (int)winningObjectType == 0)
+						if( IOSDocumentPrefs.HasKey(winningObjectType.ToString() + "_used") || winningObjectType == ItemType.Gem)
 						{
 							//modifies icon, UITexture and BGs of the win menu
 							iconSwapScript.ChangeIcon(winningObjectType);
@@ -468,7 +466,7 @@ public class Spinner : MonoBehaviour {
 					}
 					OnEnable_SelectAnim.hasPlayed=true;
 				}
-				if( IOSDocumentPrefs.HasKey(winningObjectType.ToString() + "_used") || (int)winningObjectType == 0)
+				if( IOSDocumentPrefs.HasKey(winningObjectType.ToString() + "_used") || winningObjectType == ItemType.Gem)
 				{
 					//adds win menu displayed icon to UI
 					icon.transform.parent = GameObject.Find("Win").transform;
@@ -512,7 +510,7 @@ public class Spinner : MonoBehaviour {
 				Object.Destroy(animatedIcon.GetComponent<Collider>());
 
 
-				if( IOSDocumentPrefs.HasKey(winningObjectType.ToString() + "_used") || (int)winningObjectType == 0)
+				if( IOSDocumentPrefs.HasKey(winningObjectType.ToString() + "_used") || winningObjectType == ItemType.Gem)
 				{
 					iconPlaceholder.SetActiveRecursively(true);
 				}
@@ -539,7 +537,7 @@ public class Spinner : MonoBehaviour {
 	}
 
 	public void UpdateCounter(){
-		if((int)winningObjectType == 0)
+		if(winningObjectType == ItemType.Gem)
 		{
 			DR.PlayerCoins += winningAmount;
 		}

@@ -158,7 +158,7 @@ public class StoreItemButtonIAP : MonoBehaviour
         }
         if (StoreItemButton.AllowPurchase)
         {
-            if (DR.PlayerCoins + quantity < 99999)
+            if (DR.PlayerCoins + quantity < DR.maxPlayerGems)
             {
                 RealPurchase();
 
