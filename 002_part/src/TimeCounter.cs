@@ -73,8 +73,7 @@ public class TimeCounter : Counter {
 				}
 				else {
 					uiLabel.color = rawTime > 20 ? Color.white : Color.red;
-					string timeText = Util.CalculateTime(rawTime);
-					DisplayText(timeText);
+					DisplayText(Util.CalculateTime(rawTime));
 					oldTime = rawTime;
 				}
 			}

@@ -105,10 +105,10 @@ public class Torch : Item {
 	{
 		if(hit.gameObject.tag == "BonusLevelObject"){
 			
-			BonusLevelTile tmp = hit.gameObject.GetComponent<BonusLevelTile>();
+			BonusLevelTile bonusTile = hit.gameObject.GetComponent<BonusLevelTile>();
 			
-			tmp.stayLit = true;
-			tmp.enabled = true;
+			bonusTile.stayLit = true;
+			bonusTile.enabled = true;
 		}
 	}
 }

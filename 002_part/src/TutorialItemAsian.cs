@@ -97,17 +97,17 @@ public class TutorialItemAsian : Tutorial
 			{
 				InGameHUD inGameHUD = hudController.GetComponent<InGameHUD>();
 				// get the number of item in HudController
-				int n = 0;
+				int itemIndex = 0;
 				for (int i = 0; i <= InGameHUD.itemTypes.Length - 1; i++)
 				{
 					if ( InGameHUD.itemTypes[i] ==  itemTypeArray[tutorialIndex])
 					{
-						n = i;
+						itemIndex = i;
 						break;
 					}
 				}
 				
-				inGameHUD.selectedItem = n;
+				inGameHUD.selectedItem = itemIndex;
 				inGameHUD.ItemCheck(false);
 			}
 		}

@@ -171,23 +171,23 @@ public class UIDragSnapCamera :  IgnoreTimeScale
 	
 		// The corners of the camera's viewport rect are converted to pixels and then to world
 		// space to give the visible area.
-		Vector2 windowSize = new Vector3(
+		Vector2 viewMin = new Vector3(
 			target.rect.xMin * Screen.width, 
 			target.rect.yMin * Screen.height,
 			0f);
 
-		Vector2 viewSize = new Vector3(
+		Vector2 viewMax = new Vector3(
 			target.rect.xMax * Screen.width, 
 			target.rect.yMax * Screen.height,
 			0f);
 		
-		windowSize = target.ScreenToWorldPoint(windowSize);
-		viewSize = target.ScreenToWorldPoint(viewSize);
+		viewMin = target.ScreenToWorldPoint(viewMin);
+		viewMax = target.ScreenToWorldPoint(viewMax);
 
-		Vector2 minView = new Vector2(mBounds.min.x, mBounds.min.y);
-		Vector2 maxView = new Vector2(mBounds.max.x, mBounds.max.y);
+		Vector2 boundsMin = new Vector2(mBounds.min.x, mBounds.min.y);
+		Vector2 boundsMax = new Vector2(mBounds.max.x, mBounds.max.y);
 
-		return NGUIMath.ConstrainRect(minView, maxView, windowSize, viewSize);
+		return NGUIMath.ConstrainRect(boundsMin, boundsMax, viewMin, viewMax);
 	}
 
 	/// <summary>
@@ -228,7 +228,7 @@ public class UIDragSnapCamera :  IgnoreTimeScale
 		if(target == null){
 			return;
 		}
-		var realTime = UpdateRealTimeDelta();
+		var realTimeDelta = UpdateRealTimeDelta();
 		
 		if(mPressed){
 			SpringPosition sp = target.GetComponent<SpringPosition>();
@@ -254,7 +254,7 @@ public class UIDragSnapCamera :  IgnoreTimeScale
 			if(nextObject){
 				Vector3 next = new Vector3(nextObject.localPosition.x, mTrans.localPosition.y, mTrans.localPosition.z);
 				// Only x is eased toward the next object, while y and z stay where they are.
-				mTrans.localPosition = NGUIMath.SpringLerp(mTrans.localPosition, next, 1, realTime*9);
+				mTrans.localPosition = NGUIMath.SpringLerp(mTrans.localPosition, next, 1, realTimeDelta*9);
 				float distanceToNext = Vector3.Distance(mTrans.localPosition, nextObject.localPosition);
 				// Within 170 units the next object already counts as centred and the background is
 				// updated, but the camera keeps easing until it is closer than 1 unit and then

@@ -7,18 +7,16 @@ using UnityEngine;
 public class Util : MonoBehaviour
 {
     public static string CalculateTime(float time) {
-        float nPlayTime = 0f;
         int iPlayTime = 0;
-        int hours = 0;
+        int minutes = 0;
         string strPlayTime = "0:00";
-        nPlayTime = time;
-        iPlayTime = (int)nPlayTime;
+        iPlayTime = (int)time;
         if(iPlayTime >= 60) {
-            hours = iPlayTime/60;
+            minutes = iPlayTime/60;
             iPlayTime %= 60;
         }
-        if(iPlayTime < 10) strPlayTime = hours + ":0" + iPlayTime;
-        else strPlayTime = hours + ":" + iPlayTime;
+        if(iPlayTime < 10) strPlayTime = minutes + ":0" + iPlayTime;
+        else strPlayTime = minutes + ":" + iPlayTime;
         return strPlayTime;
     }
 }
