@@ -204,7 +204,7 @@ public class GhostSimpleMoveAnimation : KaiaSimpleMover
 	
 	public void BlendToIdle(bool ForceGenericIdle = false) {
 		
-		//Check to see if out GhostKaia is in the air
+		//Check to see if our GhostKaia is in the wind
 		CancelInvoke("IdleInvoke");
 		bool inWind = false;
 		WindVolume currentWind = null;

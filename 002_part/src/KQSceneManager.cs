@@ -32,7 +32,7 @@ public class KQSceneManager : MonoBehaviour {
 		Resources.UnloadUnusedAssets();
 		System.GC.Collect(System.GC.MaxGeneration,System.GCCollectionMode.Forced);
 		
-		if(_LoadedLevelID < 83){ //83 is the first scene in the build list, 0-82 are preboot scenes
+		if(_LoadedLevelID < 83){ //83 and up are the bonus levels, which are not kept as the last scene
 			Debug.Log("Setting Last scene");
 			_LastLoadedLevelName = _LoadedLevelName;
 			_LastLoadedLevelID = _LoadedLevelID;

@@ -22,7 +22,7 @@ public class KaiaPathSpawner : MonoBehaviour
 	/// Holds the raw difference nextPosition minus prevPosition, not a unit vector;
 	/// CheckNextTileType normalizes it itself.
 	/// </summary>
-	Vector3 nextDirection; //normalized
+	Vector3 nextDirection;
 	Vector3 prevDirection = Vector3.forward; //set first Facing the way you want the trail to go
 	Vector3 prevPosition;
 	Vector3 nextPosition;

@@ -217,7 +217,7 @@ public class KaiaSimpleMoveAnimation : KaiaSimpleMover, IUndoable
     public void BlendToIdle(bool ForceGenericIdle = false)
     {
 		
-        //Check to see if out GhostKaia is in the air
+        //Check to see if Kaia is in the wind
         CancelInvoke("IdleInvoke");
         bool inWind = false;
         WindVolume currentWind = null;

@@ -1,6 +1,6 @@
 /*
  * The scenes of the build, by id: 0 the main menu, 1 the intro, 2 the wishing well, 3..82 the five
- * worlds' 16 levels each (Box, Light, Ice, Wind, PushableMirror), 83..102 the bonus levels, 4 a world.
+ * worlds' 16 levels each (Box, Light, Ice, Wind, PushableMirror), 83..102 the bonus levels, four for each world.
  * A level is named <Type>_<Name>_<par paths>.
  */
 public static class SceneList
